@@ -1,0 +1,29 @@
+namespace FREngine
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// The engine reads these values by position, FEF_RTF = 0 through FEF_XPS = 15. Inserting a
+    /// member would send the wrong format number.
+    /// </summary>
+    [TypeIdentifier("12000000-0000-1056-976E-008048D53AE3", "FREngine.FileExportFormatEnum")]
+    public enum FileExportFormatEnum
+    {
+        FEF_RTF,
+        FEF_HTMLVersion10Defaults,
+        FEF_HTMLUnicodeDefaults,
+        FEF_XLS,
+        FEF_PDF,
+        FEF_TextVersion10Defaults,
+        FEF_TextUnicodeDefaults,
+        FEF_XML,
+        FEF_DOCX,
+        FEF_XLSX,
+        FEF_PPTX,
+        FEF_ALTO,
+        FEF_EPUB,
+        FEF_FB2,
+        FEF_ODT,
+        FEF_XPS
+    }
+}

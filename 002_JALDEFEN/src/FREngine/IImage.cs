@@ -1,0 +1,16 @@
+namespace FREngine
+{
+    using System;
+    using System.Runtime.InteropServices;
+
+    [ComImport, Guid("1200104C-0000-1056-976E-008048D53AE3"), TypeIdentifier]
+    public interface IImage
+    {
+        /// <summary>
+        /// Returns an IHandle whose bitmap must be released with CloseHandle.
+        /// </summary>
+        [DispId(8)]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        IHandle GetBitmap([In, MarshalAs(UnmanagedType.Interface)] IImageModification Modification);
+    }
+}

@@ -1,0 +1,16 @@
+namespace FREngine
+{
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Values run 0 to 2 in this order, from black and white through gray to color.
+    /// </summary>
+    [TypeIdentifier("12000000-0000-1056-976E-008048D53AE3", "FREngine.ImageColorTypeEnum")]
+    public enum ImageColorTypeEnum
+    {
+        ICT_BlackWhite,
+        ICT_Gray,
+        ICT_Color
+    }
+}
