@@ -36,6 +36,362 @@ namespace comet
     public partial class MainWindow : Window
     {
         #region 事件触发
+        /// <summary>
+        /// Startup order matters. Configuration is loaded before the skin, language and control
+        /// defaults are applied, and the camera count is known before the deferred HID setup runs.
+        /// The OCR side is loaded before this window opens (WelComeWindow).
+        /// </summary>
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            CfgHandle.WriteMessage("Window_Loaded->01");
+            string vstr = VersionLabel.Content.ToString();
+            CfgHandle.VersionStr = vstr.Substring(1, 4);
+
+            iSkinSeletcWindow = new SkinSeletcWindow();
+            iSkinSeletcWindow.Owner = this;
+            //设置监听
+            HwndSource source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
+            if (source != null)
+            {
+                source.AddHook(WndProc);
+            }
+            try
+            {
+                //删除日志文件
+                string tempFileName = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\" + "comet.txt";
+                if (System.IO.File.Exists(tempFileName))
+                {
+                    System.IO.File.Delete(tempFileName);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            CameraHelp.InitCameraVideoParams();
+            CfgHandle.SetDefaultParmObj();       //设置模块默认的对象值
+            CfgHandle.ConfigPramasInit();        //加载程序配置文件数据
+            UiHelper.MainUiSkinChange(this);
+            CfgHandle.SwitchFormLanguage(this);  //程序界面语言切换
+            CamsCount = CameraHelp.GetDeviceCount();
+            // With no camera, tip 25 is shown and the window is closed.
+            if (CamsCount <= 0)
+            {
+                comet.Msgbox.MsgDialog mMsgDialog = new comet.Msgbox.MsgDialog(null);
+                mMsgDialog.TipsIndex = 25;
+                mMsgDialog.ShowDialog();
+                Close();
+            }
+            CfgHandle.SetControlValueInit(this); //控件默认值设置
+
+            ManualCutMark.DoubleClickMaskDelegate += ManuualCutDoubleClick;
+
+            CameraHelp.CheckDeviceSupport(this);
+            if (pUsbCheckCallback == null)
+            {
+                pUsbCheckCallback = new CameraHelp.UsbCheckCallback(Pro_UsbCheckCallback);
+                CameraHelp.SetUsbCheckCallback(pUsbCheckCallback);  //设置USB插拔回回调函数
+            }
+            // One-shot 250 ms timer: HID opening and camera naming run after Loaded has returned.
+            DispatcherTimer timer = new DispatcherTimer();
+            timer.Interval = new TimeSpan(0, 0, 0, 0, 250);
+            timer.Tick += delegate
+            {
+                timer.Stop();
+                if (CamsCount > 0)
+                {
+                    if (CameraHelp.CheckHaveHidDevice(0) == 1)   //判断是否有自动计数设备
+                    {
+                        OpenHidDevice();
+                    }
+                }
+                CameraHelp.fun_GetCameraName(this);
+            };
+            timer.Start();
+
+            if (WiseCaptureTimer == null)
+            {
+                WiseCaptureTimer = new DispatcherTimer();
+                WiseCaptureTimer.Tick += new EventHandler(WiseCaptureTimerEvent);
+                // 300 ms per countdown step; with the starting count of 5 in WiseCapturePro this
+                // sets the auto-capture delay.
+                WiseCaptureTimer.Interval = new TimeSpan(0, 0, 0, 0, 300);
+            }
+
+            printDocument = new System.Drawing.Printing.PrintDocument();
+            printDocument.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.printDocument_PrintPage);
+            CfgHandle.WriteMessage("Window_Loaded->08");
+        }
+
+        //WndProc方法用以响应某个消息
+        private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        {
+            switch (msg)
+            {
+                // 0x004A is WM_COPYDATA. The OCR process reports progress as a '|'-separated
+                // string whose first field is a percentage or a status code.
+                case 0x004A://发送进程响应消息地址
+                    try
+                    {
+                        OcrHelp.COPYDATASTRUCT st = (OcrHelp.COPYDATASTRUCT)System.Runtime.InteropServices.Marshal.PtrToStructure(lParam, typeof(OcrHelp.COPYDATASTRUCT));
+                        string[] strArray = st.lpData.Split('|');
+                        if (strArray.Length > 1 && OcrModule.iProDiaFlag)
+                        {
+                            try
+                            {
+                                // "-99" and "-100" are failure codes: tip 12, then the progress
+                                // box closes.
+                                if (strArray[0] == "-99" || strArray[0] == "-100")
+                                {
+                                    comet.Msgbox.MsgDialog mMsgDialog = new comet.Msgbox.MsgDialog(null);
+                                    mMsgDialog.TipsIndex = 12;
+                                    mMsgDialog.ShowDialog();
+
+                                    OcrModule.iProDiaFlag = false;
+                                    iProcessDialogex.Close();
+                                    iProcessDialogex = null;
+                                }
+                                else if (strArray[0] == "100")
+                                {
+                                    OcrModule.iProDiaFlag = false;
+                                    iProcessDialogex.Close();
+                                    iProcessDialogex = null;
+                                }
+                                else
+                                {
+                                    iProcessDialogex.OcrProgressBar.Value = Convert.ToInt32(strArray[0]);
+                                }
+                            }
+                            catch (Exception)
+                            {
+                            }
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    break;
+                default:
+                    break;
+            }
+            return IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// Shutdown order: release OCR first, then close child windows, then save names and
+        /// settings while the controls still hold their values. After that, stop auto feed and
+        /// serial I/O, close cameras and HID, and finally end helper processes.
+        /// </summary>
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            try
+            {
+                CfgHandle.loadOcr = false;
+                CameraHelp.OCRDeinit(); //释放OCR识别
+            }
+            catch (Exception)
+            {
+            }
+            ManualCutMark.DoubleClickMaskDelegate -= ManuualCutDoubleClick;
+            if (iSkinSeletcWindow != null)
+            {
+                iSkinSeletcWindow.Close();
+            }
+            if (iIdInfoWindow != null)
+            {
+                iIdInfoWindow.Close();
+            }
+            if (CfgHandle.pVideoSetWindowHaveRun && tool_ctl.mSetWindow != null)
+            {
+                tool_ctl.mSetWindow.Close();
+            }
+            if (iSupportWindow != null)
+            {
+                iSupportWindow.Close();
+            }
+            //更新正反面预览文件路径信息到配置参数
+            CfgHandle.SaveNamePrefix(this);
+
+            //更新全局的变量到配置参数
+            CfgHandle.WriteConfigPramas();
+            CfgHandle.CloseAllModuleAutoWiseFun(this);  //关闭自动皮带
+            UsartHelp.DenitCOM();
+            //关闭相机操作
+            CameraHelp.fun_CloseCamera(this);
+            CameraHelp.fun_CloseSlaveCamera(this);
+
+            if (CfgHandle.isUdiskMode)
+            {
+                CameraHelp.SendHidCmd(0x01);
+            }
+            CloseHidDevice();            //延时关闭HID等光源
+
+            CfgHandle.KillProcess("update");
+            CfgHandle.KillProcess("recog");
+            CfgHandle.KillProcess("recog_cn");
+            CfgHandle.KillProcess("recog_en");
+        }
+
+        /// <summary>
+        /// The custom maximise state is tracked by comparing the window size with the work area,
+        /// not through WindowState.
+        /// </summary>
+        private void Window_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            if (this.Height == SystemParameters.WorkArea.Height && this.Width == SystemParameters.WorkArea.Width)
+            {
+                isMaxStatus = true;
+            }
+            else
+            {
+                isMaxStatus = false;
+                this.WindowState = System.Windows.WindowState.Normal;
+                maxbt_MouseEnter(null, null);
+                maxbt_MouseLeave(null, null);
+            }
+            // A window larger than the work area is resized to fill exactly the work area at 0,0.
+            if (this.ActualHeight > SystemParameters.WorkArea.Height || this.ActualWidth > SystemParameters.WorkArea.Width)
+            {
+                this.WindowState = System.Windows.WindowState.Normal;
+                rcNormal = new Rect(this.Left, this.Top, this.Width, this.Height);
+                this.Left = 0;
+                this.Top = 0;
+                Rect rc = SystemParameters.WorkArea;
+                this.Width = rc.Width;
+                this.Height = rc.Height;
+            }
+            if (CameraHelp.MainCamObj.OpenStatus == true)
+            {
+                CameraHelp.Display_VideoShow(this);
+
+                if (CameraHelp.SlaveCamObj.OpenStatus == true)
+                {
+                    // Keeps the slave preview inside the main preview: right and bottom edges
+                    // first, then left and top clamped to zero.
+                    if ((CameraHelp.pSlaveVideoShowObj.StartX + CameraHelp.pSlaveVideoShowObj.Width) > (CameraHelp.pVideoShowObj.StartX + CameraHelp.pVideoShowObj.Width))
+                    {
+                        CameraHelp.pSlaveVideoShowObj.StartX = CameraHelp.pVideoShowObj.StartX + CameraHelp.pVideoShowObj.Width - CameraHelp.pSlaveVideoShowObj.Width;
+                    }
+                    if ((CameraHelp.pSlaveVideoShowObj.StartY + CameraHelp.pSlaveVideoShowObj.Height) > (CameraHelp.pVideoShowObj.StartY + CameraHelp.pVideoShowObj.Height))
+                    {
+                        CameraHelp.pSlaveVideoShowObj.StartY = CameraHelp.pVideoShowObj.StartY + CameraHelp.pVideoShowObj.Height - CameraHelp.pSlaveVideoShowObj.Height;
+                    }
+                    if (CameraHelp.pSlaveVideoShowObj.StartX < 0)
+                    {
+                        CameraHelp.pSlaveVideoShowObj.StartX = 0;
+                    }
+                    if (CameraHelp.pSlaveVideoShowObj.StartY < 0)
+                    {
+                        CameraHelp.pSlaveVideoShowObj.StartY = 0;
+                    }
+                    CameraHelp.Display_SetSlavePosition(this);
+                }
+            }
+
+            try
+            {
+                if (CameraHelp.MainCamObj.OpenStatus == true)
+                {
+                    // The default manual cut region is the centred half of the preview.
+                    double StartXPos = CameraHelp.pVideoShowObj.StartX + CameraHelp.pVideoShowObj.Width / 4;
+                    double StartYPos = CameraHelp.pVideoShowObj.StartY + CameraHelp.pVideoShowObj.Height / 4;
+                    double Width = CameraHelp.pVideoShowObj.Width / 2;
+                    double Height = CameraHelp.pVideoShowObj.Height / 2;
+                    Rect CutRc = new Rect(StartXPos, StartYPos, Width, Height);
+                    ManualCutMark.UpdateMarkAndRegion(CutRc);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            try
+            {
+                // The OCR image is only re-laid out while the preview is visible.
+                if (ImgPreview.Visibility == Visibility.Visible)
+                {
+                    OcrMod.OcrImageSizeChange(this);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Starts or cancels the auto-capture countdown from steadiness reports. SteadyFlag 0 means
+        /// the image is moving, and 1 means it has settled.
+        /// </summary>
+        private void WiseCapturePro(int SteadyFlag, int SteadyCount, int cmpFrame)
+        {
+            try
+            {
+                if (SteadyFlag == 0)
+                {
+                    if (WiseCaptureTimer != null)
+                    {
+                        WiseCaptureTimer.Stop();
+                        this.WiseCaptureCount = 0;
+                        if (SteadyCount > 3)
+                        {
+                            ChangePageTips.Text = "";
+                        }
+                        TimeTips.Text = "";
+                    }
+                }
+                else if (SteadyFlag == 1)
+                {
+                    if (WiseCaptureTimer != null)
+                    {
+                        ChangePageTips.Text = "";
+                        if (!CfgHandle.iAutoWiseFlag)
+                        {
+                            return;
+                        }
+                        WiseCaptureTimer.Start();
+                        TimeTips.Text = Convert.ToString(VAL_COUNT);
+                        WiseCaptureCount = VAL_COUNT;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Each tick counts down by one and shows the remaining count. At zero the countdown stops
+        /// and the capture runs from a one-shot 20 ms timer.
+        /// </summary>
+        private void WiseCaptureTimerEvent(object sender, EventArgs e)
+        {
+            WiseCaptureCount--;
+            TimeTips.Text = Convert.ToString(WiseCaptureCount);
+            if (WiseCaptureCount <= 0)
+            {
+                ChangePageTips.Text = "";
+                TimeTips.Text = "";
+                WiseCaptureTimer.Stop();
+                DispatcherTimer timer = new DispatcherTimer();
+                timer.Interval = new TimeSpan(0, 0, 0, 0, 20);
+                timer.Tick += delegate
+                {
+                    timer.Stop();
+                    if (CfgHandle.iAutoWiseFlag)
+                    {
+                        FunCapture();
+                    }
+                };
+                timer.Start();
+            }
+        }
+
+        //标题栏双击最大化/还原
+        private void TitleTop_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.ClickCount == 2)
+            {
+                maxbt_MouseLeftButtonDown(null, null);
+            }
+        }
         //标题栏拖动
         private void TitleTop_MouseMove(object sender, MouseEventArgs e)
         {

@@ -30,8 +30,16 @@ namespace comet
 {
     public partial class MainWindow : Window
     {
+        /// <summary>
+        /// Buffers arrive as IntPtr, so whoever receives one must copy the data before the native
+        /// memory is released or reused.
+        /// </summary>
         public delegate void MultiCutProDelegate(IntPtr path,bool finish);
 
+        /// <summary>
+        /// The format tells the handler how to read buf, so the buffer and the format value must be
+        /// passed together.
+        /// </summary>
         public delegate void StillShootProDelegate(IntPtr path, int format);
 
         /// <summary>

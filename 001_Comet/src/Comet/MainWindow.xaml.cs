@@ -199,6 +199,287 @@ namespace comet
                 iRecTimeWindow.TimeLabel.Content = CfgHandle.SuffixSupplyZero(Hour, 2) + ":" + CfgHandle.SuffixSupplyZero(Minute, 2) + ":" + CfgHandle.SuffixSupplyZero(Second, 2);
             }
         }
+        public int Pro_VideoStreamCallback(IntPtr buf, int width, int height)
+        {
+            // Counts frames from the native stream; the first frame records the start tick.
+            CameraHelp.FrameCount++;
+            if (CameraHelp.FrameCount == 1)
+            {
+                CameraHelp.startTickCount = System.Environment.TickCount;
+            }
+            // Frames are not forwarded while an image is open in OCR mode, so the preview does not
+            // overwrite it.
+            if (CameraHelp.MainCamObj.OpenStatus && CameraHelp.FrameCount > 0 && !OcrMod.isOpenImage)
+            {
+                var imgW = width;
+                var imgH = height;
+                // Angles 1 and 3 are quarter turns, so width and height swap. Frames whose size
+                // does not match the preview bitmap are dropped.
+                if (CameraHelp.MainCamObj.Angle == 1 || CameraHelp.MainCamObj.Angle == 3)
+                {
+                    imgW = height;
+                    imgH = width;
+                }
+                if (CameraHelp.MainCamObj.ActualWidth == imgW && CameraHelp.MainCamObj.ActualHeight == imgH)
+                {
+                    this.Dispatcher.BeginInvoke(new VideoStreamProDelegate(VideoStreamPro), buf, width, height);
+                }
+            }
+            return 0;
+        }
+
+        void VideoStreamPro(IntPtr buf, int width, int height)
+        {
+            // After a rotation, RotateFlag frames are skipped and memory is cleared.
+            if (CameraHelp.RotateFlag != 0)
+            {
+                CameraHelp.RotateFlag--;
+                CameraHelp.ClearMemory();
+                return;
+            }
+            if (CameraHelp.ClearMemCount > 0)
+            {
+                CameraHelp.ClearMemCount--;
+                CameraHelp.ClearMemory();
+            }
+            if (CameraHelp.MainCamObj.OpenStatus)
+            {
+                var imgW = width;
+                var imgH = height;
+                if (CameraHelp.MainCamObj.Angle == 1 || CameraHelp.MainCamObj.Angle == 3)
+                {
+                    imgW = height;
+                    imgH = width;
+                }
+                if (CameraHelp.MainCamObj.ActualWidth == imgW && CameraHelp.MainCamObj.ActualHeight == imgH)
+                {
+                    var camSelectedIndex = DevNameCbBox.SelectedIndex;
+                    if (camSelectedIndex == 0)
+                    {
+                        // The first frame is always skipped. After a new device is inserted,
+                        // frames up to 8 are skipped and none are drawn while OCR runs. Other
+                        // cameras skip the first 5.
+                        if (isCheckDeviceInput == false)
+                        {
+                            if (CameraHelp.FrameCount > 1 && buf != IntPtr.Zero)
+                            {
+                                // 3 bytes per pixel, no row padding.
+                                CameraHelp.pCamWBitmap.WritePixels(CameraHelp.CamRect, buf, width * height * 3, CameraHelp.pCamWBitmap.BackBufferStride);
+                            }
+                        }
+                        else if (CameraHelp.FrameCount > 8 && buf != IntPtr.Zero && OcrHelp.isOcrProcess == false)
+                        {
+                            isCheckDeviceInput = false;
+                            CameraHelp.pCamWBitmap.WritePixels(CameraHelp.CamRect, buf, width * height * 3, CameraHelp.pCamWBitmap.BackBufferStride);
+                        }
+                    }
+                    else
+                    {
+                        if (CameraHelp.FrameCount > 5 && buf != IntPtr.Zero)
+                        {
+                            CameraHelp.pCamWBitmap.WritePixels(CameraHelp.CamRect, buf, width * height * 3, CameraHelp.pCamWBitmap.BackBufferStride);
+                        }
+                    }
+                }
+            }
+        }
+
+        public int Pro_SlaveVideoStreamCallback(IntPtr buf, int width, int height)
+        {
+            CameraHelp.SlaveFrameCount++;
+            // Capped at 30 so it cannot overflow; the draw threshold of more than 6 is still met.
+            if (CameraHelp.SlaveFrameCount > 30)
+            {
+                CameraHelp.SlaveFrameCount = 30;
+            }
+            if (CameraHelp.SlaveCamObj.OpenStatus && CameraHelp.SlaveFrameCount > 0)
+            {
+                var imgW = width;
+                var imgH = height;
+                if (CameraHelp.SlaveCamObj.Angle == 1 || CameraHelp.SlaveCamObj.Angle == 3)
+                {
+                    imgW = height;
+                    imgH = width;
+                }
+                if (CameraHelp.SlaveCamObj.ActualWidth == imgW && CameraHelp.SlaveCamObj.ActualHeight == imgH)
+                {
+                    this.Dispatcher.BeginInvoke(new VideoStreamProDelegate(SlaveVideoStreamPro), buf, width, height);
+                }
+            }
+            return 0;
+        }
+
+        void SlaveVideoStreamPro(IntPtr buf, int width, int height)
+        {
+            if (CameraHelp.SlaveCamObj.OpenStatus)
+            {
+                var imgW = width;
+                var imgH = height;
+                if (CameraHelp.SlaveCamObj.Angle == 1 || CameraHelp.SlaveCamObj.Angle == 3)
+                {
+                    imgW = height;
+                    imgH = width;
+                }
+                if (CameraHelp.SlaveCamObj.ActualWidth == imgW && CameraHelp.SlaveCamObj.ActualHeight == imgH)
+                {
+                    if (CameraHelp.SlaveFrameCount > 6 && buf != IntPtr.Zero)
+                    {
+                        CameraHelp.pSlaveCamWBitmap.WritePixels(CameraHelp.SlaveCamRect, buf, width * height * 3, CameraHelp.pSlaveCamWBitmap.BackBufferStride);
+                    }
+                }
+            }
+        }
+
+        public int Pro_ZhanpingCallback(int result, int bSingleDouble, IntPtr leftPath, IntPtr rightPath, int format)
+        {
+            this.Dispatcher.BeginInvoke(new ZhanpingProDelegate(ZhanpingPro), result, bSingleDouble, leftPath, rightPath, format);
+            return 0;
+        }
+
+        void ZhanpingPro(int result, int bSingleDouble, IntPtr leftPath, IntPtr rightPath, int format)
+        {
+            // The native side passes ANSI path strings, read here on the UI thread.
+            string filePath = Marshal.PtrToStringAnsi(leftPath);
+            string filePath1 = Marshal.PtrToStringAnsi(rightPath);
+            if (result == 0)
+            {
+                // If a successful flattening left no file, the page number is rolled back so the
+                // next capture reuses it. In double mode only when both files are missing.
+                if (bSingleDouble == 0)
+                {
+                    if (!System.IO.File.Exists(filePath))
+                    {
+                        CfgHandle.NumberToBack(this);
+                    }
+                }
+                else if (!System.IO.File.Exists(filePath) && !System.IO.File.Exists(filePath1))
+                {
+                    CfgHandle.NumberToBack(this);
+                }
+            }
+            this.StopWaitDialog();
+
+            string zpFilePath = filePath;
+            string zpFilePath2 = filePath1;
+            #region 非连拍-执行转换
+            if (!CfgHandle.IsMultiPageMode(this))
+            {
+                if (CfgHandle.BookParmObj.Format == 4)//PDF
+                {
+                    int index = filePath.LastIndexOf(@".");
+                    if (index > 0)
+                    {
+                        zpFilePath = filePath.Substring(0, index);
+                        zpFilePath += ".pdf";//PDF
+                        byte[] out_path = System.Text.Encoding.Default.GetBytes(zpFilePath);
+                        byte[] input_path = System.Text.Encoding.Default.GetBytes(filePath);
+                        PdfHelp.JpgToPdf(out_path, input_path);
+                    }
+                    index = filePath1.LastIndexOf(@".");
+                    if (index > 0)
+                    {
+                        zpFilePath2 = filePath1.Substring(0, index);
+                        zpFilePath2 += ".pdf";//PDF
+                        byte[] out_path = System.Text.Encoding.Default.GetBytes(zpFilePath2);
+                        byte[] input_path = System.Text.Encoding.Default.GetBytes(filePath1);
+                        PdfHelp.JpgToPdf(out_path, input_path);
+                    }
+                }
+
+                // Formats 5 to 8 go through OCR (txt, doc, xls, searchable pdf with the same base
+                // name); the source image is deleted afterwards.
+                if (CfgHandle.BookParmObj.Format >= 5 && CfgHandle.BookParmObj.Format <= 8)//word excel pdf textpdf
+                {
+                    var strExt = ".pdf";
+                    if (CfgHandle.BookParmObj.Format == 5)
+                    {
+                        strExt = ".txt";
+                    }
+                    if (CfgHandle.BookParmObj.Format == 6)
+                    {
+                        strExt = ".doc";
+                    }
+                    if (CfgHandle.BookParmObj.Format == 7)
+                    {
+                        strExt = ".xls";
+                    }
+                    int index = filePath.LastIndexOf(@".");
+                    if (index > 0)
+                    {
+                        zpFilePath = filePath.Substring(0, index);
+                        zpFilePath += strExt;
+                    }
+                    index = filePath1.LastIndexOf(@".");
+                    if (index > 0)
+                    {
+                        zpFilePath2 = filePath1.Substring(0, index);
+                        zpFilePath2 += strExt;
+                    }
+                    //ocr识别
+                    foreach (string[] pair in new[] { new[] { filePath, zpFilePath }, new[] { filePath1, zpFilePath2 } })
+                    {
+                        if (!System.IO.File.Exists(pair[0]))
+                        {
+                            continue;
+                        }
+                        string path = CfgHandle.GetModule_OcrLanguage(this);
+                        // An empty language path means no training data is set.
+                        if (path == "")
+                        {
+                            comet.Msgbox.MsgDialog iMsgDialogTmp = new comet.Msgbox.MsgDialog(null);
+                            iMsgDialogTmp.TipsIndex = 14;
+                            iMsgDialogTmp.ShowDialog();
+                            return;
+                        }
+                        byte[] fileArratTmp = System.Text.Encoding.Default.GetBytes(pair[0]);
+                        byte[] language = System.Text.Encoding.Default.GetBytes(path);
+                        byte[] outPath = System.Text.Encoding.Default.GetBytes(pair[1]);
+                        CameraHelp.OcrAddImageFile(fileArratTmp);
+                        CameraHelp.OcrRecogMultiFile(language, outPath);
+                        OcrModule.iProDiaFlag = true;
+                        iProcessDialogex = new comet.ProcessDialog.ProcessDlg();
+                        iProcessDialogex.Owner = this;
+                        // Modal until OCR finishes, so the image is deleted only after the output
+                        // exists.
+                        iProcessDialogex.ShowDialog();
+
+                        System.IO.File.Delete(pair[0]);
+                    }
+                }
+            }
+            #endregion
+
+            #region 添加至预览列表
+            ShowAtList(zpFilePath, 120, 90, true);
+            ShowAtList(zpFilePath2, 120, 90, true);
+            #endregion
+
+            #region 插入情况下，按序号调整图片
+            if (isInsertImage)
+            {
+                System.Windows.Threading.DispatcherTimer myDispatcherTimer1 = new System.Windows.Threading.DispatcherTimer();
+                myDispatcherTimer1.Interval = new TimeSpan(0, 0, 0, 0, 30);
+                myDispatcherTimer1.Tick += new EventHandler((sender, e) => { myDispatcherTimer1.Stop(); UpdateItemOrderText(); });
+                myDispatcherTimer1.Start();
+            }
+            #endregion
+
+            if (CfgHandle.iAutoWiseFlag)
+            {
+                ChangePageTips.SetResourceReference(TextBlock.TextProperty, "Tips_ChangePage");//翻页提示
+            }
+
+            // The whole capture that was flattened is no longer needed.
+            System.IO.File.Delete(MainWindow.zpFilePath);
+        }
+
+        public int Pro_WiseCaptureCallback(int SteadyFlag, int SteadyCount, int cmpFrame)
+        {
+            // The steady-frame result is handled on the UI thread for auto capture.
+            this.Dispatcher.BeginInvoke(new WiseCaptureProDelegate(WiseCapturePro), SteadyFlag, SteadyCount, cmpFrame);
+            return 0;
+        }
+
         private int Pro_UsbCheckCallback(int in_out, int deviceType)
         {
             // The USB notification is marshalled onto the UI thread, because the handler touches
