@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using JALDEFEN.Object;
+using comet.Object;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
@@ -15,10 +15,10 @@ using System.Diagnostics;
 using System.Windows.Media;
 using System.Drawing;
 using System.Windows.Interop;
-using JALDEFEN.OCR;
+using comet.OCR;
 using update;
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// Static holder for the program's settings and shared helpers. Every field is process-wide, so

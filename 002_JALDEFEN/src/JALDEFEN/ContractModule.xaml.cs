@@ -1,4 +1,4 @@
-using JALDEFEN.AddSeal;
+using comet.AddSeal;
 using RisCaptureLib;
 using Spire.Pdf;
 using Spire.Pdf.Fields;
@@ -20,7 +20,7 @@ using Graphics = System.Drawing.Graphics;
 using Point = System.Drawing.Point;
 
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// ContractModule.xaml 的交互逻辑

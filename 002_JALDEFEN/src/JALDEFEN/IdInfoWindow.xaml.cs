@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 
-namespace JALDEFEN
+namespace comet
 {
     public partial class IdInfoWindow : Window
     {

@@ -5,7 +5,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Threading;
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// Wraps the native dewarping library: splits one scanned spread into left and right pages, and

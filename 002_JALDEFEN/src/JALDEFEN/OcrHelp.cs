@@ -15,7 +15,7 @@ using System.CodeDom.Compiler;
 using System.Runtime.Remoting;
 
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// OCR helpers. Recognition runs in-process through the shared engineLoader, or the work is

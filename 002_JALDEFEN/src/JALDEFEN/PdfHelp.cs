@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// Paths cross to the native side as raw bytes. The caller picks the text encoding and supplies

@@ -2,7 +2,7 @@ using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace JALDEFEN
+namespace comet
 {
     public partial class SetModule : UserControl
     {

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// Interaction logic for ShootModule.xaml

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace JALDEFEN
+namespace comet
 {
     public partial class SkinSeletcWindow : Window
     {

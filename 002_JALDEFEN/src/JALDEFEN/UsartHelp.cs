@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management;              //这个是使用了WMI必须引用的命名空间
 using System.IO.Ports;
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// Static helper holding one shared serial port for the adapter; every method reads or replaces

@@ -6,7 +6,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Interop;
 
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// VideoSet.xaml 的交互逻辑

@@ -5,10 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 
 using System.Drawing.Imaging;
-using JALDEFEN.CommonUtils;
+using comet.CommonUtils;
 
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// CertModule.xaml 的交互逻辑

@@ -1,7 +1,7 @@
 using System;
 
 
-namespace JALDEFEN.Object
+namespace comet.Object
 {
     /// <summary>
     /// Plain holder for camera state. Setters store any value unchecked, so ranges for the picture

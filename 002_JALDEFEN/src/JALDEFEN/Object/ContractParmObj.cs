@@ -1,6 +1,6 @@
 using System;
 
-namespace JALDEFEN.Object
+namespace comet.Object
 {
     /// <summary>
     /// Settings for the contract capture module, with the same index-style fields as ModParmObj.

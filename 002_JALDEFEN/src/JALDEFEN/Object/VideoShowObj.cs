@@ -1,7 +1,7 @@
 using System;
 
 
-namespace JALDEFEN.Object
+namespace comet.Object
 {
     /// <summary>
     /// Geometry of the video area on screen. All values start at 0.0 and are stored unchecked.
