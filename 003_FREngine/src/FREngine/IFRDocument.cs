@@ -6,7 +6,7 @@ namespace FREngine
     /// <summary>
     /// Embedded interop type; DispIds must match the engine, while declaration order here is free.
     /// </summary>
-    [TypeIdentifier, ComImport, Guid("1200103F-0000-1056-976E-008048D53AE3")]
+    [ComImport, Guid("1200103F-0000-1056-976E-008048D53AE3")]
     public interface IFRDocument
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace FREngine
     /// Embedded interop type; every call goes through the DispId shown, so those numbers must stay
     /// matched to the engine.
     /// </summary>
-    [Guid("12001041-0000-1056-976E-008048D53AE3"), ComImport, TypeIdentifier]
+    [Guid("12001041-0000-1056-976E-008048D53AE3"), ComImport]
     public interface IFRPage
     {
         [DispId(2)]
