@@ -171,7 +171,7 @@ namespace comet
         /// Uses neither sender nor e, which is why ModuleChangeEvent can pass nulls. With no
         /// selected item, SelectedItem.ToString() throws.
         /// </summary>
-        private void LanguageCbBoxChanged(Object sender, SelectionChangedEventArgs e)
+        private void LanguageCbBoxChanged(object sender, SelectionChangedEventArgs e)
         {
             if (!isCanDo)
             {

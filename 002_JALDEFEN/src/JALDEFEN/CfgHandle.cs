@@ -15,7 +15,6 @@ using System.Diagnostics;
 using System.Windows.Media;
 using System.Drawing;
 using System.Windows.Interop;
-using comet.OCR;
 using update;
 
 namespace comet

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using System.Drawing.Imaging;
-using comet.CommonUtils;
 
 
 namespace comet
