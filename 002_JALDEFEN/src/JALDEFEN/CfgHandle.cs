@@ -100,6 +100,35 @@ namespace comet
         public static string TempFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\TempImages";
         public static bool loadOcr = false;
 
+        // Settings and state the comet modules read that this class did not hold yet.
+        public static ModParmObj AiPicParmObj = new ModParmObj();
+        public static ModParmObj DocumentCovertParmObj = new ModParmObj();
+        public static ModParmObj OcrTextParmObj = new ModParmObj();
+        public static ModParmObj InvoiceParmObj = new ModParmObj();
+        public static ModParmObj MessageBoardParmObj = new ModParmObj();
+        public static ModParmObj SupportQQParmObj = new ModParmObj();
+        public static bool pMessageBoardHaveRun = false;
+        public static bool pProWindowHaveRun = false;
+        public static bool pSelecedLanguageHaveRun = false;
+        public static bool IsWaterMakeRun = false;
+        public static string waterMakeText = "";
+        public static string WaterMarkImage = "";
+        public static bool isInvoice = false;
+        public static bool isBiHaiMachine = false;
+        public static bool isNeedRemoveBiHai = false;
+        /// <summary>Quarter turns of the camera canvas, 0..3; isLeftBt / isRightBt tell which way the last turn went.</summary>
+        public static int CamCanvasRotateCount = 0;
+        public static bool isLeftBt = false;
+        public static bool isRightBt = false;
+        /// <summary>Quarter turns of the image shown in the OCR module, 0..3.</summary>
+        public static int ImgAngle = 0;
+        /// <summary>The drawing tool picked in the edit module and the text it stamps.</summary>
+        public static Enums.DrawEnum drawEnum = Enums.DrawEnum.Null;
+        public static string WordsContent = "";
+        public static double selectWordSize = 12;
+        public static System.Windows.Media.Brush selectColor = System.Windows.Media.Brushes.Red;
+        public static System.Windows.Media.ImageSource textBitmapSource = null;
+
         #region   函数
 
 
@@ -2493,6 +2522,61 @@ namespace comet
                 return true;
             }
             return false;
+        }
+
+        // The settings object of the module that iModuleType names (comet's ModuleType numbering).
+        public static int GetModule_ColorMode()
+        {
+            switch ((Enums.ModuleType)iModuleType)
+            {
+                case Enums.ModuleType.Shoot: return ShootParmObj.ColorMode;
+                case Enums.ModuleType.Document: return DocumentParmObj.ColorMode;
+                case Enums.ModuleType.Book: return BookParmObj.ColorMode;
+                case Enums.ModuleType.AiPic: return AiPicParmObj.ColorMode;
+                case Enums.ModuleType.DocumentConvert: return DocumentCovertParmObj.ColorMode;
+                case Enums.ModuleType.Cert: return CertParmObj.ColorMode;
+                case Enums.ModuleType.Barcode: return BarQrParmObj.ColorMode;
+                case Enums.ModuleType.OCRText: return OcrTextParmObj.ColorMode;
+                case Enums.ModuleType.OCR: return OcrParmObj.ColorMode;
+                case Enums.ModuleType.Contract: return ContractParmObj.ColorMode;
+                case Enums.ModuleType.Invoice: return InvoiceParmObj.ColorMode;
+            }
+            return 0;
+        }
+
+        public static int GetModule_DelBlackEdge()
+        {
+            bool del = false;
+            switch ((Enums.ModuleType)iModuleType)
+            {
+                case Enums.ModuleType.Shoot: del = ShootParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.Document: del = DocumentParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.Book: del = BookParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.AiPic: del = AiPicParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.DocumentConvert: del = DocumentCovertParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.Cert: del = CertParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.Barcode: del = BarQrParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.OCRText: del = OcrTextParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.OCR: del = OcrParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.Contract: del = ContractParmObj.DelBlackEdge; break;
+                case Enums.ModuleType.Invoice: del = InvoiceParmObj.DelBlackEdge; break;
+            }
+            return del ? 1 : 0;
+        }
+
+        // The update button: ask the server whether a newer version is there, and if so start the updater.
+        public static void RunUpdateChecker()
+        {
+            if (IsCheckUpdate())
+            {
+                OcrHelp.StartUpdateProcess();
+            }
+        }
+
+        // The log line the comet modules write (same log as WriteMessage).
+        public static void WriteMessageToPC(string msg)
+        {
+            WriteMessage(msg);
         }
 
         //创建一个记录日志文件

@@ -72,7 +72,7 @@ namespace comet.AddSeal {
                             // The first name previews from the shared folder, for example "Red"
                             // becomes SignSealFolderPath\Red.png.
                             String strPath = win.ContractMod.SignSealFolderPath + "\\" + SealNameList[0].ToString() + ".png";
-                            SealImage.Source = CfgHandle.CreateImageSourceThumbnia(strPath, 100, 100);
+                            SealImage.Source = CfgHandle.CreateImageSourceThumbnia(strPath, 100, 100, 0);
                         }
                     }
                 }
@@ -95,7 +95,7 @@ namespace comet.AddSeal {
                         if (signsealList.Items.Count > 0 && SignNameList.Count > 0)
                         {
                             String strPath = win.ContractMod.SignSealFolderPath + "\\" + SignNameList[0].ToString() + ".png";
-                            SealImage.Source = CfgHandle.CreateImageSourceThumbnia(strPath, 100, 100);
+                            SealImage.Source = CfgHandle.CreateImageSourceThumbnia(strPath, 100, 100, 0);
                         }
                     }
                 }
@@ -156,7 +156,7 @@ namespace comet.AddSeal {
                 String strPath = win.ContractMod.SignSealFolderPath + "\\" + signsealList.SelectedItem.ToString() + ".png";
                 SealImage.Source = null;
                 GC.Collect();
-                SealImage.Source = CfgHandle.CreateImageSourceThumbnia(strPath, 100, 100);
+                SealImage.Source = CfgHandle.CreateImageSourceThumbnia(strPath, 100, 100, 0);
             } catch (Exception) {
             }
         }
@@ -305,7 +305,7 @@ namespace comet.AddSeal {
                     }
 
                     SealImage.Source = null;
-                    SealImage.Source = CfgHandle.CreateImageSourceThumbnia(destSealNamepath, 100, 100);
+                    SealImage.Source = CfgHandle.CreateImageSourceThumbnia(destSealNamepath, 100, 100, 0);
                     // The last combo box entry is selected, which is the new name only when it was
                     // not already listed.
                     if (isSealType)
