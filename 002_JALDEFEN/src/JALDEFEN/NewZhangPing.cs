@@ -125,7 +125,7 @@ namespace comet
 
             if (dst_left != IntPtr.Zero)
             {
-                Mat result = new Mat(dst_left);
+                Mat result = Mat.FromNativePointer(dst_left);
                 Cv2.WaitKey(0);
                 Cv2.ImWrite(path_letf, result);
                 result.Dispose();
@@ -135,7 +135,7 @@ namespace comet
 
             if (dst_right != IntPtr.Zero)
             {
-                Mat result = new Mat(dst_right);
+                Mat result = Mat.FromNativePointer(dst_right);
                 Cv2.WaitKey(0);
                 if (path_right == "")
                 {
@@ -156,7 +156,7 @@ namespace comet
             // right file is deleted.
             if (dst != IntPtr.Zero && path_right == "")
             {
-                Mat result = new Mat(dst);
+                Mat result = Mat.FromNativePointer(dst);
                 Cv2.WaitKey(0);
                 Cv2.ImWrite(path_letf, result);
                 result.Dispose();

@@ -16,7 +16,7 @@ using System.Dynamic;
 using System.Security.Cryptography;
 using Microsoft.Win32.SafeHandles;
 
-namespace JALDEFEN
+namespace comet
 {
     public partial class UiHelper
     {

@@ -3,13 +3,13 @@ using System.Windows.Interop;
 using System.Windows.Controls;
 using Spire.Pdf;
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// Static helpers that work on a MainWindow's module buttons. The class holds no state; the
     /// skin is read from CfgHandle.SkinType on each call.
     /// </summary>
-    public class UiHelper
+    public partial class UiHelper
     {
         /// <summary>
         /// Marks the button for moduleType as pressed in the colours of CfgHandle.SkinType and puts

@@ -29,7 +29,7 @@ namespace comet.Msgbox
             // text is chosen.
             UiHelper.ZhangPingUiSkinChange(this);
 
-            string sLang = CfgHandle.pLangusge;
+            int sLang = CfgHandle.pLangusge;
 
             ResourceDictionary dict = null;
             dict = CfgHandle.GetResourceDictionary(sLang);
