@@ -88,6 +88,9 @@ namespace comet
         public static extern bool CheckBihaiDog();
 
         [DllImport("CameraPro.dll", CallingConvention = CallingConvention.Cdecl)]
+        public static extern bool CheckGarmevanDog();
+
+        [DllImport("CameraPro.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int GetDeviceName(int index, byte[] buf);
 
         [DllImport("CameraPro.dll", CallingConvention = CallingConvention.Cdecl)]

@@ -15,6 +15,14 @@ namespace comet.Msgbox {
         /// </summary>
         private LoginWindow _loginWindow;
         public int TipsIndex;
+        /// <summary>
+        /// Named TipsIndex values: MESSAGE_CONNECT shows "TipUpdate" (device connection failed),
+        /// MESSAGE_OCR shows "Tip_OcrLoadFail" (no OCR language to recognise with).
+        /// </summary>
+        public enum TIPSMESSAGE {
+            MESSAGE_OCR = 14,
+            MESSAGE_CONNECT = 41,
+        }
         public string CustomMessage { get; set; }
         /// <summary>
         /// The default null lets callers that have no login window use the dialog as a plain tip

@@ -9,6 +9,17 @@ namespace comet.WaitDialog
     public partial class WaitDialogEx : Window
     {
         public int TipsIndex = 0;
+        /// <summary>
+        /// Named TipsIndex values for MainWindow.StartWaitDialog's tip types 0 to 4.
+        /// </summary>
+        public enum TIPSWAITIING
+        {
+            WAITINGCAPTURE = 21,    // Tip_Shooting
+            WAITINGPREPROC = 22,    // Tip_Handling
+            WAITANALYSE = 23,       // Tip_Ocring
+            TIPSTICKETANALYSE = 28, // Tip_Importsing
+            TIPSEXPORTING = 29,     // Tip_ExportingPdf
+        }
         public WaitDialogEx()
         {
             InitializeComponent();
