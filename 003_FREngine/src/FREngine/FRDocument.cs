@@ -7,7 +7,7 @@ namespace FREngine
     /// <summary>
     /// Engine document object; its members are those of IFRDocument.
     /// </summary>
-    [ComImport, Guid("1200103F-0000-1056-976E-008048D53AE3"), TypeIdentifier]
+    [ComImport, Guid("1200103F-0000-1056-976E-008048D53AE3")]
     public interface FRDocument : IFRDocument
     {
     }

@@ -7,7 +7,6 @@ namespace FREngine
     /// Members take implicit values from zero in this order; inserting or reordering one would send
     /// a different format to Export.
     /// </summary>
-    [TypeIdentifier("12000000-0000-1056-976E-008048D53AE3", "FREngine.FileExportFormatEnum")]
     public enum FileExportFormatEnum
     {
         FEF_RTF,

@@ -4,10 +4,10 @@ namespace FREngine
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Embedded interop type: only the members listed here are callable, and each DispId must match
+    /// Interop type: only the members listed here are callable, and each DispId must match
     /// the engine's dispatch table.
     /// </summary>
-    [ComImport, Guid("12001031-0000-1056-976E-008048D53AE3"), TypeIdentifier]
+    [ComImport, Guid("12001031-0000-1056-976E-008048D53AE3")]
     public interface IEngine
     {
         [DispId(10)]

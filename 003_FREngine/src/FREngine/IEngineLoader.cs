@@ -3,7 +3,7 @@ namespace FREngine
     using System;
     using System.Runtime.InteropServices;
 
-    [TypeIdentifier, ComImport, Guid("12001032-0000-1056-976E-008048D53AE3")]
+    [ComImport, Guid("12001032-0000-1056-976E-008048D53AE3")]
     public interface IEngineLoader
     {
         /// <summary>

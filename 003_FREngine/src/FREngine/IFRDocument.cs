@@ -4,9 +4,9 @@ namespace FREngine
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Embedded interop type; DispIds must match the engine, while declaration order here is free.
+    /// Interop type; DispIds must match the engine, while declaration order here is free.
     /// </summary>
-    [TypeIdentifier, ComImport, Guid("1200103F-0000-1056-976E-008048D53AE3")]
+    [ComImport, Guid("1200103F-0000-1056-976E-008048D53AE3")]
     public interface IFRDocument
     {
         /// <summary>

@@ -4,10 +4,10 @@ namespace FREngine
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Embedded interop type; every call goes through the DispId shown, so those numbers must stay
+    /// Interop type; every call goes through the DispId shown, so those numbers must stay
     /// matched to the engine.
     /// </summary>
-    [Guid("12001041-0000-1056-976E-008048D53AE3"), ComImport, TypeIdentifier]
+    [Guid("12001041-0000-1056-976E-008048D53AE3"), ComImport]
     public interface IFRPage
     {
         [DispId(2)]

@@ -6,7 +6,7 @@ namespace FREngine
     /// <summary>
     /// Wraps a native handle owned by the engine.
     /// </summary>
-    [ComImport, TypeIdentifier, Guid("12001048-0000-1056-976E-008048D53AE3")]
+    [ComImport, Guid("12001048-0000-1056-976E-008048D53AE3")]
     public interface IHandle
     {
         [DispId(2)]

@@ -3,7 +3,7 @@ namespace FREngine
     using System;
     using System.Runtime.InteropServices;
 
-    [ComImport, TypeIdentifier, Guid("1200104C-0000-1056-976E-008048D53AE3")]
+    [ComImport, Guid("1200104C-0000-1056-976E-008048D53AE3")]
     public interface IImage
     {
         /// <summary>

@@ -6,7 +6,7 @@ namespace FREngine
     /// <summary>
     /// Image operations act on the page image in place.
     /// </summary>
-    [TypeIdentifier, Guid("1200104D-0000-1056-976E-008048D53AE3"), ComImport]
+    [Guid("1200104D-0000-1056-976E-008048D53AE3"), ComImport]
     public interface IImageDocument
     {
         [DispId(4)]

@@ -7,7 +7,7 @@ namespace FREngine
     /// <summary>
     /// A collection of page indices.
     /// </summary>
-    [ComImport, Guid("9123D702-6955-4737-8FF1-32C37DB6824F"), TypeIdentifier]
+    [ComImport, Guid("9123D702-6955-4737-8FF1-32C37DB6824F")]
     public interface IIntsCollection
     {
     }

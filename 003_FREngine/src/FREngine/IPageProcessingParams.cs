@@ -8,7 +8,7 @@ namespace FREngine
     /// Each property's getter and setter share one DispId, so the property is read and set through
     /// a single dispatch member.
     /// </summary>
-    [TypeIdentifier, ComImport, Guid("12001064-0000-1056-976E-008048D53AE3")]
+    [ComImport, Guid("12001064-0000-1056-976E-008048D53AE3")]
     public interface IPageProcessingParams
     {
         ObjectsExtractionParams ObjectsExtractionParams { [DispId(2)] [return: MarshalAs(UnmanagedType.Interface)] get; [DispId(2)] [param: MarshalAs(UnmanagedType.Interface), In] set; }

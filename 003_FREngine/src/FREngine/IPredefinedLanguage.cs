@@ -7,7 +7,7 @@ namespace FREngine
     /// <summary>
     /// Members of the engine's predefined language collection.
     /// </summary>
-    [ComImport, Guid("1200107B-0000-1056-976E-008048D53AE3"), TypeIdentifier]
+    [ComImport, Guid("1200107B-0000-1056-976E-008048D53AE3")]
     public interface IPredefinedLanguage
     {
         /// <summary>

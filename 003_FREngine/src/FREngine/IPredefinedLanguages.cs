@@ -8,7 +8,7 @@ namespace FREngine
     /// <summary>
     /// Indexed through the Element indexer; being IEnumerable, it also supports foreach.
     /// </summary>
-    [ComImport, TypeIdentifier, Guid("1200107C-0000-1056-976E-008048D53AE3")]
+    [ComImport, Guid("1200107C-0000-1056-976E-008048D53AE3")]
     public interface IPredefinedLanguages : IEnumerable
     {
         /// <summary>

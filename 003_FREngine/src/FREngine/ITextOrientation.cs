@@ -7,7 +7,7 @@ namespace FREngine
     /// <summary>
     /// Result object of DetectOrientation.
     /// </summary>
-    [Guid("120010A3-0000-1056-976E-008048D53AE3"), TypeIdentifier, ComImport]
+    [Guid("120010A3-0000-1056-976E-008048D53AE3"), ComImport]
     public interface ITextOrientation
     {
         /// <summary>

@@ -6,7 +6,6 @@ namespace FREngine
     /// <summary>
     /// Values run 0 to 2 in this order, from black and white through gray to color.
     /// </summary>
-    [TypeIdentifier("12000000-0000-1056-976E-008048D53AE3", "FREngine.ImageColorTypeEnum")]
     public enum ImageColorTypeEnum
     {
         ICT_BlackWhite,

@@ -7,7 +7,7 @@ namespace FREngine
     /// <summary>
     /// Page image object; its members are those of IImageDocument.
     /// </summary>
-    [ComImport, Guid("1200104D-0000-1056-976E-008048D53AE3"), TypeIdentifier]
+    [ComImport, Guid("1200104D-0000-1056-976E-008048D53AE3")]
     public interface ImageDocument : IImageDocument
     {
     }

@@ -6,7 +6,6 @@ namespace FREngine
     /// <summary>
     /// Object kinds passed as the Mode of RemoveColorObjects.
     /// </summary>
-    [TypeIdentifier("12000000-0000-1056-976E-008048D53AE3", "FREngine.ObjectsTypeEnum")]
     public enum ObjectsTypeEnum
     {
         OT_Full,

@@ -7,7 +7,7 @@ namespace FREngine
     /// <summary>
     /// Settings of page preprocessing.
     /// </summary>
-    [ComImport, Guid("363316A1-2372-472D-B812-DE4E6ADE51C2"), TypeIdentifier]
+    [ComImport, Guid("363316A1-2372-472D-B812-DE4E6ADE51C2")]
     public interface PagePreprocessingParams
     {
     }

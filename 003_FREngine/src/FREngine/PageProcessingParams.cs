@@ -7,7 +7,7 @@ namespace FREngine
     /// <summary>
     /// Page processing settings; its members are those of IPageProcessingParams.
     /// </summary>
-    [ComImport, Guid("12001064-0000-1056-976E-008048D53AE3"), TypeIdentifier]
+    [ComImport, Guid("12001064-0000-1056-976E-008048D53AE3")]
     public interface PageProcessingParams : IPageProcessingParams
     {
     }

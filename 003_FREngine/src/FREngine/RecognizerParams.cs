@@ -7,7 +7,7 @@ namespace FREngine
     /// <summary>
     /// Recognition settings of a page.
     /// </summary>
-    [ComImport, Guid("83F00F6B-2A10-46D9-BDC8-B74232CA7770"), TypeIdentifier]
+    [ComImport, Guid("83F00F6B-2A10-46D9-BDC8-B74232CA7770")]
     public interface RecognizerParams
     {
         /// <summary>

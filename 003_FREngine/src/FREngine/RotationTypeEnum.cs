@@ -6,7 +6,6 @@ namespace FREngine
     /// <summary>
     /// Explicit values; -1 marks a rotation that could not be determined.
     /// </summary>
-    [TypeIdentifier("12000000-0000-1056-976E-008048D53AE3", "FREngine.RotationTypeEnum")]
     public enum RotationTypeEnum
     {
         RT_UnknownRotation = -1,

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using DocumentFormat.OpenXml.Packaging;
+using FREngine;
+using Sample;
+using Xunit;
+
+namespace Recog.Tests
+{
+    public class ProcessorTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "recog-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly List<string> images = new List<string>();
+
+        public ProcessorTests()
+        {
+            Directory.CreateDirectory(dir);
+            images.Add(MakeImage("page1.png", 40, 30));
+            images.Add(MakeImage("page2.png", 64, 48));
+        }
+
+        private string MakeImage(string name, int w, int h)
+        {
+            string path = Path.Combine(dir, name);
+            using (Bitmap bmp = new Bitmap(w, h)) { bmp.Save(path, System.Drawing.Imaging.ImageFormat.Png); }
+            return path;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        private string Recognise(string ext, string language, List<string> steps = null)
+        {
+            string result = Path.Combine(dir, "result" + ext);
+            using (Processor processor = new Processor())
+            {
+                if (steps != null) processor.StepChangedEvent += steps.Add;
+                processor.WarmUp();
+                processor.ProcessEx(images, result, language);
+            }
+            Assert.True(File.Exists(result));
+            return result;
+        }
+
+        private const string Page1 = "page1.png 40x30 English";
+        private const string Page2 = "page2.png 64x48 English";
+
+        [Fact]
+        public void Txt_HoldsEachImagesNameAndSize()
+        {
+            List<string> steps = new List<string>();
+            string text = File.ReadAllText(Recognise(".txt", "English", steps));
+            Assert.Equal(Page1 + Environment.NewLine + Page2, text);
+            Assert.Equal(new[] { "Loading engine...", "Adding images...", "Recognizing...", "Exporting..." }, steps);
+        }
+
+        [Fact]
+        public void Doc_IsWordDocumentWithOneParagraphPerImage()
+        {
+            using (WordprocessingDocument doc = WordprocessingDocument.Open(Recognise(".doc", "English"), false))
+            {
+                string[] paragraphs = doc.MainDocumentPart.Document.Body.Elements<DocumentFormat.OpenXml.Wordprocessing.Paragraph>().Select(p => p.InnerText).ToArray();
+                Assert.Equal(new[] { Page1, Page2 }, paragraphs);
+            }
+        }
+
+        [Fact]
+        public void Xls_IsWorkbookWithOneRowPerImage()
+        {
+            using (SpreadsheetDocument xls = SpreadsheetDocument.Open(Recognise(".xls", "English"), false))
+            {
+                WorksheetPart sheet = xls.WorkbookPart.WorksheetParts.Single();
+                string[] rows = sheet.Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>().Select(r => r.InnerText).ToArray();
+                Assert.Equal(new[] { Page1, Page2 }, rows);
+            }
+        }
+
+        [Fact]
+        public void Pdf_HasOnePagePerImage()
+        {
+            iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(Recognise(".pdf", "English"));
+            Assert.Equal(2, reader.NumberOfPages);
+            Assert.Contains(Page1, Encoding.ASCII.GetString(reader.GetPageContent(1)));
+            Assert.Contains(Page2, Encoding.ASCII.GetString(reader.GetPageContent(2)));
+            reader.Close();
+        }
+
+        [Theory]
+        [InlineData("Auto", "English,ChinesePRC")]
+        [InlineData("中文", "ChinesePRC")]
+        [InlineData("汉字", "ChinesePRC")]
+        [InlineData("German", "German")]
+        public void Language_RecogNamesReachTheEngineAsItsOwn(string chosen, string engineLanguage)
+        {
+            string text = File.ReadAllText(Recognise(".txt", chosen));
+            Assert.StartsWith("page1.png 40x30 " + engineLanguage + Environment.NewLine, text);
+        }
+
+        [Theory]
+        [InlineData("r.doc", FileExportFormatEnum.FEF_DOCX)]
+        [InlineData(@"C:\ocrresult\_2024-01-01.DOCX", FileExportFormatEnum.FEF_DOCX)]
+        [InlineData("r.xls", FileExportFormatEnum.FEF_XLSX)]
+        [InlineData("r.xlsx", FileExportFormatEnum.FEF_XLSX)]
+        [InlineData("r.txt", FileExportFormatEnum.FEF_TextUnicodeDefaults)]
+        [InlineData("r.pdf", FileExportFormatEnum.FEF_PDF)]
+        public void Format_FollowsTheResultPathsExtension(string resultPath, FileExportFormatEnum format)
+        {
+            Assert.Equal(format, Processor.GetExportFormat(resultPath));
+        }
+
+        [Fact]
+        public void MissingImage_ThrowsAndWritesNoResult()
+        {
+            images.Insert(1, Path.Combine(dir, "missing.png"));
+            string result = Path.Combine(dir, "result.txt");
+            using (Processor processor = new Processor())
+            {
+                Assert.Throws<FileNotFoundException>(() => processor.ProcessEx(images, result, "English"));
+            }
+            Assert.False(File.Exists(result));
+        }
+    }
+}
