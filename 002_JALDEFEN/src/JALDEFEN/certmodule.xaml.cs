@@ -5,10 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 
 using System.Drawing.Imaging;
-using JALDEFEN.CommonUtils;
 
 
-namespace JALDEFEN
+namespace comet
 {
     /// <summary>
     /// CertModule.xaml 的交互逻辑
