@@ -12,7 +12,6 @@ using System.Windows.Media.Imaging;
 using Microsoft.Win32;
 using System.Windows.Media;
 using System.Windows.Interop;
-using Shell;
 using MySql.Data.MySqlClient;
 using Aliyun.OSS;
 using Aliyun.OSS.Common;

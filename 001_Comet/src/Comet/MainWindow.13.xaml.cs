@@ -7,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Interop;//添加程序集
 using System.Windows.Threading;
 using System.Windows.Input;//添加程序集
-using SpinnerAnimation;
 using System.IO;
 using Spire.Pdf;
 using System.Windows.Controls.Primitives;

@@ -5,7 +5,6 @@ namespace comet {
     using MySql.Data.MySqlClient;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
-    using RisCaptureHelp;
     using RisCaptureLib;
     using System;
     using System.Collections.Generic;

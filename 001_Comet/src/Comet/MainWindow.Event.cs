@@ -19,11 +19,6 @@ using System.Net.NetworkInformation;
 using comet.Msgbox;
 using comet.ProcessDialog;
 
-using WPFRecog;
-using OpenCvSharp;
-using OpenCvSharp.Blob;
-using comet.MegviiCetificate;
-using comet.fnscan;
 using Newtonsoft.Json;
 
 namespace comet
