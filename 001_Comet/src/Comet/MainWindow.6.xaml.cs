@@ -924,7 +924,7 @@ namespace comet {
             Thread.Sleep(300);
             //主线程更新界面显示
             //影印对比混合也要用到合并的
-            this.Dispatcher.Invoke(new PdfProDelegate(ExportImgPdfFun), new Object[] { "", true });
+            this.Dispatcher.Invoke(new PdfProDelegate(ExportImgPdfFun), new object[] { "", true });
         }
 
         /// <summary>
@@ -993,7 +993,7 @@ namespace comet {
             // thread with the file path and endpoint.
             Thread.Sleep(300);
             //主线程更新界面显示
-            this.Dispatcher.Invoke(new proDelegate(ExportImgAiPic), new Object[] {ChooseFilePath,url});
+            this.Dispatcher.Invoke(new proDelegate(ExportImgAiPic), new object[] {ChooseFilePath,url});
         }
     }
 }

@@ -21,6 +21,7 @@ using Aliyun.OSS;
 using RisCaptureLib;
 using Spire.Pdf;
 using System.Web.Script.Serialization;
+using comet.Enums;
 
 namespace comet
 {
@@ -38,7 +39,7 @@ namespace comet
        const int SW_SHOW = 5;                                  //定义的显示常数为5
         #region 全局参数
         Rect rcNormal;
-        private comet.WaitDialog.WaitDialog iWaitDialog = new comet.WaitDialog.WaitDialog(null);
+        private comet.WaitDialog.WaitDialog iWaitDialog = new comet.WaitDialog.WaitDialog();
         CameraHelp.UsbCheckCallback pUsbCheckCallback = null;
         int WiseCaptureCount = 0;
         System.Windows.Threading.DispatcherTimer WiseCaptureTimer;
@@ -53,7 +54,7 @@ namespace comet
         public RecTimeWindow iRecTimeWindow = null;
         public OtherSetWindow iOtherSetWindow = null;
         public LoginWindow iLoginWindow = null;
-        public comet.AddSeal.AddSealDialog iAddSealWindow = new comet.AddSeal.AddSealDialog(null);
+        public comet.AddSeal.AddSealDialog iAddSealWindow = new comet.AddSeal.AddSealDialog();
         public MessageBoardModule iMessgageBoardWindow = null;
         public LanguageSelect iLanguageSelectWindow = null;
         private bool iRenameFlag = false;
