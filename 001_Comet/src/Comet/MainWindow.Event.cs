@@ -19,19 +19,22 @@ using System.Net.NetworkInformation;
 using comet.Msgbox;
 using comet.ProcessDialog;
 
-using WPFRecog;
-using OpenCvSharp;
-using OpenCvSharp.Blob;
-using comet.MegviiCetificate;
-using comet.fnscan;
 using Newtonsoft.Json;
 
 namespace comet
 {
     public partial class MainWindow : Window
     {
+        /// <summary>
+        /// Buffers arrive as IntPtr, so whoever receives one must copy the data before the native
+        /// memory is released or reused.
+        /// </summary>
         public delegate void MultiCutProDelegate(IntPtr path,bool finish);
 
+        /// <summary>
+        /// The format tells the handler how to read buf, so the buffer and the format value must be
+        /// passed together.
+        /// </summary>
         public delegate void StillShootProDelegate(IntPtr path, int format);
 
         /// <summary>
