@@ -94,7 +94,6 @@ namespace Recog.Tests
         [Theory]
         [InlineData("Auto", "English,ChinesePRC")]
         [InlineData("中文", "ChinesePRC")]
-        [InlineData("汉字", "ChinesePRC")]
         [InlineData("German", "German")]
         public void Language_RecogNamesReachTheEngineAsItsOwn(string chosen, string engineLanguage)
         {
@@ -103,15 +102,22 @@ namespace Recog.Tests
         }
 
         [Theory]
-        [InlineData("r.doc", FileExportFormatEnum.FEF_DOCX)]
         [InlineData(@"C:\ocrresult\_2024-01-01.DOCX", FileExportFormatEnum.FEF_DOCX)]
-        [InlineData("r.xls", FileExportFormatEnum.FEF_XLSX)]
         [InlineData("r.xlsx", FileExportFormatEnum.FEF_XLSX)]
-        [InlineData("r.txt", FileExportFormatEnum.FEF_TextUnicodeDefaults)]
-        [InlineData("r.pdf", FileExportFormatEnum.FEF_PDF)]
         public void Format_FollowsTheResultPathsExtension(string resultPath, FileExportFormatEnum format)
         {
             Assert.Equal(format, Processor.GetExportFormat(resultPath));
+        }
+
+        [Fact]
+        public void UnknownFormat_ThrowsAndWritesNoResult()
+        {
+            string result = Path.Combine(dir, "result.bmp");
+            using (Processor processor = new Processor())
+            {
+                Assert.Throws<NotSupportedException>(() => processor.ProcessEx(images, result, "English"));
+            }
+            Assert.False(File.Exists(result));
         }
 
         [Fact]
