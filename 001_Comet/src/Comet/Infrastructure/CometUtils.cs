@@ -142,14 +142,13 @@ namespace Comet.Infrastructure {
             // Steps past the '{' so the assignments go inside the body.
             ep.MoveToAbsoluteOffset(ep.AbsoluteCharOffset + 1); 
             
-            // itarate backwards so the Parameters and Data Members list is the same order
+            // itarate in step so the Parameters and Data Members list is the same order
             constructor.Parameters.GetEnumerator().Reset();
 
-            // Each insert goes at the same point right after '{', so the latest line ends up
-            // first; walking parameters and members from the end leaves the assignments in
-            // declaration order.
-            i = dataMembers.Count() - 1;
-            foreach (CodeParameter param in constructor.Parameters.OfType<CodeParameter>().Reverse()) {
+            // The edit point moves past each insert, so walking parameters and members from the
+            // start leaves the assignments in parameter order.
+            i = 0;
+            foreach (CodeParameter param in constructor.Parameters.OfType<CodeParameter>()) {
                 CodeElement element = dataMembers.ElementAt(i);
 
                 ep.PadToColumn(lineStartOffset); //Identation
@@ -158,7 +157,7 @@ namespace Comet.Infrastructure {
                 string insertText = "this." + element.Name + " = " + param.Name + ";";
                 ep.Insert(insertText + "\r\n");
                 
-                 i--;
+                 i++;
             }
         }
 
