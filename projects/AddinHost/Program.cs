@@ -2,9 +2,9 @@
 // a class, sets the add-in up (ext_cm_UISetup registers its commands), loads it (ext_cm_Startup,
 // OnStartupComplete), asks QueryStatus and runs Exec for the named command, then prints the source.
 // Usage: AddinHost <file.cs> <GenerateConstructorFromPropertiesFields|GenerateConstructorsFromSuperclass>
-//                  [--class Name] [--ok member,member]
+//                  [--class Name] [--ok [member,member]]
 //   --class  the class the caret is in (default: the last class in the file)
-//   --ok     answer the windows instead of a person: tick these members in the dialog and press OK
+//   --ok     answer the windows instead of a person: tick these members in the dialog, press OK
 using System;
 using System.IO;
 using System.Linq;
@@ -18,8 +18,10 @@ static class Program
     [STAThread]
     static int Main(string[] args)
     {
-        if (args.Length < 2) { Console.Error.WriteLine("usage: AddinHost <file.cs> <command> [--class Name] [--ok member,member]"); return 2; }
+        if (args.Length < 2) { Console.Error.WriteLine("usage: AddinHost <file.cs> <command> [--class Name] [--ok [member,member]]"); return 2; }
         string Option(string name) { int i = Array.IndexOf(args, name); return i >= 0 && i + 1 < args.Length ? args[i + 1] : null; }
+        int ok = Array.IndexOf(args, "--ok");
+        string[] ticks = ok < 0 ? null : Option("--ok") == null || Option("--ok").StartsWith("--") ? new string[0] : Option("--ok").Split(',');
 
         var source = new SourceText(File.ReadAllText(args[0]));
         var classes = Parser.Parse(source.Text);
@@ -28,7 +30,7 @@ static class Program
         var addIn = new AddInStub("Comet.Connect");
         Array custom = new object[0];
 
-        using (Option("--ok") == null ? null : new User(Option("--ok").Split(',')))
+        using (ticks == null ? null : new User(ticks))
         {
             new Connect().OnConnection(dte, ext_ConnectMode.ext_cm_UISetup, addIn, ref custom);
 
