@@ -2189,6 +2189,7 @@ namespace comet
                     WIN.CertMod.NameTypeCbBox.Items.RemoveAt(2);
                 }
             }
+            WIN.HelpBt.Visibility = Visibility.Collapsed;
 
             //设置jpg图像质量
             CameraHelp.SetJpgQuality(0, CfgHandle.JpgQuality);

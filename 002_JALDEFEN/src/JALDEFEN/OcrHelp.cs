@@ -423,11 +423,11 @@ namespace comet
         {
             try
             {
-                // Starts recog.exe with no arguments; the work is sent to it afterwards by
+                // Starts recog.exe in its hidden mode ("No"); the work is sent to it afterwards by
                 // SendMessageToOcrPro.
                 string OcrProcessPath = System.Windows.Forms.Application.StartupPath + "\\recog.exe";
                 Process p = new Process();
-                ProcessStartInfo startInfo = new ProcessStartInfo(OcrProcessPath);
+                ProcessStartInfo startInfo = new ProcessStartInfo(OcrProcessPath, "No");
                 p.StartInfo = startInfo;
                 p.Start();
             }
