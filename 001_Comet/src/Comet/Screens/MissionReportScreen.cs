@@ -333,14 +333,14 @@ namespace Comet.Screens
             temp.TimeInSeconds = (int)scoreKeeper.TotalGameLength.TotalSeconds;
 
             // If the score beats no entry, nothing is inserted. Index 20 is dropped after the
-            // insert, so the list must already hold at least 21 entries before the insert, or
-            // RemoveAt throws.
+            // insert, so the table keeps at most 20 entries; a shorter loaded table grows by one.
             for (int i = 0; i < CometGame.HighScoreList.Count(); i++)
             {
                 if (temp.Score > CometGame.HighScoreList[i].Score)
                 {
                     CometGame.HighScoreList.Insert(i, temp);
-                    CometGame.HighScoreList.RemoveAt(20);
+                    if (CometGame.HighScoreList.Count() > 20)
+                        CometGame.HighScoreList.RemoveAt(20);
                     return;
                 }
             }
