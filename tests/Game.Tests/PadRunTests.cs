@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Comet;
 using Comet.Core;
+using Comet.Screens;
 using Comet.Stubs;
 using Xunit;
 
@@ -15,7 +16,7 @@ namespace Game.Tests
         readonly GameFixture fx;
         public PadRunTests(GameFixture fx) { this.fx = fx; }
 
-        // Seconds from the pad's start. The play menu and the main menu keep their last choice.
+        // Seconds from the pad's start. Every menu opens on its first item.
         const string Script = @"
             1.0 Start          # intro -> main menu (trial: nothing to load)
             2.0 A              # PLAY!
@@ -35,6 +36,7 @@ namespace Game.Tests
             10.5 Down          # QUIT TO MENU
             11.0 A             # -> main menu
             12.0 A             # PLAY!
+            12.5 Down
             13.0 A             # COUNTDOWN again
             14.0 Start
             15.0 Start         # playing: 30 seconds of Countdown, fewer if the saucer is lost
@@ -68,6 +70,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "IntroScreen", "MenuScreen", "ActionScreen", "PauseScreen", "MenuScreen",
                                  "ActionScreen", "MissionReportScreen", "SalesPitchScreen", "MenuScreen", "SalesPitchScreen" },
                          shown);
+            Assert.Equal(ActionScreen.GameMode.Countdown, fx.Screen<ActionScreen>().TheGameMode);
             Assert.Equal(savesBefore, Saves());      // the round ended in trial: nothing written
         }
 
