@@ -126,8 +126,19 @@ namespace comet
         public static Enums.DrawEnum drawEnum = Enums.DrawEnum.Null;
         public static string WordsContent = "";
         public static double selectWordSize = 12;
-        public static System.Windows.Media.Brush selectColor = System.Windows.Media.Brushes.Red;
-        public static System.Windows.Media.ImageSource textBitmapSource = null;
+        // Held as object, so that CfgHandle's fields load where WPF is absent (its rules are tested under Mono).
+        private static object selectColorValue;
+        private static object textBitmapSourceValue;
+        public static System.Windows.Media.Brush selectColor
+        {
+            get { return (System.Windows.Media.Brush)(selectColorValue ?? (selectColorValue = System.Windows.Media.Brushes.Red)); }
+            set { selectColorValue = value; }
+        }
+        public static System.Windows.Media.ImageSource textBitmapSource
+        {
+            get { return (System.Windows.Media.ImageSource)textBitmapSourceValue; }
+            set { textBitmapSourceValue = value; }
+        }
 
         #region   函数
 
