@@ -72,8 +72,8 @@ namespace comet
         public static int SkinType = 0;
         public static bool mergeXYDir = false;
         /// <summary>
-        /// One settings object per module. The module is picked by iModuleType: 0 shoot, 1
-        /// document, 2 book, 3 certificate, 4 record, 6 bar/QR, 7 OCR, 8 contract.
+        /// One settings object per module. The module is picked by iModuleType (ModuleType): 0 shoot,
+        /// 1 document, 2 book, 5 certificate, 6 record, 8 bar/QR, 10 OCR, 11 contract.
         /// </summary>
         public static ModParmObj ShootParmObj = new ModParmObj();
         public static ModParmObj DocumentParmObj = new ModParmObj();
@@ -335,11 +335,11 @@ namespace comet
                 ismanul = true;
             }
 
-            if (iModuleType == 3 && CertParmObj.CutType == 2)
+            if (iModuleType == 5 && CertParmObj.CutType == 2)
             {
                 ismanul = true;
             }
-            if (iModuleType == 6 && BarQrParmObj.CutType == 2)
+            if (iModuleType == 8 && BarQrParmObj.CutType == 2)
             {
                 ismanul = true;
             }
@@ -373,17 +373,17 @@ namespace comet
                 //书刊扫描
                 capturepath = WIN.BooktMod.GetCapturePath(ref tmpPhotoPath, ref leftPhotoPath, ref rightPhotoPath);
             }
-            else if (iModuleType == 3)
+            else if (iModuleType == 5)
             {
                 //证件扫描
                 capturepath = WIN.CertMod.GetCapturePath(ref tmpPhotoPath, ref leftPhotoPath, ref rightPhotoPath);
             }
-            else if (iModuleType == 6)
+            else if (iModuleType == 8)
             {
                 //二维码识读
                 capturepath = WIN.BarQrMod.GetCapturePath(ref tmpPhotoPath, ref leftPhotoPath, ref rightPhotoPath);
             }
-            else if (iModuleType == 8)
+            else if (iModuleType == 11)
             {
                 //合同
                 capturepath = WIN.ContractMod.GetCapturePath(ref tmpPhotoPath, ref leftPhotoPath, ref rightPhotoPath);
@@ -447,11 +447,11 @@ namespace comet
             {
                 return WIN.BooktMod.currentCapturePath;
             }
-            else if (iModuleType == 3)
+            else if (iModuleType == 5)
             {
                 return WIN.CertMod.currentCapturePath;
             }
-            else if (iModuleType == 6)
+            else if (iModuleType == 8)
             {
                 return WIN.BarQrMod.currentCapturePath;
             }
@@ -509,7 +509,7 @@ namespace comet
                     isMove = false;
                 }
             }
-            else if (iModuleType == 6)
+            else if (iModuleType == 8)
             {
                 if (BarQrParmObj.ScanMode == 1)
                 {
@@ -619,7 +619,7 @@ namespace comet
                     StopAutoWise(WIN);
                 }
             }
-            if (iModuleType == 6 && BarQrParmObj.ScanMode == 1)
+            if (iModuleType == 8 && BarQrParmObj.ScanMode == 1)
             {
                 isOk = true;
                 if (!iAutoWiseFlag)
@@ -820,25 +820,25 @@ namespace comet
                     ismanulcut = true;
                 }
             }
-            else if (iModuleType == 3)
+            else if (iModuleType == 5)
             {
                 if (CertParmObj.CutType == 2)
                 {
                     ismanulcut = true;
                 }
             }
-            else if (iModuleType == 6)
+            else if (iModuleType == 8)
             {
                 if (BarQrParmObj.CutType == 2)
                 {
                     ismanulcut = true;
                 }
             }
-            else if (iModuleType == 7)
+            else if (iModuleType == 10)
             {
                 ismanulcut = false;
             }
-            else if (iModuleType == 8)
+            else if (iModuleType == 11)
             {
                 ismanulcut = false;
             }
@@ -880,7 +880,7 @@ namespace comet
         //当UI操作时判断是否显示视频预览还是图像预览
         public static void ShowCameraOrImage(int modType, MainWindow WIN)
         {
-            if (ContractParmObj.IsPictureMode && iModuleType == 8)
+            if (ContractParmObj.IsPictureMode && iModuleType == 11)
             {
                 WIN.CloseImgBt.Visibility = Visibility.Visible;
             }
@@ -888,7 +888,7 @@ namespace comet
             {
                 WIN.CloseImgBt.Visibility = Visibility.Collapsed;
             }
-            if (modType == 7)
+            if (modType == 10)
             {
                 WIN.PhotoMenu_InsertImg.Visibility = Visibility.Collapsed;
                 WIN.CameraPreview.Visibility = Visibility.Hidden;
@@ -909,7 +909,7 @@ namespace comet
             // open after preview comes back.
             WIN.OcrMod.isOpenImage = false;
             //合同还原签名和印章
-            if (iModuleType != 8)
+            if (iModuleType != 11)
             {
                 WIN.SignImg.IsSelect = false;
                 WIN.SignImg.InvalidateVisual();
@@ -1211,8 +1211,8 @@ namespace comet
                 {
                     WritePrivateProfileString("SET", "ModuleType", Convert.ToString(iModuleType), cfgpath);
                 }
-                // Module 7 is never restored at start; the document module is used instead.
-                if (iModuleType == 7)
+                // Module 10 (OCR) is never restored at start; the document module is used instead.
+                if (iModuleType == 10)
                 {
                     iModuleType = 1;
                 }
@@ -2084,7 +2084,7 @@ namespace comet
             if (IsAppointFunDevice(0))
             {
                 WIN.ContractBt.Visibility = Visibility.Visible;
-                if (iModuleType == 8)
+                if (iModuleType == 11)
                 {
                     WIN.ContractMod.Visibility = Visibility.Visible;
                 }
@@ -2116,19 +2116,19 @@ namespace comet
             {
                 WIN.BookBt_Click(null, null);
             }
-            else if (iModuleType == 3)
+            else if (iModuleType == 5)
             {
                 WIN.CertBt_Click(null, null);
             }
-            else if (iModuleType == 4)
+            else if (iModuleType == 6)
             {
                 WIN.RecordBt_Click(null, null);
             }
-            else if (iModuleType == 6)
+            else if (iModuleType == 8)
             {
                 WIN.BarQrBt_Click(null, null);
             }
-            else if (iModuleType == 8)
+            else if (iModuleType == 11)
             {
                 // Language indexes above 2 have no contract module and fall back to the document
                 // module.
@@ -2142,7 +2142,7 @@ namespace comet
                     WIN.ContractBt_Click(null, null);
                 }
             }
-            else if (iModuleType == 7)
+            else if (iModuleType == 10)
             {
                 try
                 {
