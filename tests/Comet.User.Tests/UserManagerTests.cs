@@ -6,16 +6,21 @@ namespace comet.Tests
 {
     public class UserManagerTests
     {
+        // comet's settings class is internal: its Default instance is reached by reflection.
+        private static readonly System.Configuration.ApplicationSettingsBase Settings =
+            (System.Configuration.ApplicationSettingsBase)typeof(UserManager).Assembly.GetType("comet.Properties.Settings")
+                .GetProperty("Default").GetValue(null);
+
         static UserManagerTests()
         {
-            Properties.Settings.Default["CometConnectionString"] =
+            Settings["CometConnectionString"] =
                 Environment.GetEnvironmentVariable("COMET_TEST_DB") ?? "server=127.0.0.1;port=3306;database=comet_test;user id=comet_test;password=comet_test";
         }
 
         // A fresh user with a unique name; returns its id.
         private static int AddUser(string name, string password, int available, int used = 0, int? inviter = null)
         {
-            using (var conn = new MySqlConnection(Properties.Settings.Default.CometConnectionString))
+            using (var conn = new MySqlConnection((string)Settings["CometConnectionString"]))
             {
                 conn.Open();
                 var cmd = new MySqlCommand("INSERT INTO users (name, password, used_count, available_count, inviter_id) VALUES (@n, SHA2(@p, 256), @u, @a, @i); SELECT LAST_INSERT_ID();", conn);
