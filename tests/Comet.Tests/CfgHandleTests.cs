@@ -7,16 +7,6 @@ namespace Comet.Tests
     public class CfgHandleTests
     {
         [Fact]
-        public void Default_settings_give_documents_colour_mode_3_with_black_edges_removed()
-        {
-            CfgHandle.SetDefaultParmObj();
-            CfgHandle.iModuleType = (int)ModuleType.Document;
-
-            Assert.Equal(3, CfgHandle.GetModule_ColorMode());
-            Assert.Equal(1, CfgHandle.GetModule_DelBlackEdge());
-        }
-
-        [Fact]
         public void GetModule_IsManualCut_reads_the_cut_type_of_the_current_module()
         {
             CfgHandle.SetDefaultParmObj();

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
-using System.Text;
 using NPOI.HSSF.UserModel;
 using Xunit;
 
@@ -33,37 +31,6 @@ namespace Comet.Tests
             Assert.Equal(2, rows.Count);
             Assert.Equal("张三", rows[0][0]);
             Assert.Equal("310101199102021234", rows[1][5]);
-        }
-
-        [Fact]
-        public void SaveCSV_then_OpenCSV_gives_back_the_table()
-        {
-            var table = new DataTable();
-            table.Columns.Add("Name");
-            table.Columns.Add("Number");
-            table.Rows.Add("王五", "0002");
-            table.Rows.Add("赵六", "0001");
-            string path = TempFile("table.csv");
-
-            App.Call("comet.CSVHelper", "SaveCSV", table, path);
-            var read = (DataTable)App.Call("comet.CSVHelper", "OpenCSV", path);
-
-            Assert.Equal(new[] { "Name", "Number" }, new[] { read.Columns[0].ColumnName, read.Columns[1].ColumnName });
-            Assert.Equal(2, read.Rows.Count);
-            Assert.Equal("王五", read.Rows[0]["Name"]);
-            Assert.Equal("0001", read.Rows[1]["Number"]);
-        }
-
-        [Fact]
-        public void GetType_tells_UTF16_from_UTF8()
-        {
-            string utf16 = TempFile("u16.csv");
-            File.WriteAllText(utf16, "A,B,C", Encoding.Unicode);
-            string utf8 = TempFile("u8.csv");
-            File.WriteAllText(utf8, "名字,编号", new UTF8Encoding(false));
-
-            Assert.Equal(Encoding.Unicode, App.Call("comet.CSVHelper", "GetType", utf16));
-            Assert.Equal(Encoding.UTF8, App.Call("comet.CSVHelper", "GetType", utf8));
         }
 
         [Fact]

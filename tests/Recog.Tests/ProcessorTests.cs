@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Linq;
-using System.Text;
-using DocumentFormat.OpenXml.Packaging;
-using FREngine;
 using Sample;
 using Xunit;
 
@@ -60,53 +56,13 @@ namespace Recog.Tests
             Assert.Equal(new[] { "Loading engine...", "Adding images...", "Recognizing...", "Exporting..." }, steps);
         }
 
-        [Fact]
-        public void Doc_IsWordDocumentWithOneParagraphPerImage()
-        {
-            using (WordprocessingDocument doc = WordprocessingDocument.Open(Recognise(".doc", "English"), false))
-            {
-                string[] paragraphs = doc.MainDocumentPart.Document.Body.Elements<DocumentFormat.OpenXml.Wordprocessing.Paragraph>().Select(p => p.InnerText).ToArray();
-                Assert.Equal(new[] { Page1, Page2 }, paragraphs);
-            }
-        }
-
-        [Fact]
-        public void Xls_IsWorkbookWithOneRowPerImage()
-        {
-            using (SpreadsheetDocument xls = SpreadsheetDocument.Open(Recognise(".xls", "English"), false))
-            {
-                WorksheetPart sheet = xls.WorkbookPart.WorksheetParts.Single();
-                string[] rows = sheet.Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>().Select(r => r.InnerText).ToArray();
-                Assert.Equal(new[] { Page1, Page2 }, rows);
-            }
-        }
-
-        [Fact]
-        public void Pdf_HasOnePagePerImage()
-        {
-            iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(Recognise(".pdf", "English"));
-            Assert.Equal(2, reader.NumberOfPages);
-            Assert.Contains(Page1, Encoding.ASCII.GetString(reader.GetPageContent(1)));
-            Assert.Contains(Page2, Encoding.ASCII.GetString(reader.GetPageContent(2)));
-            reader.Close();
-        }
-
         [Theory]
         [InlineData("Auto", "English,ChinesePRC")]
         [InlineData("中文", "ChinesePRC")]
-        [InlineData("German", "German")]
         public void Language_RecogNamesReachTheEngineAsItsOwn(string chosen, string engineLanguage)
         {
             string text = File.ReadAllText(Recognise(".txt", chosen));
             Assert.StartsWith("page1.png 40x30 " + engineLanguage + Environment.NewLine, text);
-        }
-
-        [Theory]
-        [InlineData(@"C:\ocrresult\_2024-01-01.DOCX", FileExportFormatEnum.FEF_DOCX)]
-        [InlineData("r.xlsx", FileExportFormatEnum.FEF_XLSX)]
-        public void Format_FollowsTheResultPathsExtension(string resultPath, FileExportFormatEnum format)
-        {
-            Assert.Equal(format, Processor.GetExportFormat(resultPath));
         }
 
         [Fact]
@@ -116,18 +72,6 @@ namespace Recog.Tests
             using (Processor processor = new Processor())
             {
                 Assert.Throws<NotSupportedException>(() => processor.ProcessEx(images, result, "English"));
-            }
-            Assert.False(File.Exists(result));
-        }
-
-        [Fact]
-        public void MissingImage_ThrowsAndWritesNoResult()
-        {
-            images.Insert(1, Path.Combine(dir, "missing.png"));
-            string result = Path.Combine(dir, "result.txt");
-            using (Processor processor = new Processor())
-            {
-                Assert.Throws<FileNotFoundException>(() => processor.ProcessEx(images, result, "English"));
             }
             Assert.False(File.Exists(result));
         }

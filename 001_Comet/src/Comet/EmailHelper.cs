@@ -3,7 +3,8 @@ using System.Net.Mail;
 namespace comet
 {
     /// <summary>
-    /// 邮件发送的共享状态：MailModule.EmailHelperSet 填入邮件、发送服务器和账号，再用 smtpClient 发送
+    /// 邮件发送的共享状态：MailModule.EmailHelperSet 填入邮件、发送服务器和账号，再用 smtpClient 发送。
+    /// Nothing calls EmailHelperSet: the mail module's buttons open webmail sites in the browser.
     /// </summary>
     public static class EmailHelper
     {

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
 
-namespace Comet.Mail.Tests
+namespace Comet.Tests
 {
     // Every resource key and image the comet app's code and XAML name, read from the sources at
     // test time, must be in each language dictionary the code loads and under Images/.

@@ -3,16 +3,20 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Text;
 
-namespace recog
+namespace comet
 {
     /// <summary>
     /// Finds the top-level window of a process by the process name ("recog.exe" or "recog"). The
-    /// windows are enumerated, so a hidden window (recog's hidden mode) is found as well.
+    /// windows are enumerated, so a hidden window (recog's hidden mode) is found as well. Built into
+    /// both exes: comet finds recog's window with it, recog the main app's.
     /// </summary>
     internal static class FindWinhandle
     {
+        // Its own callback type: each exe declares a WNDENUMPROC of its own namespace.
+        private delegate bool EnumWindowsProc(IntPtr hWnd, uint lParam);
+
         [DllImport("user32.dll")]
-        private static extern bool EnumWindows(WNDENUMPROC lpEnumFunc, uint lParam);
+        private static extern bool EnumWindows(EnumWindowsProc lpEnumFunc, uint lParam);
 
         [DllImport("user32.dll")]
         private static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint lpdwProcessId);
