@@ -198,9 +198,9 @@ namespace comet
             {
                 iIdInfoWindow.Close();
             }
-            if (CfgHandle.pVideoSetWindowHaveRun && tool_ctl.mSetWindow != null)
+            if (CfgHandle.pVideoSetWindowHaveRun && mSetWindow != null)
             {
-                tool_ctl.mSetWindow.Close();
+                mSetWindow.Close();
             }
             if (iSupportWindow != null)
             {
@@ -964,7 +964,7 @@ namespace comet
             // that window has run. Document mode allows joining and enables the box.
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                this.tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = true;
+                this.mSetWindow.JoinCamGroupBox.IsEnabled = true;
             }
             this.tool_ctl.bt_set.Visibility = Visibility.Visible;
             this.tool_ctl.bt_focus.Visibility = Visibility.Visible;
@@ -1069,7 +1069,7 @@ namespace comet
             {
                 // In book mode the join settings are disabled in the settings window, again only
                 // once that window has been created.
-                this.tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                this.mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             this.tool_ctl.bt_set.Visibility = Visibility.Visible;
             this.tool_ctl.bt_focus.Visibility = Visibility.Visible;

@@ -113,7 +113,7 @@ namespace comet
             // used only after that window has existed.
             if (CfgHandle.pVideoSetWindowHaveRun == true)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
 
             tool_ctl.bt_set.Visibility = Visibility.Visible;
@@ -215,7 +215,7 @@ namespace comet
             {
                 // Barcode and QR mode is the only mode here that enables the joined-camera group
                 // box in the settings window.
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = true;
+                mSetWindow.JoinCamGroupBox.IsEnabled = true;
             }
 
             tool_ctl.bt_set.Visibility = Visibility.Visible;
@@ -320,7 +320,7 @@ namespace comet
 
             if (CfgHandle.pVideoSetWindowHaveRun == true)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
 
             tool_ctl.bt_set.Visibility = Visibility.Visible;
@@ -417,7 +417,7 @@ namespace comet
             }
             if (CfgHandle.pVideoSetWindowHaveRun == true)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             CfgHandle.ShowCameraOrImage(CfgHandle.iModuleType, this);
 
@@ -526,7 +526,7 @@ namespace comet
 
             if (CfgHandle.pVideoSetWindowHaveRun == true)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
 
             tool_ctl.Visibility = Visibility.Collapsed;
@@ -648,7 +648,7 @@ namespace comet
 
             if (CfgHandle.pVideoSetWindowHaveRun == true)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.bt_set.Visibility = Visibility.Visible;
             tool_ctl.bt_focus.Visibility = Visibility.Visible;
@@ -749,7 +749,7 @@ namespace comet
 
             if (CfgHandle.pVideoSetWindowHaveRun == true)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.bt_set.Visibility = Visibility.Visible;
             tool_ctl.bt_focus.Visibility = Visibility.Visible;

@@ -131,7 +131,7 @@ public partial class MainWindow : Window
             // that window may not have been created yet.
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.bt_set.Visibility = Visibility.Visible;
             tool_ctl.bt_focus.Visibility = Visibility.Visible;
@@ -243,7 +243,7 @@ public partial class MainWindow : Window
              
             if(CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.bt_set.Visibility = Visibility.Visible;
             tool_ctl.bt_focus.Visibility = Visibility.Visible;
@@ -350,7 +350,7 @@ public partial class MainWindow : Window
             
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.bt_set.Visibility = Visibility.Visible;
             tool_ctl.bt_focus.Visibility = Visibility.Visible;
@@ -453,7 +453,7 @@ public partial class MainWindow : Window
             CameraHelp.SetRecogBarQrCode(iSelectedIndex,0);
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.bt_set.Visibility = Visibility.Visible;
             tool_ctl.bt_focus.Visibility = Visibility.Visible;
@@ -654,7 +654,7 @@ public partial class MainWindow : Window
             CameraHelp.SetRecogBarQrCode(iSelectedIndex,0);
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             // Unlike the recognition modes, the camera toolbar is hidden here, and the set and
             // focus buttons are not made visible.

@@ -129,7 +129,7 @@ namespace comet
             // is touched only then.
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.Visibility = Visibility.Hidden;
             CfgHandle.ManuaMarkInitRefresh(this);
@@ -237,7 +237,7 @@ namespace comet
 
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.Visibility = Visibility.Hidden;
             CfgHandle.ManuaMarkInitRefresh(this);
@@ -344,7 +344,7 @@ namespace comet
 
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.Visibility = Visibility.Hidden;
             CfgHandle.ManuaMarkInitRefresh(this);
@@ -447,7 +447,7 @@ namespace comet
 
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
 
             // Picture mode works on imported images, so the camera settings and focus buttons are
@@ -554,7 +554,7 @@ namespace comet
 
             if (CfgHandle.pVideoSetWindowHaveRun)
             {
-                tool_ctl.mSetWindow.JoinCamGroupBox.IsEnabled = false;
+                mSetWindow.JoinCamGroupBox.IsEnabled = false;
             }
             tool_ctl.bt_set.Visibility = Visibility.Visible;
             tool_ctl.bt_focus.Visibility = Visibility.Visible;

@@ -113,7 +113,8 @@ namespace comet
         public static bool IsWaterMakeRun = false;
         public static string waterMakeText = "";
         public static string WaterMarkImage = "";
-        public static bool isInvoice = false;
+        /// <summary>The Invoice module is the current one.</summary>
+        public static bool isInvoice { get { return iModuleType == (int)Enums.ModuleType.Invoice; } }
         public static bool isBiHaiMachine = false;
         public static bool isNeedRemoveBiHai = false;
         /// <summary>Quarter turns of the camera canvas, 0..3; isLeftBt / isRightBt tell which way the last turn went.</summary>
@@ -730,7 +731,7 @@ namespace comet
                         WIN.BarQrMod.ScanModeCbBox.SelectedIndex = 0;
                     }
                 }
-                else if (moduleType == 6)
+                else if (moduleType == 8)
                 {
                     if (ShootParmObj.ScanMode == 1)
                     {
@@ -772,7 +773,7 @@ namespace comet
                     }
                 }
                 //如果在OCR模式要特殊处理
-                if (moduleType == 7)
+                if (moduleType == 10)
                 {
                     WIN.bt_shoot.SetResourceReference(Button.ContentProperty, "BTtxt_OCRex");
                 }
@@ -2752,9 +2753,9 @@ namespace comet
                 WIN.Resources.MergedDictionaries.Add(resDictionary);
                 if (pVideoSetWindowHaveRun)
                 {
-                    if (WIN.tool_ctl.mSetWindow.Resources.MergedDictionaries.Count > 0)
-                        WIN.tool_ctl.mSetWindow.Resources.MergedDictionaries.Clear();
-                    WIN.tool_ctl.mSetWindow.Resources.MergedDictionaries.Add(resDictionary);
+                    if (WIN.mSetWindow.Resources.MergedDictionaries.Count > 0)
+                        WIN.mSetWindow.Resources.MergedDictionaries.Clear();
+                    WIN.mSetWindow.Resources.MergedDictionaries.Add(resDictionary);
                 }
                 if (pOtherSetWindowHaveRun)
                 {

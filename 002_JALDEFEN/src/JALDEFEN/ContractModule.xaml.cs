@@ -176,7 +176,7 @@ namespace comet
 
             // Settings are applied to the device right away only when the contract module is the
             // active one.
-            if (CfgHandle.iModuleType == 8)//合同模式
+            if (CfgHandle.iModuleType == 11)//合同模式
             {
                 ModuleChangeEvent();
             }

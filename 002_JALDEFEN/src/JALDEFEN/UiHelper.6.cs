@@ -311,9 +311,9 @@ namespace comet
         }
 
         /// <summary>
-        /// Sets the module icon in the main window for moduleType values 0 to 8. Any other value
-        /// leaves the current icon unchanged. Only skin 3 has its own "_D" icon set; skins 0 to 2
-        /// share the default icons.
+        /// Sets the module icon in the main window for moduleType values 0, 1, 2, 5, 6, 7, 8, 10
+        /// and 11. Any other value leaves the current icon unchanged. Only skin 3 has its own "_D"
+        /// icon set; skins 0 to 2 share the default icons.
         /// </summary>
         public static void UpdateFunImgIcon(MainWindow WIN, int moduleType)
         {
@@ -343,45 +343,45 @@ namespace comet
                 else
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_book_D.png", UriKind.Relative));
             }
-            else if (moduleType == 3)//证书模块
+            else if (moduleType == 5)//证书模块
             {
                 if (CfgHandle.SkinType != 3)
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_cert.png", UriKind.Relative));
                 else
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_cert_D.png", UriKind.Relative));
             }
-            else if (moduleType == 6) //条码模块
+            else if (moduleType == 8) //条码模块
             {
-                // Branches are not in numeric order (6 comes before 4), but every value is
+                // Branches are not in numeric order (8 comes before 6), but every value is
                 // distinct, so order has no effect on the result.
                 if (CfgHandle.SkinType != 3)
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_barqr.png", UriKind.Relative));
                 else
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_barqr_D.png", UriKind.Relative));
             }
-            else if (moduleType == 4) //笔录模块
+            else if (moduleType == 6) //笔录模块
             {
                 if (CfgHandle.SkinType != 3)
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_record.png", UriKind.Relative));
                 else
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_record_D.png", UriKind.Relative));
             }
-            else if (moduleType == 7) //OCR模块
+            else if (moduleType == 10) //OCR模块
             {
                 if (CfgHandle.SkinType != 3)
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_ocr.png", UriKind.Relative));
                 else
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_ocr_D.png", UriKind.Relative));
             }
-            else if (moduleType == 5)
+            else if (moduleType == 7)
             {
-                // Value 5 selects the USB-disk icon.
+                // Value 7 selects the USB-disk icon.
                 if (CfgHandle.SkinType != 3)
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_udisk.png", UriKind.Relative));
                 else
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_udisk_D.png", UriKind.Relative));
             }
-            else if (moduleType == 8) //合同模块
+            else if (moduleType == 11) //合同模块
             {
                 if (CfgHandle.SkinType != 3)
                     WIN.fun_img.Source = new BitmapImage(new Uri("/Images/fun_contract.png", UriKind.Relative));

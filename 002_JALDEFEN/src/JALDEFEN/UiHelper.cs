@@ -365,9 +365,9 @@ namespace comet
                     WIN.ContractBt.SetResourceReference(Button.ForegroundProperty, "ModuleBtTxtUpColD");
                 }
             }
-            else if (moduleType == 3)
+            else if (moduleType == 5)
             {
-                // moduleType 3 marks CertBt pressed. The other eight take the skin's text button
+                // moduleType 5 marks CertBt pressed. The other eight take the skin's text button
                 // Style.
                 if (CfgHandle.SkinType == 0)
                 {
@@ -464,9 +464,9 @@ namespace comet
                     WIN.ContractBt.SetResourceReference(Button.ForegroundProperty, "ModuleBtTxtUpColD");
                 }
             }
-            else if (moduleType == 6)
+            else if (moduleType == 8)
             {
-                // moduleType 6 marks BarQrBt pressed. This branch comes before 4 and 5; the values
+                // moduleType 8 marks BarQrBt pressed. This branch comes before 6 and 7; the values
                 // are exclusive, so the order of the branches does not change the result.
                 if (CfgHandle.SkinType == 0)
                 {
@@ -563,9 +563,9 @@ namespace comet
                     WIN.ContractBt.SetResourceReference(Button.ForegroundProperty, "ModuleBtTxtUpColD");
                 }
             }
-            else if (moduleType == 4)
+            else if (moduleType == 6)
             {
-                // moduleType 4 marks RecordBt pressed. The other eight take the skin's text button
+                // moduleType 6 marks RecordBt pressed. The other eight take the skin's text button
                 // Style.
                 if (CfgHandle.SkinType == 0)
                 {
@@ -662,9 +662,9 @@ namespace comet
                     WIN.ContractBt.SetResourceReference(Button.ForegroundProperty, "ModuleBtTxtUpColD");
                 }
             }
-            else if (moduleType == 5)
+            else if (moduleType == 7)
             {
-                // moduleType 5 marks UdiskBt pressed. The other eight take the skin's text button
+                // moduleType 7 marks UdiskBt pressed. The other eight take the skin's text button
                 // Style.
                 if (CfgHandle.SkinType == 0)
                 {
@@ -761,9 +761,9 @@ namespace comet
                     WIN.ContractBt.SetResourceReference(Button.ForegroundProperty, "ModuleBtTxtUpColD");
                 }
             }
-            else if (moduleType == 7)
+            else if (moduleType == 10)
             {
-                // moduleType 7 marks OcrBt pressed. The other eight take the skin's text button
+                // moduleType 10 marks OcrBt pressed. The other eight take the skin's text button
                 // Style.
                 if (CfgHandle.SkinType == 0)
                 {
@@ -860,9 +860,9 @@ namespace comet
                     WIN.ContractBt.SetResourceReference(Button.ForegroundProperty, "ModuleBtTxtUpColD");
                 }
             }
-            else if (moduleType == 8)
+            else if (moduleType == 11)
             {
-                // moduleType 8 marks ContractBt pressed. It is the highest value handled; anything
+                // moduleType 11 marks ContractBt pressed. It is the highest value handled; anything
                 // above it falls through with only the backgrounds cleared.
                 if (CfgHandle.SkinType == 0)
                 {

@@ -67,7 +67,7 @@ namespace comet
             // Every handler returns early until this flag is set. This also covers checkbox events
             // raised while the panel is loading.
             isCanDo = true;
-            if (CfgHandle.iModuleType == 3)
+            if (CfgHandle.iModuleType == 5)
             {
                 ModuleChangeEvent();
             }

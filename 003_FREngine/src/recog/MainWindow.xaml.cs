@@ -67,7 +67,7 @@ namespace recog
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SendMessageToMainForm(String message)
         {
-            IntPtr MainHWND = FindWinhandle.GetHandleByProcessName("comet_recog_solutions");
+            IntPtr MainHWND = FindWinhandle.GetHandleByProcessName("comet");
             if (MainHWND != IntPtr.Zero)
             {
                 int len = message.Length;
