@@ -271,10 +271,12 @@ namespace comet.AddSeal {
                     string destSealNamepath = win.ContractMod.SignSealFolderPath + "\\" + headname + ".png";
                     // File.Copy does not overwrite by default, so an existing image of that name
                     // is removed first.
-                    if (File.Exists(destSealNamepath) == true){
-                        File.Delete(destSealNamepath);
+                    if (!string.Equals(Path.GetFullPath(dialog1.FileName), Path.GetFullPath(destSealNamepath), StringComparison.OrdinalIgnoreCase)){
+                        if (File.Exists(destSealNamepath) == true){
+                            File.Delete(destSealNamepath);
+                        }
+                        File.Copy(dialog1.FileName, destSealNamepath);
                     }
-                    File.Copy(dialog1.FileName, destSealNamepath);
 
                     // A name already listed only gets its image replaced, and the lists and name
                     // file stay unchanged.

@@ -385,11 +385,14 @@ namespace JALDEFEN.AddSeal
                     string signsealImgPath = WIN.ContractMod.SignSealFolderPath + "\\" + signsealName + ".png";
                     // Re-adding an existing name replaces its image. The old file is deleted first
                     // because File.Copy without overwrite throws if the target exists.
-                    if (File.Exists(signsealImgPath))   //重复则删除
+                    if (!string.Equals(Path.GetFullPath(ofd.FileName), Path.GetFullPath(signsealImgPath), StringComparison.OrdinalIgnoreCase))
                     {
-                        File.Delete(signsealImgPath);
+                        if (File.Exists(signsealImgPath))   //重复则删除
+                        {
+                            File.Delete(signsealImgPath);
+                        }
+                        File.Copy(ofd.FileName, signsealImgPath);
                     }
-                    File.Copy(ofd.FileName, signsealImgPath);
                     
                     //txt文件
                     bool isRepeat = false;
