@@ -324,9 +324,8 @@ namespace comet
                 }
                 if (srcPaths.Count > 0)
                 {
-                    // Each lambda is built once and reused for every path. It captures the loop
-                    // variable i, so each thread reads srcPaths[i] when it runs. By then i may
-                    // have moved on, or may equal srcPaths.Count.
+                    // Each lambda is rebuilt for every path. It captures a copy of that path, so
+                    // each thread works on its own picture.
                     ThreadStart BCStart = null, BCStart_2 = null;
                     // 2. 根据类型选择API
                     for (int i = 0; i < srcPaths.Count; i++)
@@ -334,13 +333,16 @@ namespace comet
                         // The target service depends on IsWhichAiPic: 1 is watermark removal and 2
                         // is handwriting erase. Any other value starts no thread for that picture.
                         int whichBtn = WIN.IsWhichAiPic;
+                        string srcPath = srcPaths[i];
+                        BCStart = null;
+                        BCStart_2 = null;
                         switch (whichBtn)
                         {
                             case 1:
                                 Url = "https://api.textin.com/ai/service/v1/image/watermark_remove";
                                 if (BCStart == null)
                                 {
-                                    BCStart = () => WIN.ExportImgAiPicPro(srcPaths[i], Url);
+                                    BCStart = () => WIN.ExportImgAiPicPro(srcPath, Url);
                                 }
                                 Thread capThread = new Thread(BCStart);
                                 // Each request runs on its own STA thread. The wait dialog with
@@ -353,7 +355,7 @@ namespace comet
                                 Url = "https://api.textin.com/ai/service/v1/handwritten_erase";
                                 if (BCStart_2 == null)
                                 {
-                                    BCStart_2 = () => WIN.ExportImgAiPicPro(srcPaths[i], Url);
+                                    BCStart_2 = () => WIN.ExportImgAiPicPro(srcPath, Url);
                                 }
                                 Thread capThread_2 = new Thread(BCStart_2);
                                 capThread_2.SetApartmentState(ApartmentState.STA);
