@@ -294,9 +294,9 @@ namespace comet
                     QrCodeRd_Checked(null, null);
                 }
 
-                // After this, the prefix box shows the document module's prefix, not the
-                // BarQrParmObj.Prefix restored in Loaded. GetCapturePath uses the box text.
-                PrefixTextBox.Text = CfgHandle.DocumentParmObj.Prefix;
+                // After this, the prefix box shows BarQrParmObj.Prefix, as restored in Loaded.
+                // GetCapturePath uses the box text.
+                PrefixTextBox.Text = CfgHandle.BarQrParmObj.Prefix;
 
                 CameraHelp.SetDeleteBlackEdge(false);
                 CameraHelp.SetRecogTxtDirection(false);
