@@ -396,7 +396,7 @@ namespace comet
 				MainWindow mainwindow = (MainWindow)Window.GetWindow(this);
                 int iTemp = mainwindow.DevNameCbBox.SelectedIndex;
                 CameraHelp.SetColorType(iTemp, CfgHandle.BookParmObj.ColorMode);
-                CameraHelp.SetFormatType(iTemp, CfgHandle.BookParmObj.Format);
+                CameraHelp.SetFormatType(iTemp, CfgHandle.BookParmObj.Format == 5 ? 4 : (CfgHandle.BookParmObj.Format >= 6 ? 0 : CfgHandle.BookParmObj.Format));
                 CameraHelp.SetZhanPinParams(false, 0, 1, 1, iBinary, iDelBkColor, iDelBackgrand);
                 return;
             }
