@@ -306,7 +306,7 @@ namespace comet
             {
                 reVal = Encoding.BigEndianUnicode;
             }
-            else if (ss[0] == 0xFF && ss[1] == 0xFE && ss[2] == 0x41)
+            else if (ss[0] == 0xFF && ss[1] == 0xFE)
             {
                 reVal = Encoding.Unicode;
             }
@@ -401,7 +401,7 @@ namespace comet
                 // The workbook is saved back to the same file it was read from. Any failure while
                 // writing returns false.
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
@@ -499,7 +499,7 @@ namespace comet
                 }
 
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
@@ -587,7 +587,7 @@ namespace comet
                 }
 
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
@@ -729,7 +729,7 @@ namespace comet
                 }
 
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
@@ -861,7 +861,7 @@ namespace comet
                     }
                 }
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
@@ -993,7 +993,7 @@ namespace comet
                     }
                 }
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
@@ -1155,7 +1155,7 @@ namespace comet
                     }
                 }
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
@@ -1303,7 +1303,7 @@ namespace comet
                     }
                 }
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
@@ -1446,7 +1446,7 @@ namespace comet
                     }
                 }
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
@@ -1512,7 +1512,7 @@ namespace comet
                 }
 
                 using (FileStream Outfs = System.IO.File.Open(excelPath,
-                        System.IO.FileMode.OpenOrCreate,
+                        System.IO.FileMode.Create,
                         System.IO.FileAccess.ReadWrite))
                 {
                     try
