@@ -748,18 +748,17 @@ namespace comet
                         // after the loop. Indices of the entries after it shift down by one.
                         if (CfgHandle.isNeedRemoveBiHai && res_str == "2592*1944")
                         {
-                            j = r_index;
+                            j = WIN.ResolutionCbBox.Items.Count;
                         }
 
                         WIN.ResolutionCbBox.Items.Add(res_str);
 
-                        // max_index counts every resolution index returned by the device, but
-                        // failed or removed entries are not in the list. Once entries are skipped
-                        // or removed, the list position and this index can differ.
-                        if (height > maxHeight)
+                        // max_index is the list position of the tallest entry that is kept. It is
+                        // shifted down after the removal below when it lies past the removed entry.
+                        if (height > maxHeight && j != WIN.ResolutionCbBox.Items.Count - 1)
                         {
                             maxHeight = height;
-                            max_index = r_index;
+                            max_index = WIN.ResolutionCbBox.Items.Count - 1;
                         }
 
                     }
@@ -767,6 +766,10 @@ namespace comet
                 if (CfgHandle.isNeedRemoveBiHai && j >= 0)
                 {
                     WIN.ResolutionCbBox.Items.RemoveAt(j);
+                    if (max_index > j)
+                    {
+                        max_index--;
+                    }
                 }
 
                 if (WIN.ResolutionCbBox.Items.Count > 0)
@@ -1396,13 +1399,13 @@ namespace comet
             }
             catch (Exception)
             {
-                MainCamObj.OpenStatus = false;
+                SlaveCamObj.OpenStatus = false;
 
-                int id = WIN.DevNameCbBox.SelectedIndex;
+                int id = 1;
                 CloseDevice(id);
 
-                MainCamObj.OpenStatus = false;
-                WIN.CameraPreview.Source = null;
+                SlaveCamObj.OpenStatus = false;
+                WIN.CameraPreview2.Source = null;
 
                 GC.Collect();
 
