@@ -39,8 +39,11 @@ namespace Comet {
         private void CreateCommands() {
 
             // Shows a message box listing every C# text editor property before any command is
-            // registered, so setup waits until the box is closed.
-            TestSettings();
+            // registered, so setup waits until the box is closed. A property that throws on read
+            // ends the listing but not the setup.
+            try {
+                TestSettings();
+            } catch (Exception) { }
 
             // Create the Commands
             Commands commands = _applicationObject.Commands;
@@ -181,13 +184,14 @@ namespace Comet {
         #endregion
         #region Validating Methods
         /// <summary>
-        /// Returns false when no document is active; ProjectItem or FileCodeModel being null would
-        /// still throw here.
+        /// Returns false when no document is active or it has no ProjectItem or FileCodeModel.
         /// </summary>
         private bool IsProjectValid () {
             bool valid = false;
 
-            if (_applicationObject.ActiveDocument != null) {
+            if (_applicationObject.ActiveDocument != null
+                && _applicationObject.ActiveDocument.ProjectItem != null
+                && _applicationObject.ActiveDocument.ProjectItem.FileCodeModel != null) {
                 string language = _applicationObject.ActiveDocument.ProjectItem.FileCodeModel.Language;
                 // Compares against the code model language GUID for C#, so only C# files pass.
                 valid = (language == "{B5E9BD34-6D3E-4B5D-925E-8A43B79820B4}");
