@@ -53,9 +53,9 @@ namespace Comet.Core
                     // Counters advance per draw call, so the cross-fade speed follows the frame
                     // rate; one full cycle takes about 6283 draws.
                     counters[i] += 0.001f;
-                    // Sine goes negative for half of each cycle, giving a negative alpha in that
-                    // half.
-                    float alpha = (float)Math.Sin(counters[i]);
+                    // Sine is mapped from [-1, 1] into [0, 1], so the two alphas always sum to
+                    // one.
+                    float alpha = ((float)Math.Sin(counters[i]) + 1.0f) * 0.5f;
 
                     spriteBatch.Draw(Textures[i], Vector2.Zero, new Color(Color.White, alpha));
                 }
