@@ -49,6 +49,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AVortexInCasualAddsTheBonusItReportsCountedPerLife()
+        {
+            action.StartNewGame(false, ActionScreen.GameMode.Casual);
+            Assert.Equal(25000, score.HitVortex());
+            score.HandlePlayerDeath(null);
+
+            float before = score.PlayerScore;
+            Assert.Equal(25000, score.HitVortex());           // the count starts again with the life
+            Assert.Equal(before + 25000, score.PlayerScore);
+        }
+
+        [Fact]
         public void ADeathInTimeAttackCostsTenSecondsNeverBelowOneAndEndsTheStreak()
         {
             action.StartNewGame(false, ActionScreen.GameMode.TimeAttack);

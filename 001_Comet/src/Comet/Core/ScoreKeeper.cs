@@ -543,11 +543,10 @@ namespace Comet.Core
 			switch (actionScreen.TheGameMode)
 			{
 				case ActionScreen.GameMode.Casual:
-					// The score uses the game-wide vortexCount while the returned figure uses the
-					// per-life count and ignores difficulty, so the displayed value can differ
-					// from what was added.
-					playerScore += VORTEX_BONUS * vortexCount * difficultyMultiplier;
-					result = VORTEX_BONUS * currentVortexCount;
+					// The bonus uses the per-life count and difficulty, and the returned figure
+					// matches what was added to the score.
+					result = VORTEX_BONUS * currentVortexCount * difficultyMultiplier;
+					playerScore += result;
 					break;
 					
 				case ActionScreen.GameMode.Survival:
