@@ -14,6 +14,7 @@ namespace Comet.Core
         /// </summary>
         int time;
         int lastTickCount;
+        PlayerIndex rumblingPlayer;
 
         public SimpleRumblePad(Game game) : base(game)
         {
@@ -34,10 +35,9 @@ namespace Comet.Core
                 if (totalTime >= time)
                 {
                     time = 0; //Set total time to zero
-                    // The stop goes to controllingPlayer, which can differ from the pad that
-                    // RumblePad started.
-                    GamePad.SetVibration(CometGame.controllingPlayer, 0, 0);//Stop vibrating.
-                    GamePad.SetVibration(CometGame.controllingPlayer, 0, 0);//Stop vibrating.
+                    // The stop goes to the pad that RumblePad started.
+                    GamePad.SetVibration(rumblingPlayer, 0, 0);//Stop vibrating.
+                    GamePad.SetVibration(rumblingPlayer, 0, 0);//Stop vibrating.
                 }
             }
             base.Update(gameTime);
@@ -66,6 +66,7 @@ namespace Comet.Core
             // A new call restarts the timer, replacing any rumble still running.
             lastTickCount = Environment.TickCount; //Get last time ticked
             time = Time; // time in milliseconds
+            rumblingPlayer = playerIndex;
             GamePad.SetVibration(playerIndex, LeftMotor, RightMotor); // Start Vibrating
         }
 
@@ -74,7 +75,7 @@ namespace Comet.Core
         /// </summary>
         public void Stop(PlayerIndex playerIndex)
         {
-            // Stops at once but leaves time set, so Update still sends a stop to controllingPlayer
+            // Stops at once but leaves time set, so Update still sends a stop to the rumbling pad
             // later.
             GamePad.SetVibration(playerIndex, 0, 0); //Stop Vibrating.
         }
