@@ -68,8 +68,8 @@ namespace Comet
                 genericDeviceManager.DeviceDisconnected += new EventHandler<StorageDeviceEventArgs>(DeviceDisconnected);
 
                 playerDeviceManager = new StorageDeviceManager(game, CometGame.controllingPlayer, 0);
-                genericDeviceManager.DeviceSelectorCanceled += new EventHandler<StorageDeviceEventArgs>(DeviceSelectorCanceled);
-                genericDeviceManager.DeviceDisconnected += new EventHandler<StorageDeviceEventArgs>(DeviceDisconnected);
+                playerDeviceManager.DeviceSelectorCanceled += new EventHandler<StorageDeviceEventArgs>(DeviceSelectorCanceled);
+                playerDeviceManager.DeviceDisconnected += new EventHandler<StorageDeviceEventArgs>(DeviceDisconnected);
             }
 
             /// <summary>
@@ -286,7 +286,8 @@ namespace Comet
             }
             private void LoadOptionsFileCallBack(IAsyncResult result)
             {
-                // If under 128 bytes are free, nothing is read and the in-progress flag stays set.
+                // If under 128 bytes are free, nothing is read and the in-progress flag is cleared
+                // so the load is tried again on a later frame.
                 if ((playerDeviceManager.Device != null) && (playerDeviceManager.Device.IsConnected)
                     && playerDeviceManager.Device.FreeSpace >= 128)
                 {
@@ -332,6 +333,10 @@ namespace Comet
                         if (container != null)
                             container.Dispose();
                     }
+                }
+                else
+                {
+                    LoadInProgress = false;
                 }
             }   //end LoadOptionsFileCallBack
             /// <summary>
