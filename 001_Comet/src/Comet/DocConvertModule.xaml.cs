@@ -48,15 +48,16 @@ namespace comet
                 {
                     for (int i = 0; i < srcPaths.Count; i++)
                     {
+                        string srcPath = srcPaths[i];
                         switch (WIN.IsWhichMode)
                         {
                             case ((int)ExportType.WORD_PRO):
                                 extension = ".docx";
                                 Url= "https://api.textin.com/robot/v1.0/api/doc_restore";
-                                // The lambda captures the loop variable i and the shared Url and
-                                // extension, so the thread reads them when it runs, not when it is
-                                // created.
-                                Thread ThreadDoc = new Thread(() => { WIN.ExportPicToWordPro(srcPaths[i], extension, Url); });
+                                // The lambda captures this iteration's path and the shared Url and
+                                // extension, so the thread reads Url and extension when it runs,
+                                // not when it is created.
+                                Thread ThreadDoc = new Thread(() => { WIN.ExportPicToWordPro(srcPath, extension, Url); });
                                 // Each worker thread is STA, as the export methods may touch WPF
                                 // or COM objects.
                                 ThreadDoc.SetApartmentState(ApartmentState.STA);
@@ -67,7 +68,7 @@ namespace comet
                                 break;
                             case ((int)ExportType.PDF_PRO):
                                 extension = ".pdf";
-                                Thread ThreadPdf = new Thread(() => { WIN.ExportPicToPDFPro(srcPaths[i], extension); });
+                                Thread ThreadPdf = new Thread(() => { WIN.ExportPicToPDFPro(srcPath, extension); });
                                 ThreadPdf.SetApartmentState(ApartmentState.STA);
                                 ThreadPdf.Start();
                                 WIN.StartWaitDialog(4, true);
@@ -75,7 +76,7 @@ namespace comet
                             case ((int)ExportType.PDF_TO_WORD_PRO):
                                 extension = ".docx";
                                 Url= "https://api.textin.com/ai/service/v1/file-convert/pdf-to-word";
-                                Thread ThreadPdf2Word = new Thread(() => { WIN.ExportPDFToWEPro(srcPaths[i], extension, Url); });
+                                Thread ThreadPdf2Word = new Thread(() => { WIN.ExportPDFToWEPro(srcPath, extension, Url); });
                                 ThreadPdf2Word.SetApartmentState(ApartmentState.STA);
                                 ThreadPdf2Word.Start();
                                 WIN.StartWaitDialog(4, true);
@@ -83,7 +84,7 @@ namespace comet
                             case ((int)ExportType.PDF_TO_EXCEL_PRO):
                                 extension = ".xlsx";
                                 Url = "https://api.textin.com/ai/service/v1/file-convert/pdf-to-excel";
-                                Thread ThreadPdf2Excel = new Thread(() => { WIN.ExportPDFToWEPro(srcPaths[i], extension, Url); });
+                                Thread ThreadPdf2Excel = new Thread(() => { WIN.ExportPDFToWEPro(srcPath, extension, Url); });
                                 ThreadPdf2Excel.SetApartmentState(ApartmentState.STA);
                                 ThreadPdf2Excel.Start();
                                 WIN.StartWaitDialog(4, true);
