@@ -91,6 +91,7 @@ namespace comet
         private ViewModel viewModel;
         private Stroke strokeMosaic;
         private int dotCount = 0;
+        private Stack<int> mosaicStrokeStarts = new Stack<int>();
         public bool isColorSelect = false;
         public bool isdotCount = false;
         private System.Windows.Media.Color color;
@@ -173,6 +174,9 @@ namespace comet
                 {
                     if (element is StackPanel)
                     {
+                        element.MouseMove -= Element_MouseMove;
+                        element.MouseLeftButtonDown -= Element_MouseLeftButtonDown;
+                        element.MouseLeftButtonUp -= Element_MouseLeftButtonUp;
                         element.MouseMove += Element_MouseMove;
                         element.MouseLeftButtonDown += Element_MouseLeftButtonDown;
                         element.MouseLeftButtonUp += Element_MouseLeftButtonUp;
@@ -478,6 +482,10 @@ namespace comet
                     drawingAttributes = new DrawingAttributes { Width = 16, Height = 16 };
                     ImageCanvas.DefaultDrawingAttributes = drawingAttributes;
                 }
+                if (isColorSelect)
+                {
+                    drawingAttributes.Color = color;
+                }
                 ImageCanvas.EditingMode = InkCanvasEditingMode.Ink;
             }
             else
@@ -587,9 +595,16 @@ namespace comet
                     {
                         try
                         {
-                            // After a mosaic, undo switches the eraser on through the clear
-                            // handler instead of removing the mosaic stroke.
-                            ImageButton_ClearClick(null, null);
+                            // After a mosaic, undo removes the strokes added since that mosaic
+                            // drag began.
+                            if (mosaicStrokeStarts.Count > 0)
+                            {
+                                int start = mosaicStrokeStarts.Pop();
+                                while (viewModel.InkStrokes.Count > start)
+                                {
+                                    viewModel.InkStrokes.RemoveAt(viewModel.InkStrokes.Count - 1);
+                                }
+                            }
                         }
                         catch (Exception)
                         {
@@ -693,10 +708,10 @@ namespace comet
         {
             try
             {
-                isColorSelect = true;
                 System.Windows.Forms.ColorDialog colorDialog = new System.Windows.Forms.ColorDialog();
                 if (colorDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
+                    isColorSelect = true;
                     // The Windows Forms color is converted to a WPF color channel by channel,
                     // alpha included.
                     color = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(colorDialog.Color.A, colorDialog.Color.R, colorDialog.Color.G, colorDialog.Color.B)).Color;
@@ -776,6 +791,7 @@ namespace comet
         {
             // Each standard wheel notch of 120 gives 0.06 here, for example 120 / 2000 = 0.06.
             double db = e.Delta / 2000.0;
+            double oldScale = EditModule.pImageShowScale;
             EditModule.pImageShowScale += db;
             // 最大值
             if (EditModule.pImageShowScale > 30)
@@ -783,7 +799,8 @@ namespace comet
             // 最小值
             if (EditModule.pImageShowScale < EditModule.BestScale)
                 EditModule.pImageShowScale = EditModule.BestScale;
-            ZoomInorZoomOut(db);
+            if (EditModule.pImageShowScale != oldScale)
+                ZoomInorZoomOut(db);
         }
 
         /// <summary>
@@ -865,10 +882,13 @@ namespace comet
             {
                 // The stream is opened with FileMode.Open, so a missing file throws and shows the
                 // message box below.
-                using (FileStream fs = System.IO.File.Open(ImgPath, FileMode.Open))
+                using (FileStream fs = System.IO.File.Open(ImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     Console.WriteLine(ImgType);
-                    bmp = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(fs);
+                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(fs))
+                    {
+                        bmp = new System.Drawing.Bitmap(srcImg);
+                    }
                     fs.Close();
                 }
                 double boardW = WIN.CamCanvas.ActualWidth;
@@ -1150,12 +1170,14 @@ namespace comet
                 }
                 else if (CfgHandle.drawEnum == DrawEnum.Mosaic)
                 {
+                    mosaicStrokeStarts.Push(viewModel.InkStrokes.Count);
                     this.ImageCanvas.EditingMode = InkCanvasEditingMode.None;
                     //DrawingAttributes
                     SetDrawingAttributes();
                 }
                 else if (CfgHandle.drawEnum == DrawEnum.RectMosaic)
                 {
+                    mosaicStrokeStarts.Push(viewModel.InkStrokes.Count);
                     this.ImageCanvas.EditingMode = InkCanvasEditingMode.None;
                     //DrawingAttributes
                     SetDrawingAttributes();
