@@ -263,8 +263,8 @@ namespace comet
 
 
 
-            // Any exception while copying a template or writing a register is swallowed here, so
-            // the user gets no tip for it; only a false return from a writer shows tip 27.
+            // Any exception while copying a template or writing a register is caught here and
+            // shows tip 27, as a false return from a writer does.
             try
             {
                 bool isSelect = false;
@@ -377,6 +377,7 @@ namespace comet
             }
             catch (Exception)
             {
+                new MsgDialog() { TipsIndex = 27 }.ShowDialog();
             }
             // The panel is shown only after saving, because a failed save blocks here on a modal
             // dialog before the panel appears.
