@@ -171,7 +171,7 @@ namespace comet
             if (!isCanDo)
                 return;
             MainWindow win = Window.GetWindow(this) as MainWindow;
-            CfgHandle.InvoiceParmObj.CutType =  1;
+            CfgHandle.InvoiceParmObj.CutType = CutTypeCbBox.SelectedIndex;
             int iDevId = win.DevNameCbBox.SelectedIndex;
             CameraHelp.SetCutType(iDevId, CfgHandle.InvoiceParmObj.CutType);
             // Crop type 2 starts manual cropping through the toolbar. Any other type hides a
