@@ -627,6 +627,10 @@ namespace comet
         private static void SaveExcelInfoToExcel(ExcelObject excelInfo, string excelPath)
 
         {
+            if (File.Exists(excelPath))
+            {
+                File.Delete(excelPath);
+            }
             using (ExcelPackage package = new ExcelPackage(new FileInfo(excelPath)))
             {
                 int pageIndex = 1;
