@@ -757,9 +757,9 @@ namespace comet
                         {
                             var nm = fname.Substring(fname.Length - 3, 3);
 
-                            // Files ending in doc, xls or txt are skipped; only image files become
-                            // pages.
-                            if (nm != "doc" && nm != "xls" && nm != "txt")
+                            // Files ending in doc, xls, txt, pdf, ocx or lsx are skipped; only image
+                            // files become pages.
+                            if (nm != "doc" && nm != "xls" && nm != "txt" && nm != "pdf" && nm != "ocx" && nm != "lsx")
                             {
                                 var fnamebyte = Encoding.Default.GetBytes(fname);
                                 PdfHelp.pdf_addPage(fnamebyte);
