@@ -29,6 +29,8 @@ namespace Spire.Pdf
         private const double PrintScale = 2.0;
         private byte[] pdfBytes;
 
+        public Print.PdfPrintSettings PrintSettings { get; } = new Print.PdfPrintSettings();
+
         /// <summary>
         /// Reads the PDF; a file that is not a readable PDF throws here.
         /// </summary>
@@ -57,7 +59,8 @@ namespace Spire.Pdf
         }
 
         /// <summary>
-        /// Prints every page on the default printer, each page scaled to fit the printable area.
+        /// Prints every page with PrintSettings (the default printer when it names none), each page
+        /// scaled to fit the printable area.
         /// </summary>
         public void Print()
         {
@@ -66,7 +69,11 @@ namespace Spire.Pdf
             {
                 int pageCount = reader.GetPageCount();
                 int pageIndex = 0;
-                printDocument.PrintController = new StandardPrintController();
+                printDocument.DocumentName = PrintSettings.DocumentName ?? "";
+                printDocument.PrintController = PrintSettings.PrintController ?? new StandardPrintController();
+                if (!string.IsNullOrEmpty(PrintSettings.PrinterName))
+                    printDocument.PrinterSettings.PrinterName = PrintSettings.PrinterName;
+                printDocument.PrinterSettings.Copies = PrintSettings.Copies;
                 printDocument.PrintPage += (sender, e) =>
                 {
                     using (Bitmap page = RenderPage(reader, pageIndex))

@@ -9,5 +9,9 @@ namespace Spire.Pdf.Print
         public string DocumentName { get; set; }
 
         public PrintController PrintController { get; set; }
+
+        public string PrinterName { get; set; }
+
+        public short Copies { get; set; } = 1;
     }
 }

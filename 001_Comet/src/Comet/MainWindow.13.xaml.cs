@@ -339,7 +339,7 @@ namespace comet
                 {
                     for (int i = 0; i < PhotoList.SelectedItems.Count; i++)
                     {
-                        PreviewItem selectitem = (PreviewItem)(PhotoList.SelectedItem);
+                        PreviewItem selectitem = (PreviewItem)(PhotoList.SelectedItems[i]);
                         string tmpPath = selectitem.FilePath;
                         if (System.IO.File.Exists(tmpPath))
                         {
@@ -580,7 +580,7 @@ namespace comet
             try
             {
                 pdfDocument.LoadFromFile(filepath);
-                PdfPrintSettings settings = new PdfPrintSettings();
+                PdfPrintSettings settings = pdfDocument.PrintSettings;
                 settings.DocumentName = filepath;
                 System.Drawing.Printing.StandardPrintController ctl = new System.Drawing.Printing.StandardPrintController();
                 settings.PrintController = ctl;
@@ -588,6 +588,8 @@ namespace comet
                 System.Windows.Forms.PrintDialog pddialog = new System.Windows.Forms.PrintDialog();
                 if (pddialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
+                    settings.PrinterName = pddialog.PrinterSettings.PrinterName;
+                    settings.Copies = pddialog.PrinterSettings.Copies;
                     pdfDocument.Print();
                 }
             }
