@@ -497,6 +497,7 @@ namespace comet
 
             DocumentMod.Visibility = Visibility.Hidden;
             InvoiceMod.Visibility = Visibility.Visible;
+            DocConvertMod.Visibility = Visibility.Hidden;
             BooktMod.Visibility = Visibility.Hidden;
             CertMod.Visibility = Visibility.Hidden;
             BarQrMod.Visibility = Visibility.Hidden;
