@@ -223,9 +223,9 @@ namespace comet {
                     if (bDisableColor == true)
                     {
                         byte[] bytefilepath = System.Text.Encoding.Default.GetBytes(filepath);
-                        // The captured file (buffer) is the source and the deskewed path the
-                        // target. This step runs before the colour mode is restored on the device.
-                        CameraHelp.ImageDocOptimizeFromFile(buffer, bytefilepath, iColorMode, iDelBlackFlag);
+                        // The deskewed path is both the source and the target. This step runs
+                        // before the colour mode is restored on the device.
+                        CameraHelp.ImageDocOptimizeFromFile(bytefilepath, bytefilepath, iColorMode, iDelBlackFlag);
                         CameraHelp.SetColorType(DevNameCbBox.SelectedIndex, iColorMode);
                         if (iDelBlackFlag == 1)
                         {
@@ -293,7 +293,7 @@ namespace comet {
                 if (bDisableColor == true)
                 {
                     byte[] bytefilepath = System.Text.Encoding.Default.GetBytes(filepath_Merge);
-                    CameraHelp.ImageDocOptimizeFromFile(buffer, bytefilepath, iColorMode, iDelBlackFlag);
+                    CameraHelp.ImageDocOptimizeFromFile(bytefilepath, bytefilepath, iColorMode, iDelBlackFlag);
                     CameraHelp.SetColorType(DevNameCbBox.SelectedIndex, iColorMode);
                     if (iDelBlackFlag == 1)
                     {
