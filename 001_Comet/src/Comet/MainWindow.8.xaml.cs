@@ -449,8 +449,9 @@ namespace comet
                 }
                 catch (Exception ex) 
                 {
-                    // Errors here do not close the wait dialog or count usage.
+                    // Errors here close the wait dialog but do not count usage.
                     MessageBox.Show("出错啦！！！");
+                    StopWaitDialog();
                 }
             }
         } // 解析身份证信息并保存到指定格式
