@@ -332,6 +332,12 @@ namespace comet
                 // 解析商品明细
                 ExtractProductList(jsonResult, "product_list", productList);
 
+                // 未解析到任何字段时不保存
+                if (commonFields.Count == 0 && productList.Count == 0)
+                {
+                    return false;
+                }
+
                 // 检查文件是否可以写入
                 var isFileLocked = false;
                 // Probe only. FileMode.Open with FileShare.None fails while another program, such
