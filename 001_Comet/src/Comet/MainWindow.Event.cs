@@ -510,9 +510,9 @@ namespace comet
                     if (infoline.Contains(nameStr))
                     {
                         int inum = infoline.IndexOf(nameStr);
-                        // The offset skips one character past the two-character label, so one
-                        // separator character right after the label is dropped from the name.
-                        name = infoline.Substring(inum + 3);//inum+2为：
+                        // The text after the two-character label is taken, and a colon separator
+                        // right after the label is dropped from the name.
+                        name = infoline.Substring(inum + 2).TrimStart(':', '：');//inum+2为：
                         break;
                     }
                     nameStr = "姓";
@@ -744,6 +744,10 @@ namespace comet
             byte[] path2 = System.Text.Encoding.Default.GetBytes(tempOcrResultPath);
             byte[] path3 = System.Text.Encoding.Default.GetBytes(ocrType);
 
+            if (File.Exists(tempOcrResultPath))
+            {
+                File.Delete(tempOcrResultPath);
+            }
             CameraHelp.OcrAddImageFile(path1);
             CameraHelp.OcrRecogMultiFile(path3, path2);
 
