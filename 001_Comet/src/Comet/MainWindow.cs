@@ -325,6 +325,7 @@ namespace comet
                         timer.Interval = new TimeSpan(0, 0, 0, 0, 30);
                         timer.Tick += new EventHandler((object sender, EventArgs e) =>
                         {
+                            timer.Stop();
                             UpdateItemOrderText();
                         });
                         timer.Start();
@@ -838,9 +839,22 @@ namespace comet
                                     iDialog.ShowDialog();
                                     return -3;
                                 }
-                                // The temp file is deleted only after the OCR language check
-                                // passes.
+                                // The temp file is recognised into the module's current output
+                                // file, and deleted only after that.
+                                string ocrfilePath = CfgHandle.GetModuleCurrentFilePath(this);
+                                byte[] src = Encoding.Default.GetBytes(tempFilePath);
+                                byte[] dest = Encoding.Default.GetBytes(ocrfilePath);
+                                byte[] language = Encoding.Default.GetBytes(ocrlanguage);
+                                CameraHelp.OcrAddImageFile(src);
+                                CameraHelp.OcrRecogMultiFile(language, dest);
+
+                                OcrModule.iProDiaFlag = true;
+                                iProcessDialogex = new ProcessDialog.ProcessDlg();
+                                iProcessDialogex.Owner = this;
+                                iProcessDialogex.ShowDialog();
+
                                 File.Delete(tempFilePath);
+                                tempFilePath = ocrfilePath;
                             }
                         }
 
