@@ -582,6 +582,7 @@ namespace comet
                 // Up to 64 bytes are read into the shared rbuf. Only the leading bytes are
                 // compared below, and every pattern is tested independently against the same
                 // buffer.
+                Array.Clear(rbuf, 0, rbuf.Length);
                 UsartHelp.mSerialPort.Read(rbuf, 0, 64);
                 // The first group uses 7-byte frames that start with ff aa c5 81. In these frames,
                 // byte 4 selects the action: rotate, zoom, true size, best size, resolution reopen
