@@ -212,17 +212,24 @@ namespace comet
             System.IO.File.WriteAllText(MessageBoardPath, SendWord);
             try
             {
-                // The message upload goes first, then the device and city record. Both methods
-                // catch their own errors.
+                // The message upload goes first, then the device and city record. The record
+                // method catches its own errors; a failed message upload is passed up.
                 SendMessageBoardWord(MessageBoardPath);
                 //上传用户信息
                 Oss_AppendUploadUserinfo();
             }
             catch
             {
-
-                SendMessageBoardWord(MessageBoardPath);
-                Oss_AppendUploadUserinfo();
+                try
+                {
+                    SendMessageBoardWord(MessageBoardPath);
+                    Oss_AppendUploadUserinfo();
+                }
+                catch (Exception ex)
+                {
+                    System.Windows.MessageBox.Show(ex.Message);
+                    return;
+                }
             }
 
             MessageBoardModule.GetWindow(this).Close();
@@ -315,6 +322,7 @@ namespace comet
             }
             catch
             {
+                throw;
             }
 
 
