@@ -491,9 +491,13 @@ namespace comet
                 // Turns therefore never stack resampling loss.
                 WIN.ImgPreview.Source = null;
                 GC.Collect();
-                using (System.IO.Stream sourceStream = System.IO.File.Open(openImgPath, FileMode.Open))
+                using (System.IO.Stream sourceStream = System.IO.File.Open(openImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image img = System.Drawing.Image.FromStream(sourceStream);
+                    System.Drawing.Image img;
+                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(sourceStream))
+                    {
+                        img = new Bitmap(srcImg);
+                    }
                     sourceStream.Close();
 
                     // Wraps 0 to 3.
@@ -576,9 +580,13 @@ namespace comet
                 WIN.ImgPreview.Source = null;
                 GC.Collect();
 
-                using (System.IO.Stream sourceStream = System.IO.File.Open(openImgPath, FileMode.Open))
+                using (System.IO.Stream sourceStream = System.IO.File.Open(openImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image img = System.Drawing.Image.FromStream(sourceStream);
+                    System.Drawing.Image img;
+                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(sourceStream))
+                    {
+                        img = new Bitmap(srcImg);
+                    }
                     sourceStream.Close();
                     // Wraps 3 to 0.
                     ImgAngle = ImgAngle + 1;
@@ -651,11 +659,6 @@ namespace comet
             Double pcentery = this.pImgShowStartY + this.pImgShowHeight / 2;
             Double Bmp_width = this.BmpWidth;
             Double Bmp_height = this.BmpHeight;
-            if (this.ImgAngle == 1 || this.ImgAngle == 3)
-            {
-                Bmp_height = this.BmpWidth;
-                Bmp_width = this.BmpHeight;
-            }
             this.pImgShowWidth = Bmp_width * this.pImgShowScale;
             this.pImgShowHeight = Bmp_height * this.pImgShowScale;
 
@@ -809,14 +812,19 @@ namespace comet
             }
             // Cleared first so that, if loading fails, zoom and rotate stay inert.
             this.isOpenImage = false;
+            this.ImgAngle = 0;
             WIN.ImgPreview.Source = null;
             GC.Collect();
             try
             {
 
-                using (System.IO.Stream sourceStream = System.IO.File.Open(ImgPath, FileMode.Open))
+                using (System.IO.Stream sourceStream = System.IO.File.Open(ImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image img = System.Drawing.Image.FromStream(sourceStream);
+                    System.Drawing.Image img;
+                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(sourceStream))
+                    {
+                        img = new Bitmap(srcImg);
+                    }
                     sourceStream.Close();
 
                     Boolean needChangeFile = false;
@@ -861,7 +869,10 @@ namespace comet
                     if (needChangeFile)
                     {
                         System.IO.Stream openStream = System.IO.File.Open(this.openImgPath, FileMode.Open);
-                        img = System.Drawing.Image.FromStream(openStream);
+                        using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(openStream))
+                        {
+                            img = new Bitmap(srcImg);
+                        }
                         openStream.Close();
                     }
 
