@@ -736,23 +736,24 @@ namespace comet
                 }
                 if (srcPaths.Count > 0)
                 {
-                    ThreadStart ts = null;
-                    ThreadStart ts2 = null;
-                    ThreadStart ts3 = null;
-                    ThreadStart ts4 = null;
-                    ThreadStart ts5 = null;
-                    ThreadStart ts6 = null;
-                    ThreadStart ts7 = null;
-                    ThreadStart ts8 = null;
-                    ThreadStart ts9 = null;
-                    ThreadStart ts10 = null;
-                    ThreadStart ts11 = null;
-                    ThreadStart ts12 = null;
-                    ThreadStart ts13 = null;
-                    ThreadStart ts14 = null;
-                    ThreadStart ts15 = null;
                     for (i = 0; i < srcPaths.Count; i++)
                     {
+                        ThreadStart ts = null;
+                        ThreadStart ts2 = null;
+                        ThreadStart ts3 = null;
+                        ThreadStart ts4 = null;
+                        ThreadStart ts5 = null;
+                        ThreadStart ts6 = null;
+                        ThreadStart ts7 = null;
+                        ThreadStart ts8 = null;
+                        ThreadStart ts9 = null;
+                        ThreadStart ts10 = null;
+                        ThreadStart ts11 = null;
+                        ThreadStart ts12 = null;
+                        ThreadStart ts13 = null;
+                        ThreadStart ts14 = null;
+                        ThreadStart ts15 = null;
+                        string srcPath = srcPaths[i];
                         // The card type is read once per file and picks both the collection name
                         // and the recognition endpoint. Types 0, 1 and 4 go to ExportImageInfoPro
                         // and the others to ExportInfoPro. A type outside 0 to 14 starts nothing.
@@ -766,7 +767,7 @@ namespace comet
                                 {
                                     ts = delegate
                                     {
-                                        WIN.ExportImageInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportImageInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 // Each request runs on its own STA thread. The wait dialog is
@@ -784,7 +785,7 @@ namespace comet
                                 {
                                     ts2 = delegate
                                     {
-                                        WIN.ExportImageInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportImageInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th2 = new Thread(ts2);
@@ -800,7 +801,7 @@ namespace comet
                                 {
                                     ts3 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th3 = new Thread(ts3);
@@ -816,7 +817,7 @@ namespace comet
                                 {
                                     ts4 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th4 = new Thread(ts4);
@@ -832,7 +833,7 @@ namespace comet
                                 {
                                     ts5 = delegate
                                     {
-                                        WIN.ExportImageInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportImageInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th5 = new Thread(ts5);
@@ -848,7 +849,7 @@ namespace comet
                                 {
                                     ts6 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th6 = new Thread(ts6);
@@ -864,7 +865,7 @@ namespace comet
                                 {
                                     ts7 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th7 = new Thread(ts7);
@@ -880,7 +881,7 @@ namespace comet
                                 {
                                     ts8 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th8 = new Thread(ts8);
@@ -896,7 +897,7 @@ namespace comet
                                 {
                                     ts9 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th9 = new Thread(ts9);
@@ -912,7 +913,7 @@ namespace comet
                                 {
                                     ts10 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th10 = new Thread(ts10);
@@ -928,7 +929,7 @@ namespace comet
                                 {
                                     ts11 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th11 = new Thread(ts11);
@@ -944,7 +945,7 @@ namespace comet
                                 {
                                     ts12 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th12 = new Thread(ts12);
@@ -960,7 +961,7 @@ namespace comet
                                 {
                                     ts13 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th13 = new Thread(ts13);
@@ -976,7 +977,7 @@ namespace comet
                                 {
                                     ts14 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th14 = new Thread(ts14);
@@ -992,7 +993,7 @@ namespace comet
                                 {
                                     ts15 = delegate
                                     {
-                                        WIN.ExportInfoPro(srcPaths[i], fileName, url);
+                                        WIN.ExportInfoPro(srcPath, fileName, url);
                                     };
                                 }
                                 Thread th15 = new Thread(ts15);
@@ -1044,15 +1045,16 @@ namespace comet
                 }
                 if (srcPaths.Count > 0)
                 {
-                    ThreadStart ts = null;
                     // One STA thread and one wait dialog per selected file. No files gives tip 31.
                     for (i = 0; i < srcPaths.Count; i++)
                     {
+                        ThreadStart ts = null;
+                        string srcPath = srcPaths[i];
                         if (ts == null)
                         {
                             ts = delegate
                             {
-                                WIN.ExportImgInvoicePro(srcPaths[i]);
+                                WIN.ExportImgInvoicePro(srcPath);
                             };
                         }
                         Thread th = new Thread(ts);
@@ -1096,15 +1098,16 @@ namespace comet
                 }
                 if (srcPaths.Count > 0)
                 {
-                    ThreadStart ts = null;
                     // Same flow as the invoice export, through ExportImgDocumentPro.
                     for (i = 0; i < srcPaths.Count; i++)
                     {
+                        ThreadStart ts = null;
+                        string srcPath = srcPaths[i];
                         if (ts == null)
                         {
                             ts = delegate
                             {
-                                WIN.ExportImgDocumentPro(srcPaths[i]);
+                                WIN.ExportImgDocumentPro(srcPath);
                             };
                         }
                         Thread th = new Thread(ts);
@@ -1149,15 +1152,16 @@ namespace comet
                 }
                 if (srcPaths.Count > 0)
                 {
-                    ThreadStart ts = null;
                     // Same flow as the invoice export, through ExportImgExcelPro.
                     for (i = 0; i < srcPaths.Count; i++)
                     {
+                        ThreadStart ts = null;
+                        string srcPath = srcPaths[i];
                         if (ts == null)
                         {
                             ts = delegate
                             {
-                                WIN.ExportImgExcelPro(srcPaths[i]);
+                                WIN.ExportImgExcelPro(srcPath);
                             };
                         }
                         Thread th = new Thread(ts);
@@ -1349,9 +1353,13 @@ namespace comet
                     return;
                 WIN.ImgPreview.Source = null;
                 GC.Collect();
-                using (Stream fs = System.IO.File.Open(openImgPath, FileMode.Open))
+                using (Stream fs = System.IO.File.Open(openImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image sourceImg = System.Drawing.Image.FromStream(fs);
+                    System.Drawing.Image sourceImg;
+                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(fs))
+                    {
+                        sourceImg = new Bitmap(srcImg);
+                    }
                     fs.Close();
                     ImgAngle--;
                     if (ImgAngle < 0)
@@ -1427,9 +1435,13 @@ namespace comet
                     return;
                 WIN.ImgPreview.Source = null;
                 GC.Collect();
-                using (Stream fs = System.IO.File.Open(openImgPath, FileMode.Open))
+                using (Stream fs = System.IO.File.Open(openImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image sourceImg = System.Drawing.Image.FromStream(fs);
+                    System.Drawing.Image sourceImg;
+                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(fs))
+                    {
+                        sourceImg = new Bitmap(srcImg);
+                    }
                     fs.Close();
                     ImgAngle++;
                     if (ImgAngle > 3)
@@ -1496,14 +1508,9 @@ namespace comet
             double midY = pImgShowStartY + pImgShowHeight / 2;
             double tmpWidth = BmpWidth; // 宽度
             double tmpHeight = BmpHeight; // 高度
-            // For angles 1 and 3 the width and height are swapped before scaling. Zooming keeps
+            // For angles 1 and 3 BmpWidth and BmpHeight already hold the turned size. Zooming keeps
             // the centre fixed: with a 400-wide image at x=200 and scale going from 1 to 1.5, the
             // centre 400 stays and the new x is 400-300 = 100.
-            if (ImgAngle == 1 || ImgAngle == 3)
-            {
-                tmpHeight = BmpWidth;
-                tmpWidth = BmpHeight;
-            }
             pImgShowWidth = tmpWidth * pImgShowScale;
             pImgShowHeight = tmpHeight * pImgShowScale;
             pImgShowStartX = midX - pImgShowWidth / 2;
@@ -1639,6 +1646,7 @@ namespace comet
             if (suffix == "pdf" || suffix == "PDF")
                 return;
             isOpenImage = false;
+            ImgAngle = 0;
             WIN.ImgPreview.Source = null;
             GC.Collect();
             // The image is opened only for modules of type 9. openImgPath is set before the PDF
@@ -1646,9 +1654,13 @@ namespace comet
             // last three characters, and only "pdf" and "PDF" are skipped. isOpenImage stays false
             // until the new bitmap is in place, so zoom and rotate calls made meanwhile do
             // nothing.
-            using (Stream fs = System.IO.File.Open(ImgPath, FileMode.Open))
+            using (Stream fs = System.IO.File.Open(ImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
-                System.Drawing.Image sourceImg = System.Drawing.Image.FromStream(fs);
+                System.Drawing.Image sourceImg;
+                using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(fs))
+                {
+                    sourceImg = new Bitmap(srcImg);
+                }
                 fs.Close();
                 bool isModify = false;
                 // Images larger than 3672 by 2756 in either orientation are shrunk once and saved
@@ -1691,7 +1703,10 @@ namespace comet
                 if (isModify == true)
                 {
                     Stream newFs = System.IO.File.Open(openImgPath, FileMode.Open);
-                    sourceImg = System.Drawing.Image.FromStream(newFs);
+                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(newFs))
+                    {
+                        sourceImg = new Bitmap(srcImg);
+                    }
                     newFs.Close();
                 }
                 double ctrWidth = WIN.CamCanvas.ActualWidth;
