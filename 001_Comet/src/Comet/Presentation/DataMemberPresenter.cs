@@ -134,7 +134,10 @@ namespace Comet.Presentation
 
 				view = value;
 				UpdateView();
-				RegisterEvents();
+				if (view != null)
+				{
+					RegisterEvents();
+				}
 
 			}
 
