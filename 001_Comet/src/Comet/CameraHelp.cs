@@ -428,6 +428,7 @@ namespace comet
 
         public static WriteableBitmap pCamWBitmap = null;
         public static int FrameCount = 0;
+        public static int RecordFps = 1;
 
         public static int RotateFlag = 0;
 

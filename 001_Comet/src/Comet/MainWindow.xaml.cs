@@ -165,10 +165,10 @@ namespace comet
         public int Pro_RecordCallback(int videoFps)
         {
             // Converts the native progress value into elapsed whole seconds. With a frame count,
-            // 750 frames at a RecFps of 25 gives 30 s. For RecFormat 1 the value is taken as
+            // 750 frames at a RecordFps of 25 gives 30 s. For RecFormat 1 the value is taken as
             // milliseconds instead, so 30500 gives 30 s. Integer division drops any partial
             // second.
-            int videoFpsTmp = CfgHandle.RecordParmObj.RecFps;
+            int videoFpsTmp = CameraHelp.RecordFps;
             int timeCount = videoFps / videoFpsTmp;
             if(CfgHandle.RecordParmObj.RecFormat==1)
             {

@@ -186,7 +186,7 @@ namespace comet
                 fps = 10;
             }
 
-            CfgHandle.RecordParmObj.RecFps = (int)fps;
+            CameraHelp.RecordFps = (int)fps;
             int iRes = CameraHelp.StartREC(WIN.DevNameCbBox.SelectedIndex, pFilePath, (int)fps, 1, 0);
             if (iRes == 0)
             {
