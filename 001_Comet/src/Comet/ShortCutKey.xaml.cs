@@ -46,6 +46,7 @@ namespace comet
             // Stores the Key enum name, e.g. the 1 key gives "D1" and F5 gives "F5".
             input = key.ToString();
             this.TextBox.Text = input;
+            e.Handled = true;
         }
 
         private void TexBox1_KeyDown(object sender, KeyEventArgs e)
