@@ -54,6 +54,7 @@ namespace comet
             // exists.
             sposx = StylusPoints[0].X;
             sposy = StylusPoints[0].Y;
+            drawingContext.PushOpacity(1.0);
             drawingContext.DrawImage(CfgHandle.textBitmapSource, new Rect(sposx, sposy, translatedX, translatedY));
 
             drawingContext.Pop();
