@@ -5,6 +5,7 @@ using System.Text;
 using Aliyun.OSS;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Globalization;
 using comet;
 
 namespace update
@@ -171,10 +172,11 @@ namespace update
                         return false;
                 }
 
-                // Versions are compared as decimals under the current culture, so "1.10" equals
-                // 1.1 and is lower than "1.9". A non-numeric value throws and ends up as false.
-                double tempLoacl = Convert.ToDouble(localVer);
-                double tempCancle = Convert.ToDouble(nowCancleVer);
+                // Versions are compared as decimals under the invariant culture, so '.' is always
+                // the decimal separator and "1.10" equals 1.1. A non-numeric value throws and ends
+                // up as false.
+                double tempLoacl = Convert.ToDouble(localVer, CultureInfo.InvariantCulture);
+                double tempCancle = Convert.ToDouble(nowCancleVer, CultureInfo.InvariantCulture);
 
                 // The temporary files are deleted only on this path; early returns leave them
                 // behind until the next download replaces them.
@@ -284,10 +286,10 @@ namespace update
                     return false;
                 }
 
-                double tempLoacl = Convert.ToDouble(localVer);
-                // verStr must parse as a number under the current culture; otherwise the exception
+                double tempLoacl = Convert.ToDouble(localVer, CultureInfo.InvariantCulture);
+                // verStr must parse as a number under the invariant culture; otherwise the exception
                 // makes the method return false.
-                double tempVerExs = Convert.ToDouble(verStr);
+                double tempVerExs = Convert.ToDouble(verStr, CultureInfo.InvariantCulture);
 
                 if (File.Exists(deviceFilePath))
                 {
