@@ -167,9 +167,11 @@ namespace comet.AddSeal {
                 // With no selection this throws, so nothing is deleted.
                 string head = signsealList.SelectedItem.ToString(); ;
                 string fileName = win.ContractMod.SignSealFolderPath + "\\" + head + ".png";
-                // The image file goes first, then only the first matching name is removed from
-                // each list.
-                if (File.Exists(fileName) == true)
+                string otherTxtPath = isSealType ? win.ContractMod.SignTxtPath : win.ContractMod.SealTxtPath;
+                bool usedByOther = File.Exists(otherTxtPath) && Array.IndexOf(File.ReadAllLines(otherTxtPath), head) >= 0;
+                // The image file goes first, unless the other list still uses it, then only the
+                // first matching name is removed from each list.
+                if (File.Exists(fileName) == true && !usedByOther)
                 {
                     File.Delete(fileName);
                 }

@@ -271,7 +271,9 @@ namespace JALDEFEN.AddSeal
                 string SelSignsealName = signsealList.SelectedItem.ToString();
 
                 string signsealImgPath = WIN.ContractMod.SignSealFolderPath + "\\" + SelSignsealName + ".png";
-                if (File.Exists(signsealImgPath))
+                string otherTxtPath = isSealType ? WIN.ContractMod.SignTxtPath : WIN.ContractMod.SealTxtPath;
+                bool usedByOther = File.Exists(otherTxtPath) && Array.IndexOf(File.ReadAllLines(otherTxtPath), SelSignsealName) >= 0;
+                if (File.Exists(signsealImgPath) && !usedByOther)
                 {
                     File.Delete(signsealImgPath);
                 }
