@@ -232,7 +232,7 @@ namespace JALDEFEN
                     QrCodeRd_Checked(null,null);
                 }
                 //删除黑边 条码模式中，默认为取消删除黑边
-                PrefixTextBox.Text = CfgHandle.DocumentParmObj.Prefix;
+                PrefixTextBox.Text = CfgHandle.BarQrParmObj.Prefix;
                 // In barcode mode, black-edge removal and text-direction recognition are always
                 // turned off, whatever the stored settings say.
                 CameraHelp.SetDeleteBlackEdge(false);
