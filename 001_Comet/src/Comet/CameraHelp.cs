@@ -634,8 +634,8 @@ namespace comet
 
         /// <summary>
         /// Lists the video formats of the selected device. When present, "MJPG" becomes the
-        /// selected format; if it appears more than once, the last match wins. If it is absent, no
-        /// entry is selected, and fun_GetCamResolution then passes -1 as the format index.
+        /// selected format; if it appears more than once, the last match wins. If it is absent, the
+        /// first format is selected.
         /// </summary>
         public static bool fun_GetVideoFormat(MainWindow WIN)
         {
@@ -685,6 +685,10 @@ namespace comet
                     {
                         WIN.VideoFormatCbBox.SelectedIndex = format_index;
                     }
+                }
+                if (WIN.VideoFormatCbBox.SelectedIndex < 0 && WIN.VideoFormatCbBox.Items.Count > 0)
+                {
+                    WIN.VideoFormatCbBox.SelectedIndex = 0;
                 }
 
             }
@@ -849,14 +853,13 @@ namespace comet
                 MainCamObj.OpenResWidth = Convert.ToInt32(resolutionStr.Substring(0, pos));
                 MainCamObj.OpenResHeight = Convert.ToInt32(resolutionStr.Substring(pos + 1, resolutionStr.Length - pos - 1));
 
-                // A callback is registered only on the first open and only with the device index
-                // that was selected at that time. Later opens of another index reuse the earlier
-                // registration.
+                // Each callback is created only once per process. The callbacks that take a device
+                // index are registered again on every open, so a different index gets them too.
                 if (pVideoStreamCallback == null)
                 {
                     pVideoStreamCallback = new VideoStreamCallback(WIN.Pro_VideoStreamCallback);
-                    SetVideoStreamCallback(id, pVideoStreamCallback);
                 }
+                SetVideoStreamCallback(id, pVideoStreamCallback);
 
                 if (pStillShootCallback == null)
                 {
@@ -867,8 +870,8 @@ namespace comet
                 if (pMultiCutPhotoCallback == null)
                 {
                     pMultiCutPhotoCallback = new MultiCutPhotoCallbackEx(WIN.Pro_MultiCutCallback);
-                    SetMultiCutCallbackEx(id, pMultiCutPhotoCallback);
                 }
+                SetMultiCutCallbackEx(id, pMultiCutPhotoCallback);
 
                 if(pZhanPingCallback == null)
                 {

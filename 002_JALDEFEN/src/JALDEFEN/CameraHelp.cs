@@ -601,6 +601,11 @@ namespace JALDEFEN
 
                 }
 
+                if (WIN.VideoFormatCbBox.SelectedIndex < 0 && WIN.VideoFormatCbBox.Items.Count > 0)
+                {
+                    WIN.VideoFormatCbBox.SelectedIndex = 0;
+                }
+
             }
             catch (Exception)
             {
@@ -738,14 +743,13 @@ namespace JALDEFEN
                 MainCamObj.OpenResWidth = Convert.ToInt32(rstr.Substring(0, find));
                 MainCamObj.OpenResHeight = Convert.ToInt32(rstr.Substring(find + 1, rstr.Length - find - 1));
 
-                // Each callback is created and registered only once per process. Later opens reuse
-                // the registration. That includes opens of a different device index, for the
-                // callbacks that take a camid.
+                // Each callback is created only once per process. The callbacks that take a camid
+                // are registered again on every open, so a different device index gets them too.
                 if (pVideoStreamCallback == null)
                 {
                     pVideoStreamCallback = new VideoStreamCallback(WIN.Pro_VideoStreamCallback);
-                    SetVideoStreamCallback(index, pVideoStreamCallback);
                 }
+                SetVideoStreamCallback(index, pVideoStreamCallback);
 
                 if (pStillShootCallback == null)
                 {
@@ -756,8 +760,8 @@ namespace JALDEFEN
                 if (pMultiCutPhotoCallback == null)
                 {
                     pMultiCutPhotoCallback = new MultiCutPhotoCallback(WIN.Pro_MultiCutCallback);
-                    SetMultiCutCallback(index, pMultiCutPhotoCallback);
                 }
+                SetMultiCutCallback(index, pMultiCutPhotoCallback);
 
                 if (pZhanPingCallback == null)
                 {
