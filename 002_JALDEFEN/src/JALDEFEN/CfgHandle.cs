@@ -1180,9 +1180,9 @@ namespace comet
                             }
                             catch (Exception)
                             {
-                                // This resets FolderPath only; TempFolderPath stays as set just
-                                // above.
+                                // This resets FolderPath and puts TempFolderPath under it.
                                 FolderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\Images";
+                                TempFolderPath = FolderPath + "\\TempImages";
                                 if (!Directory.Exists(TempFolderPath))
                                 {
                                     Directory.CreateDirectory(TempFolderPath);
@@ -2300,6 +2300,10 @@ namespace comet
                 // wrong characters.
                 string jpgformat = filepath.Substring(filepath.Length - 4, 4);
                 newnamejpg = jpgroad + namestr + jpgformat;
+                if (string.Equals(newnamejpg, filepath, StringComparison.OrdinalIgnoreCase))
+                {
+                    return filepath;
+                }
                 if (File.Exists(newnamejpg))
                 {
                     File.Delete(newnamejpg);
@@ -2361,8 +2365,10 @@ namespace comet
                     }
                     using (Stream sourceImage = File.Open(fileName, FileMode.Open))
                     {
-                        System.Drawing.Image imgsg = System.Drawing.Image.FromStream(sourceImage);
+                        MemoryStream memImage = new MemoryStream();
+                        sourceImage.CopyTo(memImage);
                         sourceImage.Close();
+                        System.Drawing.Image imgsg = System.Drawing.Image.FromStream(memImage);
                         double wscale = width / imgsg.Width;
                         double hscale = height / imgsg.Height;
                         // The smaller ratio keeps the aspect. Example: 4000x3000 into 200x200
@@ -2429,8 +2435,10 @@ namespace comet
             }
             using (Stream sourceImage = File.Open(filepath, FileMode.Open))
             {
-                System.Drawing.Image imgsg = System.Drawing.Image.FromStream(sourceImage);
+                MemoryStream memImage = new MemoryStream();
+                sourceImage.CopyTo(memImage);
                 sourceImage.Close();
+                System.Drawing.Image imgsg = System.Drawing.Image.FromStream(memImage);
                 if (imgsg.Width * imgsg.Height > 6015168)
                 {
                     double wscale = 2832.0 / imgsg.Width;
@@ -2444,9 +2452,8 @@ namespace comet
                         nheight = (int)Math.Round(imgsg.Height * scale);
                     }
                     Bitmap imgb = new Bitmap(imgsg, nwidth, nheight);
-                    // Saving with no format writes the Bitmap in its default encoding, whatever
-                    // the file's extension says.
-                    imgb.Save(filepath);
+                    // The file is written in the same format it was read in.
+                    imgb.Save(filepath, imgsg.RawFormat);
                     imgb.Dispose();
                 }
                 imgsg.Dispose();
