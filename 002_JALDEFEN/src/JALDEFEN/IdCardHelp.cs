@@ -356,8 +356,8 @@ namespace JALDEFEN
                           var modelPath = System.Windows.Forms.Application.StartupPath + "\\ExcelModel\\IdCardEx.xls";
                           desExcelPath = CfgHandle.FolderPath + @"\IdCardEx.xls";
                           // The template is copied only on first use, so later calls append to the
-                          // same register file. A missing template makes File.Copy throw, and that
-                          // exception is swallowed below.
+                          // same register file. A missing template makes File.Copy throw, and the
+                          // handler below shows the error dialog.
                           if (!File.Exists(desExcelPath))
                           {
                               File.Copy(modelPath, desExcelPath);
@@ -463,7 +463,8 @@ namespace JALDEFEN
                   
             }catch(Exception)
             {
-
+                var dialog = new MsgDialog { TipsIndex = 22 };
+                dialog.ShowDialog();
             }
             #endregion
             if (CfgHandle.pLangusge == 0)
