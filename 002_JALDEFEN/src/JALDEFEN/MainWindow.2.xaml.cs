@@ -385,6 +385,7 @@ namespace JALDEFEN
                 }
                 CfgHandle.WriteMessage("Window_Loaded->06");
                 CfgHandle.SetControlValueInit(this); //控件默认值设置
+                ManualCutMark.DoubleClickMaskDelegate -= ManuualCutDoubleClick;
                 ManualCutMark.DoubleClickMaskDelegate += ManuualCutDoubleClick;
 
                 CameraHelp.CheckDeviceSupport(this);
@@ -476,6 +477,7 @@ namespace JALDEFEN
                 }
                 CfgHandle.WriteMessage("Window_Loaded->06");
                 CfgHandle.SetControlValueInit(this); //控件默认值设置
+                ManualCutMark.DoubleClickMaskDelegate -= ManuualCutDoubleClick;
                 ManualCutMark.DoubleClickMaskDelegate += ManuualCutDoubleClick;
 
                 CameraHelp.CheckDeviceSupport(this);
