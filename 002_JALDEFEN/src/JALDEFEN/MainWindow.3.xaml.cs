@@ -91,6 +91,7 @@ namespace JALDEFEN
             if (UsartHelp.ch340Flag)
             {
                 UsartHelp.mSerialPort.Write(txbufToUdisk, 0, txbufToUdisk.Length);
+                ret = 0;
             }
             else
             {
