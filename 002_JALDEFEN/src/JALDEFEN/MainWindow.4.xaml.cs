@@ -793,19 +793,19 @@ namespace JALDEFEN
                             {
                                 // .pdf is the default when none of the output checks below match.
                                 suffixStr = ".pdf";
-                                if (CfgHandle.BookParmObj.Format == (int)EM_IMAGE_FORMAT.EM_TXT_FRONT)
+                                if (CfgHandle.DocumentParmObj.Format == (int)EM_IMAGE_FORMAT.EM_TXT_FRONT)
                                 {
                                     suffixStr = ".txt";
                                 }
-                                if (CfgHandle.BookParmObj.Format == (int)EM_IMAGE_FORMAT.EM_WORD_FRONT)
+                                if (CfgHandle.DocumentParmObj.Format == (int)EM_IMAGE_FORMAT.EM_WORD_FRONT)
                                 {
                                     suffixStr = ".doc";
                                 }
-                                if (CfgHandle.BookParmObj.Format == (int)EM_IMAGE_FORMAT.EM_EXCEL_FRONT)
+                                if (CfgHandle.DocumentParmObj.Format == (int)EM_IMAGE_FORMAT.EM_EXCEL_FRONT)
                                 {
                                     suffixStr = ".xls";
                                 }
-                                if (CfgHandle.BookParmObj.Format == (int)EM_IMAGE_FORMAT.EM_IMAGE_PDF)
+                                if (CfgHandle.DocumentParmObj.Format == (int)EM_IMAGE_FORMAT.EM_IMAGE_PDF)
                                 {
                                     suffixStr = ".pdf";
                                 }
