@@ -110,14 +110,13 @@ namespace JALDEFEN
                 X = (int)(X * ScaleWidth);
                 Y = (int)(Y * ScaleHeight);
                 signWidth2 = (int)(signWidth2 * ScaleWidth);
-                // Heights are multiplied by the horizontal factor ScaleWidth, unlike Y, which uses
-                // ScaleHeight.
-                signHeight2 = (int)(signHeight2 * ScaleWidth);
+                // Heights are multiplied by the vertical factor ScaleHeight, like Y.
+                signHeight2 = (int)(signHeight2 * ScaleHeight);
 
                 X2 = (int)(X2 * ScaleWidth);
                 Y2 = (int)(Y2 * ScaleHeight);
                 sealRegionWidth = (int)(sealRegionWidth * ScaleWidth);
-                sealRegionHeight = (int)(sealRegionHeight * ScaleWidth);
+                sealRegionHeight = (int)(sealRegionHeight * ScaleHeight);
             }
 
             // The imagePath argument is always replaced here, so callers' values, including the
@@ -399,13 +398,24 @@ namespace JALDEFEN
                                             return -3;
                                         }
 
-                                        // In this branch the OCR language is only checked and the
-                                        // temp file is deleted, yet PathEx then points at that
-                                        // deleted temp path for ShowAtList.
+                                        // In this branch the temp image is recognized into the
+                                        // final path, and only then is the temp file deleted.
+                                        byte[] LocalFilePath2 = Encoding.Default.GetBytes(TempSavePath);
+                                        CameraHelp.OcrAddImageFile(LocalFilePath2);
+                                        byte[] OcrSavePath = Encoding.Default.GetBytes(PathEx);
+                                        byte[] LanguageType = Encoding.Default.GetBytes(ocrLanguage);
+                                        CameraHelp.OcrRecogMultiFile(LanguageType, OcrSavePath);
+                                        OcrModule.iProDiaFlag = true;
+                                        iProcessDialogex = new ProcessDialog.ProcessDlg();
+                                        iProcessDialogex.Owner = this;
+                                        iProcessDialogex.ShowDialog();
                                         File.Delete(TempSavePath);
                                     }
                                 }
-                                PathEx = TempSavePath;
+                                else
+                                {
+                                    PathEx = TempSavePath;
+                                }
                             }
                             catch (IOException)
                             { }
