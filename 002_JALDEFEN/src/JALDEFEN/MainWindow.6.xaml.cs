@@ -837,9 +837,9 @@ namespace JALDEFEN
                 // MoveTo throws if the target exists or the name is not valid; the catch only
                 // hides the editor, so the file and the shown name stay unchanged.
                 file.MoveTo(NewPath);
+                Item.FilePath = NewPath;
                 TextBlock te = FindFirstVisualChild2<TextBlock>(container, "NameTextBlock");
-                // Only the displayed name is updated; Item.FilePath still holds the old path
-                // afterwards.
+                // The displayed name and Item.FilePath are both updated to the new name.
                 te.Text = temp + FileType;
                 txt.Visibility = System.Windows.Visibility.Hidden;
             }
