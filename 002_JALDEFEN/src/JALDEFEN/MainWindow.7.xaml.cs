@@ -27,10 +27,10 @@ namespace JALDEFEN
                 ImageCtl myImage = (ImageCtl)e.OriginalSource;
                 pBefore = e.GetPosition(SignCanvas);
                 eBefore = new Point(Canvas.GetLeft(myImage), Canvas.GetTop(myImage));
-                // The starting size is read from SignImg, not from the pressed image, so a resize
-                // starts from SignImg's size whichever image was pressed.
-                wBefore = SignImg.Width;
-                hBefore = SignImg.Height;
+                // The starting size is read from the pressed image, so a resize starts from that
+                // image's own size.
+                wBefore = myImage.Width;
+                hBefore = myImage.Height;
                 IsCanMove = true;
                 // Capturing the mouse keeps moves routed to this image while the pointer runs
                 // ahead of it, so e.OriginalSource stays the ImageCtl.
@@ -49,8 +49,7 @@ namespace JALDEFEN
             }
         }
         /// <summary>
-        /// Same as the signature handler, but for the seal canvas, with SealImg as the starting
-        /// size.
+        /// Same as the signature handler, but for the seal canvas.
         /// </summary>
         private void SealCanvas_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -59,8 +58,8 @@ namespace JALDEFEN
                 ImageCtl myImage = (ImageCtl)e.OriginalSource;
                 pBefore = e.GetPosition(SealCanvas);
                 eBefore = new Point(Canvas.GetLeft(myImage), Canvas.GetTop(myImage));
-                wBefore = SealImg.Width;
-                hBefore = SealImg.Height;
+                wBefore = myImage.Width;
+                hBefore = myImage.Height;
                 IsCanMove = true;
                 myImage.CaptureMouse();
                 myImage.IsSelect = true;
