@@ -140,7 +140,7 @@ namespace JALDEFEN
             // Converts the native progress value into elapsed seconds for the timer label. For
             // example, with RecFps 25 a value of 250 gives 10 seconds.
             int timeFps = CfgHandle.RecordParmObj.RecFps;
-            int timeCount = videoFps / timeFps;
+            int timeCount = CfgHandle.RecordParmObj.RecFormat == 1 ? 0 : videoFps / timeFps;
             if (CfgHandle.RecordParmObj.RecFormat == 1)
             {
                 // With RecFormat 1 the value is treated as milliseconds, so 12000 gives 12
@@ -773,9 +773,7 @@ namespace JALDEFEN
                             iProcessDialogex.ShowDialog();
 
                             System.IO.File.Delete(filePath1);
-                            // In OCR mode the right-hand result is added here and again below, so
-                            // it can appear in the list twice.
-                            this.ShowAtList(zpFilePath2);
+                            // In OCR mode the right-hand result is added to the list below.
                         }
                     }
                 }
