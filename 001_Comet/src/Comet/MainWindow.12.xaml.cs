@@ -693,8 +693,9 @@ namespace comet
             for (int i = 0; i < PhotoList.Items.Count; i++)
             {
                 // ContainerFromItem is null for items whose container has not been generated, for
-                // example under virtualization, and then the lookup below throws.
+                // example under virtualization; such items are skipped.
                 ListBoxItem myListBoxItem = (ListBoxItem)(PhotoList.ItemContainerGenerator.ContainerFromItem((PhotoList.Items[i])));
+                if (myListBoxItem == null) { continue; }
                 TextBlock OrderTextBlock_item = FindFirstVisualChild2<TextBlock>(myListBoxItem, "OrderTextBlock");
                 OrderTextBlock_item.Text = Convert.ToString(i + 1);
             }
@@ -866,10 +867,9 @@ namespace comet
         {
             try
             {
-                // The outer loop repeats full passes because RemoveAt(i) shifts later items down
-                // and the inner loop then skips the next one. It stops after a pass whose last
-                // item is not selected. That check only looks at the last item visited, so a
-                // selected item earlier in that pass can survive.
+                // RemoveAt(i) shifts later items down, so the inner loop steps its index back
+                // after each removal. The outer loop stops after a pass whose last item is not
+                // selected.
                 while (PhotoList.Items.Count > 0)
                 {
                     bool CheckFlag = false;
@@ -903,6 +903,7 @@ namespace comet
                                 }
                             }
                             PhotoList.Items.RemoveAt(i);
+                            i--;
                             // With fewer than two photos left, the Diy options are enabled again.
                             // Importing more than one photo disables them.
                             if (PhotoList.Items.Count < 2)
@@ -1021,6 +1022,7 @@ namespace comet
                 for (int i = 0; i < PhotoList.Items.Count; i++)
                 {
                     ListBoxItem myListBoxItem = (ListBoxItem)(PhotoList.ItemContainerGenerator.ContainerFromItem((PhotoList.Items[i])));
+                    if (myListBoxItem == null) { ((PreviewItem)PhotoList.Items[i]).IsSelect = true; continue; }
                     CheckBox CheckBox_item = FindFirstVisualChild2<CheckBox>(myListBoxItem, "PhotoItemCheckBox");
                     CheckBox_item.IsChecked = true;
                 }
@@ -1032,6 +1034,7 @@ namespace comet
                 for (int i = 0; i < PhotoList.Items.Count; i++)
                 {
                     ListBoxItem myListBoxItem = (ListBoxItem)(PhotoList.ItemContainerGenerator.ContainerFromItem((PhotoList.Items[i])));
+                    if (myListBoxItem == null) { ((PreviewItem)PhotoList.Items[i]).IsSelect = false; continue; }
                     CheckBox CheckBox_item = FindFirstVisualChild2<CheckBox>(myListBoxItem, "PhotoItemCheckBox");
                     CheckBox_item.IsChecked = false;
                 }

@@ -169,11 +169,12 @@ namespace JALDEFEN
             }
             #region 图片加载完成后刷新序号
             // The order labels are rewritten 30 ms after the load, once the new container exists.
-            // The timer is never stopped, so it goes on relabelling every 30 ms.
+            // The timer stops after its first tick, so the labels are rewritten once.
             DispatcherTimer timer = new DispatcherTimer();
             timer.Interval = new TimeSpan(0, 0, 0, 0, 30);
             timer.Tick += (c, t) =>
             {
+                timer.Stop();
                 UpdateItemOrderText();
             };
             timer.Start();
@@ -236,8 +237,9 @@ namespace JALDEFEN
             {
                 // ContainerFromItem gives null for items whose containers have not been created
                 // yet, for example while a new item is still being laid out or off screen under
-                // virtualisation; the lookup then throws.
+                // virtualisation; such items are skipped.
                 ListBoxItem listBoxItem3 = (ListBoxItem)(PhotoList.ItemContainerGenerator.ContainerFromItem(PhotoList.Items[i]));
+                if (listBoxItem3 == null) { continue; }
                 var cffff = FindFirstVisualChild2<TextBlock>(listBoxItem3, "OrderTextBlock");
                 cffff.Text = Convert.ToString(i + 1);                
             }
@@ -347,8 +349,8 @@ namespace JALDEFEN
             //可能会受到UI的影响
             try
             {
-                // Removing an item shifts the ones after it down, so the inner loop can skip the
-                // item that follows a removed one; the outer loop repeats the pass until an entire
+                // Removing an item shifts the ones after it down, so the inner loop steps its
+                // index back after each removal; the outer loop repeats the pass until an entire
                 // pass finds nothing selected. DelFlag holds only the result for the last item
                 // checked, so the loop ends as soon as a pass's last item is unselected.
                 while (PhotoList.Items.Count > 0)
@@ -383,6 +385,7 @@ namespace JALDEFEN
                             }
                             //照片列表删除选中项
                             PhotoList.Items.RemoveAt(i);
+                            i--;
                         }
                     }
                     if (DelFlag == false) { break; }
@@ -450,6 +453,7 @@ namespace JALDEFEN
                 for (int i = 0; i < PhotoList.Items.Count; i++)
                 {
                     ListBoxItem listBoxItem3 = (ListBoxItem)(PhotoList.ItemContainerGenerator.ContainerFromItem(PhotoList.Items[i]));
+                    if (listBoxItem3 == null) { ((PreviewItem)PhotoList.Items[i]).IsSelect = true; continue; }
                     CheckBox aCheckBox = FindFirstVisualChild2<CheckBox>(listBoxItem3, "PhotoItemCheckBox");
                     // Setting IsChecked raises the checkbox's Checked handler, which updates each
                     // item's selection.
@@ -463,6 +467,7 @@ namespace JALDEFEN
                 for (int i = 0; i < PhotoList.Items.Count; i++)
                 {
                     ListBoxItem listBoxItem3 = (ListBoxItem)(PhotoList.ItemContainerGenerator.ContainerFromItem(PhotoList.Items[i]));
+                    if (listBoxItem3 == null) { ((PreviewItem)PhotoList.Items[i]).IsSelect = false; continue; }
                     CheckBox aCheckBox = FindFirstVisualChild2<CheckBox>(listBoxItem3, "PhotoItemCheckBox");
                     aCheckBox.IsChecked = false;//触发了CheckBox_Checked事件
                 }
