@@ -335,7 +335,7 @@ namespace comet
                     }
                 }
             }
-            catch (ArgumentException ex)
+            catch (Exception ex)
             {
                 return false;
             }
