@@ -101,7 +101,7 @@ namespace JALDEFEN
                     }
                     else
                     {
-                        CameraHelp.Display_RotateRight(WIN);
+                        CameraHelp.Display_RotateLeft(WIN);
                     }                   
                 }
 
