@@ -87,6 +87,10 @@ namespace comet
             string portName = "";
             // 取设备名列表
             string[] hadewareNameList = GetHarewareInfo(HardwareEnum.Win32_PnPEntity, "Name");
+            if (hadewareNameList == null)
+            {
+                return portName;
+            }
             foreach (string hadewareName in hadewareNameList)
             {
                 // Names shorter than five characters cannot contain the five-character marker
@@ -100,7 +104,10 @@ namespace comet
                        // ending in "(COM3)" gives "COM3".
                        int i1 = hadewareName.IndexOf("(");  
                        int i2 = hadewareName.IndexOf(")");
-                       portName =  hadewareName.Substring(i1+1,i2-i1-1);
+                       if (i1 >= 0 && i2 > i1)
+                       {
+                           portName =  hadewareName.Substring(i1+1,i2-i1-1);
+                       }
                        // Only the first matching device is used.
                        break;
                    }
