@@ -407,11 +407,12 @@ namespace comet
             // reset updates MainCamObj; changing them also writes those values back to the device
             // through ValueChanged.
             CameraHelp.ResetVideoDefaultParam(cameraId);  //恢复默认参数
+            int isAutoExp = CameraHelp.MainCamObj.IsAutoExp;
             SliderBright.Value = CameraHelp.MainCamObj.Bright;
             SliderContrast.Value = CameraHelp.MainCamObj.Contrast;
             SliderExp.Value = CameraHelp.MainCamObj.Exposure;
-            if (CameraHelp.MainCamObj.IsAutoExp == 0) { CheckBoxExp.IsChecked = false; }
-            if (CameraHelp.MainCamObj.IsAutoExp == 1) { CheckBoxExp.IsChecked = true; }
+            if (isAutoExp == 0) { CheckBoxExp.IsChecked = false; }
+            if (isAutoExp == 1) { CheckBoxExp.IsChecked = true; }
         }  
         //更多    
         private void Bt_More_Click(object sender, RoutedEventArgs e)
