@@ -77,7 +77,7 @@ namespace comet
         }
 
         /// <summary>
-        /// Fills the language box and selects DocumentParmObj.OcrLangName. If that name is missing,
+        /// Fills the language box and selects OcrParmObj.OcrLangName. If that name is missing,
         /// it falls back to "English" and writes that back. If "English" is missing too, nothing is
         /// selected and the config stays as it was. Any exception is swallowed.
         /// </summary>
@@ -89,7 +89,7 @@ namespace comet
                 Boolean blflag = false; // 语言类型是否配置上
                 for (int i = 0; i < LanguageCbBox.Items.Count; i++)
                 {
-                    if (LanguageCbBox.Items[i].ToString() == CfgHandle.DocumentParmObj.OcrLangName)
+                    if (LanguageCbBox.Items[i].ToString() == CfgHandle.OcrParmObj.OcrLangName)
                     {
                         blflag = true;
                         LanguageCbBox.SelectedIndex = i;
@@ -102,7 +102,7 @@ namespace comet
                     {
                         if (LanguageCbBox.Items[i].ToString() == "English")
                         {
-                            CfgHandle.DocumentParmObj.OcrLangName = "English";
+                            CfgHandle.OcrParmObj.OcrLangName = "English";
                             LanguageCbBox.SelectedIndex = i;
                             break;
                         }

@@ -72,7 +72,7 @@ namespace JALDEFEN
                 Boolean flag = false;
                 for (int i = 0; i < LanguageCbBox.Items.Count; i++)
                 {
-                    if (LanguageCbBox.Items[i].ToString() == CfgHandle.DocumentParmObj.OcrLangName)
+                    if (LanguageCbBox.Items[i].ToString() == CfgHandle.OcrParmObj.OcrLangName)
                     {
                         flag = true;
                         LanguageCbBox.SelectedIndex = i;
@@ -86,7 +86,7 @@ namespace JALDEFEN
                     {
                         if (LanguageCbBox.Items[i].ToString() == "English")
                         {
-                            CfgHandle.DocumentParmObj.OcrLangName = "English";
+                            CfgHandle.OcrParmObj.OcrLangName = "English";
                             LanguageCbBox.SelectedIndex = i;
                             break;
                         }
@@ -540,7 +540,6 @@ namespace JALDEFEN
                 using (Stream stream = File.Open(openImgPath, FileMode.Open))
                 {
                     System.Drawing.Image img = System.Drawing.Image.FromStream(stream);
-                    stream.Close();
                     // ImgAngle stays in 0..3 and counts quarter turns clockwise (Rotate90FlipNone
                     // turns clockwise). Turning left from 0 wraps to 3. The image is reloaded from
                     // disk on every turn and the full angle is applied to it, so turns never build
@@ -624,7 +623,6 @@ namespace JALDEFEN
                 using (Stream stream = File.Open(openImgPath, FileMode.Open))
                 {
                     System.Drawing.Image img = System.Drawing.Image.FromStream(stream);
-                    stream.Close();
                     // Turning right from 3 wraps to 0. At 0 no RotateFlip is applied and the file
                     // is shown as stored.
                     ImgAngle = ImgAngle + 1;
@@ -688,17 +686,12 @@ namespace JALDEFEN
                 return;
             }
             // Zooming keeps the centre of the shown image fixed, and only width, height and
-            // top-left change. For odd quarter turns the bitmap width and height are swapped
-            // before scaling.
+            // top-left change. The bitmap size already reflects the rotation, so it is scaled
+            // as is.
             double OriginX = (pImgShowStartX + pImgShowWidth / 2);
             double OriginY = (pImgShowStartY + pImgShowHeight / 2);
             double w = BmpWidth;
             double h = BmpHeight;
-            if (ImgAngle == 1 || ImgAngle == 3)
-            {
-                h = BmpWidth;
-                w = BmpHeight;
-            }
             pImgShowWidth = w * pImgShowScale;
             pImgShowHeight = h * pImgShowScale;
             pImgShowStartX = OriginX - pImgShowWidth / 2;
@@ -844,7 +837,6 @@ namespace JALDEFEN
             using (Stream stream = File.Open(ImgPath, FileMode.Open))
             {
                 System.Drawing.Image img = System.Drawing.Image.FromStream(stream);
-                stream.Close();
                 bool isChange = false;
                 // Images larger than 3672x2756 in either orientation are resampled to a long side
                 // of 3672 (landscape) or a short side of 2756 (portrait), with both sides floored
@@ -882,11 +874,11 @@ namespace JALDEFEN
                     img.Dispose();
                     isChange = true;
                 }
+                Stream stream1 = null;
                 if (isChange)
                 {
-                    Stream stream1 = File.Open(openImgPath, FileMode.Open);
+                    stream1 = File.Open(openImgPath, FileMode.Open);
                     img = System.Drawing.Image.FromStream(stream1);
-                    stream1.Close();
                 }
                 double width1 = WIN.CamCanvas.ActualWidth;
                 double height1 = WIN.CamCanvas.ActualHeight;
@@ -908,6 +900,10 @@ namespace JALDEFEN
                 CfgHandle.DeleteObject(ip);
                 img.Dispose();
                 bmp.Dispose();
+                if (stream1 != null)
+                {
+                    stream1.Close();
+                }
 
                 WIN.ImgPreview.Source = bs;
                 GC.Collect();
