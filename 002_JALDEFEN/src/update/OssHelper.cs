@@ -177,9 +177,9 @@ namespace update
 
                 // Versions are compared as doubles: "1.10" parses as 1.1 and counts as lower than
                 // "1.9", and a value with two dots throws, which gives false. Parsing uses the
-                // current culture's decimal separator.
-                double remtVerInt = System.Convert.ToDouble(remotVer);
-                double localVerInt = System.Convert.ToDouble(localVer);
+                // invariant culture, so '.' is always the decimal separator.
+                double remtVerInt = System.Convert.ToDouble(remotVer, System.Globalization.CultureInfo.InvariantCulture);
+                double localVerInt = System.Convert.ToDouble(localVer, System.Globalization.CultureInfo.InvariantCulture);
 
                 // The temp files are removed only on this path; the earlier returns leave them in
                 // My Documents.
