@@ -124,8 +124,9 @@ namespace comet
             	GC.Collect();
             }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
                 
             }
         }
@@ -159,8 +160,9 @@ namespace comet
                 GC.Collect();
             }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
                 
             }
         }
