@@ -84,13 +84,13 @@ namespace recog
 					if (p > 0)
 					{
 						string d = CfgHandle.exportFolder.Substring(0, p + 1);
-						// GetLogicalDrives returns entries such as "C:\", while d is only "C:".
-						// With that difference this exact comparison can never match.
+						// GetLogicalDrives returns entries such as "C:\", while d is only "C:",
+						// so the separator is appended before comparing.
 						string[] s = System.Environment.GetLogicalDrives();
 						bool flag = false;
 						for (int i = 0; i < s.Length; i++)
 						{
-							if (s[i] == d)
+							if (string.Equals(s[i], d + "\\", System.StringComparison.OrdinalIgnoreCase))
 							{
 								flag = true;
 								break;
@@ -344,11 +344,12 @@ namespace recog
 					}
 				
 					System.IO.Stream stream = System.IO.File.Open(fileName, System.IO.FileMode.Open);
-					System.Drawing.Image img = System.Drawing.Image.FromStream(stream);
-					// The stream is closed before the image is used further. That lets img.Save
-					// write to the same path later, but it relies on FromStream having already
-					// decoded the pixels.
+					System.IO.MemoryStream ms = new System.IO.MemoryStream();
+					stream.CopyTo(ms);
+					// The file is copied into memory and its stream closed, so img.Save can
+					// write to the same path later while img reads from the in-memory copy.
 					stream.Close();
+					System.Drawing.Image img = System.Drawing.Image.FromStream(ms);
 					// The scale is the smaller of the two fits, so the thumbnail always fits
 					// inside width x height. For example, a 4000x3000 image in a 400x400 box gives
 					// min(0.1, 0.133) = 0.1, which yields 400x300. Images that already fit are
@@ -399,6 +400,7 @@ namespace recog
 					bitmapSrc.Freeze();
 					DeleteObject(hBitmap);
 					img.Dispose();
+					ms.Dispose();
 					thisinfo.Dispose();
 				}
 	
