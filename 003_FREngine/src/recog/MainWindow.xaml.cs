@@ -633,6 +633,7 @@ namespace recog
                    
                     FileInfo fi = new FileInfo(str);
                     fi.MoveTo(fpath);
+                    tempItem.FilePath = fpath;
                     
                     TextBlock itname = FindFirstVisualChild2<TextBlock>(oLVI, "IteNameText");
                     itname.Text = sName + extName;
@@ -759,7 +760,14 @@ namespace recog
                     String str = tempItem.FilePath;
                     if (File.Exists(str))
                     {
-                        toOpenImageAndShow(str);
+                        try
+                        {
+                            toOpenImageAndShow(str);
+                        }
+                        catch (Exception tEx)
+                        {
+
+                        }
                     }
                 }
             }
@@ -1221,7 +1229,7 @@ namespace recog
         private void toOpenImageAndShow(String ImgPath)
         {
             isOpenImage = false;
-            using (BinaryReader r = new BinaryReader(File.Open(ImgPath, FileMode.Open)))
+            using (BinaryReader r = new BinaryReader(File.Open(ImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {
                 FileInfo fi = new FileInfo(ImgPath);
                 int len = (int)fi.Length;
