@@ -428,6 +428,7 @@ namespace comet
 
         public static WriteableBitmap pCamWBitmap = null;
         public static int FrameCount = 0;
+        public static int RecordFps = 1;
 
         public static int RotateFlag = 0;
 
@@ -633,8 +634,8 @@ namespace comet
 
         /// <summary>
         /// Lists the video formats of the selected device. When present, "MJPG" becomes the
-        /// selected format; if it appears more than once, the last match wins. If it is absent, no
-        /// entry is selected, and fun_GetCamResolution then passes -1 as the format index.
+        /// selected format; if it appears more than once, the last match wins. If it is absent, the
+        /// first format is selected.
         /// </summary>
         public static bool fun_GetVideoFormat(MainWindow WIN)
         {
@@ -684,6 +685,10 @@ namespace comet
                     {
                         WIN.VideoFormatCbBox.SelectedIndex = format_index;
                     }
+                }
+                if (WIN.VideoFormatCbBox.SelectedIndex < 0 && WIN.VideoFormatCbBox.Items.Count > 0)
+                {
+                    WIN.VideoFormatCbBox.SelectedIndex = 0;
                 }
 
             }
@@ -748,18 +753,17 @@ namespace comet
                         // after the loop. Indices of the entries after it shift down by one.
                         if (CfgHandle.isNeedRemoveBiHai && res_str == "2592*1944")
                         {
-                            j = r_index;
+                            j = WIN.ResolutionCbBox.Items.Count;
                         }
 
                         WIN.ResolutionCbBox.Items.Add(res_str);
 
-                        // max_index counts every resolution index returned by the device, but
-                        // failed or removed entries are not in the list. Once entries are skipped
-                        // or removed, the list position and this index can differ.
-                        if (height > maxHeight)
+                        // max_index is the list position of the tallest entry that is kept. It is
+                        // shifted down after the removal below when it lies past the removed entry.
+                        if (height > maxHeight && j != WIN.ResolutionCbBox.Items.Count - 1)
                         {
                             maxHeight = height;
-                            max_index = r_index;
+                            max_index = WIN.ResolutionCbBox.Items.Count - 1;
                         }
 
                     }
@@ -767,6 +771,10 @@ namespace comet
                 if (CfgHandle.isNeedRemoveBiHai && j >= 0)
                 {
                     WIN.ResolutionCbBox.Items.RemoveAt(j);
+                    if (max_index > j)
+                    {
+                        max_index--;
+                    }
                 }
 
                 if (WIN.ResolutionCbBox.Items.Count > 0)
@@ -845,14 +853,13 @@ namespace comet
                 MainCamObj.OpenResWidth = Convert.ToInt32(resolutionStr.Substring(0, pos));
                 MainCamObj.OpenResHeight = Convert.ToInt32(resolutionStr.Substring(pos + 1, resolutionStr.Length - pos - 1));
 
-                // A callback is registered only on the first open and only with the device index
-                // that was selected at that time. Later opens of another index reuse the earlier
-                // registration.
+                // Each callback is created only once per process. The callbacks that take a device
+                // index are registered again on every open, so a different index gets them too.
                 if (pVideoStreamCallback == null)
                 {
                     pVideoStreamCallback = new VideoStreamCallback(WIN.Pro_VideoStreamCallback);
-                    SetVideoStreamCallback(id, pVideoStreamCallback);
                 }
+                SetVideoStreamCallback(id, pVideoStreamCallback);
 
                 if (pStillShootCallback == null)
                 {
@@ -863,8 +870,8 @@ namespace comet
                 if (pMultiCutPhotoCallback == null)
                 {
                     pMultiCutPhotoCallback = new MultiCutPhotoCallbackEx(WIN.Pro_MultiCutCallback);
-                    SetMultiCutCallbackEx(id, pMultiCutPhotoCallback);
                 }
+                SetMultiCutCallbackEx(id, pMultiCutPhotoCallback);
 
                 if(pZhanPingCallback == null)
                 {
@@ -1396,13 +1403,13 @@ namespace comet
             }
             catch (Exception)
             {
-                MainCamObj.OpenStatus = false;
+                SlaveCamObj.OpenStatus = false;
 
-                int id = WIN.DevNameCbBox.SelectedIndex;
+                int id = 1;
                 CloseDevice(id);
 
-                MainCamObj.OpenStatus = false;
-                WIN.CameraPreview.Source = null;
+                SlaveCamObj.OpenStatus = false;
+                WIN.CameraPreview2.Source = null;
 
                 GC.Collect();
 

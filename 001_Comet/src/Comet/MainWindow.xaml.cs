@@ -165,10 +165,10 @@ namespace comet
         public int Pro_RecordCallback(int videoFps)
         {
             // Converts the native progress value into elapsed whole seconds. With a frame count,
-            // 750 frames at a RecFps of 25 gives 30 s. For RecFormat 1 the value is taken as
+            // 750 frames at a RecordFps of 25 gives 30 s. For RecFormat 1 the value is taken as
             // milliseconds instead, so 30500 gives 30 s. Integer division drops any partial
             // second.
-            int videoFpsTmp = CfgHandle.RecordParmObj.RecFps;
+            int videoFpsTmp = CameraHelp.RecordFps;
             int timeCount = videoFps / videoFpsTmp;
             if(CfgHandle.RecordParmObj.RecFormat==1)
             {
@@ -582,6 +582,7 @@ namespace comet
                 // Up to 64 bytes are read into the shared rbuf. Only the leading bytes are
                 // compared below, and every pattern is tested independently against the same
                 // buffer.
+                Array.Clear(rbuf, 0, rbuf.Length);
                 UsartHelp.mSerialPort.Read(rbuf, 0, 64);
                 // The first group uses 7-byte frames that start with ff aa c5 81. In these frames,
                 // byte 4 selects the action: rotate, zoom, true size, best size, resolution reopen

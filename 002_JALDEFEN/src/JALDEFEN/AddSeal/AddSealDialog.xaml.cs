@@ -271,7 +271,9 @@ namespace JALDEFEN.AddSeal
                 string SelSignsealName = signsealList.SelectedItem.ToString();
 
                 string signsealImgPath = WIN.ContractMod.SignSealFolderPath + "\\" + SelSignsealName + ".png";
-                if (File.Exists(signsealImgPath))
+                string otherTxtPath = isSealType ? WIN.ContractMod.SignTxtPath : WIN.ContractMod.SealTxtPath;
+                bool usedByOther = File.Exists(otherTxtPath) && Array.IndexOf(File.ReadAllLines(otherTxtPath), SelSignsealName) >= 0;
+                if (File.Exists(signsealImgPath) && !usedByOther)
                 {
                     File.Delete(signsealImgPath);
                 }
@@ -385,11 +387,14 @@ namespace JALDEFEN.AddSeal
                     string signsealImgPath = WIN.ContractMod.SignSealFolderPath + "\\" + signsealName + ".png";
                     // Re-adding an existing name replaces its image. The old file is deleted first
                     // because File.Copy without overwrite throws if the target exists.
-                    if (File.Exists(signsealImgPath))   //重复则删除
+                    if (!string.Equals(Path.GetFullPath(ofd.FileName), Path.GetFullPath(signsealImgPath), StringComparison.OrdinalIgnoreCase))
                     {
-                        File.Delete(signsealImgPath);
+                        if (File.Exists(signsealImgPath))   //重复则删除
+                        {
+                            File.Delete(signsealImgPath);
+                        }
+                        File.Copy(ofd.FileName, signsealImgPath);
                     }
-                    File.Copy(ofd.FileName, signsealImgPath);
                     
                     //txt文件
                     bool isRepeat = false;
