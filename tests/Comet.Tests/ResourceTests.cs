@@ -12,8 +12,8 @@ namespace Comet.Tests
     // test time, must be in each language dictionary the code loads and under Images/.
     public class ResourceTests
     {
-        private static readonly string[] Roots = { "001_Comet/src/Comet", "002_JALDEFEN/src/JALDEFEN", "002_JALDEFEN/src/comet", "001_Comet/src/update" };
-        private const string App = "001_Comet/src/Comet";
+        private static readonly string[] Roots = { "Comet/src/Comet", "JALDEFEN/src/JALDEFEN", "JALDEFEN/src/comet", "Comet/src/update" };
+        private const string App = "Comet/src/Comet";
         private static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
 
         private static string RepoRoot()
