@@ -1384,9 +1384,9 @@ namespace comet
                     }
                     double ctrWidth = WIN.CamCanvas.ActualWidth;
                     double ctrHeight = WIN.CamCanvas.ActualHeight;
-                    double écale = ctrWidth / sourceImg.Width;
+                    double xScale = ctrWidth / sourceImg.Width;
                     double yScale = ctrHeight / sourceImg.Height;
-                    zoomScale = Math.Min(écale, yScale);
+                    zoomScale = Math.Min(xScale, yScale);
 
                     int tmpWidth = sourceImg.Width;
                     int tmpHeight = sourceImg.Height;
@@ -1464,9 +1464,9 @@ namespace comet
                     }
                     double ctrWidth = WIN.CamCanvas.ActualWidth;
                     double ctrHeight = WIN.CamCanvas.ActualHeight;
-                    double écale = ctrWidth / sourceImg.Width;
+                    double xScale = ctrWidth / sourceImg.Width;
                     double yScale = ctrHeight / sourceImg.Height;
-                    zoomScale = Math.Min(écale, yScale);
+                    zoomScale = Math.Min(xScale, yScale);
                     int tmpWidth = sourceImg.Width;
                     int tmpHeight = sourceImg.Height;
                     if (zoomScale < 1)
@@ -1711,9 +1711,9 @@ namespace comet
                 }
                 double ctrWidth = WIN.CamCanvas.ActualWidth;
                 double ctrHeight = WIN.CamCanvas.ActualHeight;
-                double écale = ctrWidth / sourceImg.Width;
+                double xScale = ctrWidth / sourceImg.Width;
                 double yScale = ctrHeight / sourceImg.Height;
-                zoomScale = Math.Min(écale, yScale);
+                zoomScale = Math.Min(xScale, yScale);
 
                 int tmpWidth = sourceImg.Width;
                 int tmpHeight = sourceImg.Height;

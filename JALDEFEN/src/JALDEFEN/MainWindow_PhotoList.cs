@@ -240,8 +240,8 @@ namespace JALDEFEN
                 // virtualisation; such items are skipped.
                 ListBoxItem listBoxItem3 = (ListBoxItem)(PhotoList.ItemContainerGenerator.ContainerFromItem(PhotoList.Items[i]));
                 if (listBoxItem3 == null) { continue; }
-                var cffff = FindFirstVisualChild2<TextBlock>(listBoxItem3, "OrderTextBlock");
-                cffff.Text = Convert.ToString(i + 1);                
+                var orderTextBlock = FindFirstVisualChild2<TextBlock>(listBoxItem3, "OrderTextBlock");
+                orderTextBlock.Text = Convert.ToString(i + 1);                
             }
         }
         private void UpdateSelectBtIcon()
