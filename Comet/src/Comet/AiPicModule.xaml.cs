@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
+using comet.Enums;
 
 namespace comet
 {
@@ -63,7 +64,7 @@ namespace comet
 
             // Module type 3 is this panel. When it is already active on load, the window state is
             // reapplied here instead of waiting for a module switch.
-            if (CfgHandle.iModuleType == 3)
+            if (CfgHandle.iModuleType == (int)ModuleType.AiPic)
             {
                 this.ModuleChangeEvent();
             }

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using comet.Enums;
 
 namespace comet
 {
@@ -65,7 +66,7 @@ namespace comet
 
             // Settings are sent to the camera on load only when the current module type is 8.
             // Otherwise ModuleChangeEvent must be called by the owner.
-            if (CfgHandle.iModuleType == 8)
+            if (CfgHandle.iModuleType == (int)ModuleType.Barcode)
             {
                 ModuleChangeEvent();
             }

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using comet.ProcessDialog;
 using comet.Msgbox;
+using comet.Enums;
 
 namespace comet
 {
@@ -163,7 +164,7 @@ namespace comet
 
             // When this panel is the active module at load time, all settings are replayed to the
             // camera once.
-            if (CfgHandle.iModuleType == 2)
+            if (CfgHandle.iModuleType == (int)ModuleType.Book)
             {
                 ModuleChangeEvent();
             }

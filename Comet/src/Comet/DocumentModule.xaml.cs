@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
+using comet.Enums;
 
 namespace comet
 {
@@ -155,7 +156,7 @@ namespace comet
             isCanDo = true;
             // When this module is already the active one on load, the stored settings are pushed
             // to the camera at once.
-            if (CfgHandle.iModuleType == 1)
+            if (CfgHandle.iModuleType == (int)ModuleType.Document)
             {
                 ModuleChangeEvent();
             }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using comet.Enums;
 
 namespace comet
 {
@@ -157,7 +158,7 @@ namespace comet
 
             // When module 12 is already active, the saved settings are pushed to the camera at
             // once.
-            if(CfgHandle.iModuleType == 12)
+            if(CfgHandle.iModuleType == (int)ModuleType.Invoice)
             {
                 ModuleChangeEvent();
             }

@@ -30,6 +30,7 @@ namespace comet {
     using comet.WaitDialog;
     using comet.Msgbox;
     using Spire.Pdf;
+using comet.Enums;
     
     /// <summary>
     /// MainWindow
@@ -90,7 +91,7 @@ namespace comet {
             }
 
             //视频压缩才能开启的功能将颜色算法切换为直接抓拍
-            if (CfgHandle.iModuleType == 1 && CfgHandle.DocumentParmObj.CutType == 3)
+            if (CfgHandle.iModuleType == (int)ModuleType.Document && CfgHandle.DocumentParmObj.CutType == 3)
             {
                 int iColorMode = CfgHandle.GetModule_ColorMode();
                 int iDelBlackFlag = CfgHandle.GetModule_DelBlackEdge();
@@ -427,7 +428,7 @@ namespace comet {
 
 
                 //如果模块是身份证模块，是补拍，则将当前照片与list1中的进行拼接，然后删除当前照片和list1中照片，list2中添加拼接后的照片，展示拼接后的照片
-                if (CfgHandle.iModuleType == 5 && CfgHandle.iCardCombine)
+                if (CfgHandle.iModuleType == (int)ModuleType.Cert && CfgHandle.iCardCombine)
                 {
                     try
                     {
@@ -435,7 +436,7 @@ namespace comet {
                     }
                     catch (Exception e) { }
                 }
-                else if (CfgHandle.iModuleType == 8) //仅导出二维码图片
+                else if (CfgHandle.iModuleType == (int)ModuleType.Barcode) //仅导出二维码图片
                 {
                     try
                     {
@@ -471,7 +472,7 @@ namespace comet {
                     {
                         // The book module shows the result either way; the last argument depends
                         // on ZpMode being 0.
-                        if (CfgHandle.iModuleType == 2)
+                        if (CfgHandle.iModuleType == (int)ModuleType.Book)
                         {
                             if (CfgHandle.BookParmObj.ZpMode == 0)
                             {
@@ -486,11 +487,11 @@ namespace comet {
                         }
 
                         // 当证卡模块时 读取证卡
-                        else if (CfgHandle.iModuleType == 5)
+                        else if (CfgHandle.iModuleType == (int)ModuleType.Cert)
                         {
                             ReadCardOrRecogCard(filepath);
                         }
-                        else if (CfgHandle.iModuleType == 3 && CfgHandle.IsMultiPageMode(this) == false)
+                        else if (CfgHandle.iModuleType == (int)ModuleType.AiPic && CfgHandle.IsMultiPageMode(this) == false)
                         {
                             Thread aiThread;
                             switch (IsWhichAiPic)
@@ -522,7 +523,7 @@ namespace comet {
                             // path.
                             AvailableCountText.Text = UserManager.GetAvailableCount(UserManager.GetUserId(comet.Properties.Settings.Default.LastUsedUsername)).ToString();
                         }
-                        else if (CfgHandle.iModuleType == 9 && IsCardRecog == 1 && CfgHandle.IsMultiPageMode(this) == false) //增加窗体标识判断
+                        else if (CfgHandle.iModuleType == (int)ModuleType.OCRText && IsCardRecog == 1 && CfgHandle.IsMultiPageMode(this) == false) //增加窗体标识判断
                         {
                             // Card recognition starts its own worker and wait dialog. The file is
                             // deleted after OcrTextPro returns, so the same timing rule applies.
@@ -530,7 +531,7 @@ namespace comet {
 
                             File.Delete(filepath);
                         }
-                        else if (CfgHandle.iModuleType == 9 && ISTicketRecog == 1 && CfgHandle.IsMultiPageMode(this) == false) //增加窗体标识判断
+                        else if (CfgHandle.iModuleType == (int)ModuleType.OCRText && ISTicketRecog == 1 && CfgHandle.IsMultiPageMode(this) == false) //增加窗体标识判断
                         {
                             // Invoice, document and table recognition each follow the same
                             // pattern: STA worker, wait dialog, delete the capture, refresh the
@@ -546,7 +547,7 @@ namespace comet {
 
                             AvailableCountText.Text = UserManager.GetAvailableCount(UserManager.GetUserId(comet.Properties.Settings.Default.LastUsedUsername)).ToString();
                         }
-                        else if (CfgHandle.iModuleType == 9 && IsDocumentRecog == 1 && CfgHandle.IsMultiPageMode(this) == false) //增加窗体标识判断
+                        else if (CfgHandle.iModuleType == (int)ModuleType.OCRText && IsDocumentRecog == 1 && CfgHandle.IsMultiPageMode(this) == false) //增加窗体标识判断
                 {
                             Thread documentThread = new Thread(() => { ExportImgDocumentPro(filepath); });
                             documentThread.SetApartmentState(ApartmentState.STA);
@@ -561,7 +562,7 @@ namespace comet {
                         }
 
 
-                        else if (CfgHandle.iModuleType == 9 && IsTableRecog == 1 && CfgHandle.IsMultiPageMode(this) == false) //增加窗体标识判断
+                        else if (CfgHandle.iModuleType == (int)ModuleType.OCRText && IsTableRecog == 1 && CfgHandle.IsMultiPageMode(this) == false) //增加窗体标识判断
                 {
                             Thread excelThread = new Thread(() => { ExportImgExcelPro(filepath); });
                             excelThread.SetApartmentState(ApartmentState.STA);
@@ -578,7 +579,7 @@ namespace comet {
                             // The seal module does not add the capture to the list, but the
                             // split-and-merge step still runs for every module that reaches this
                             // branch.
-                            if (CfgHandle.iModuleType != 11)
+                            if (CfgHandle.iModuleType != (int)ModuleType.Contract)
                             {
                                 ShowAtList(filepath, 120, 90, true);
                             }
@@ -590,7 +591,7 @@ namespace comet {
                         // module when ZpMode is not 0.
                         if (CfgHandle.iAutoWiseFlag == true)
                         {
-                            if ((CfgHandle.iModuleType == 2 && CfgHandle.BookParmObj.ZpMode == 0) || CfgHandle.iModuleType != 2)
+                            if ((CfgHandle.iModuleType == (int)ModuleType.Book && CfgHandle.BookParmObj.ZpMode == 0) || CfgHandle.iModuleType != (int)ModuleType.Book)
                             {
                                 ChangePageTips.SetResourceReference(TextBlock.TextProperty, "Tips_ChangePage");
                             }
@@ -838,7 +839,7 @@ namespace comet {
                 Thread.Sleep(10);
                 // The voice command is skipped for modules 10 and 6, when shoot voice is off, or
                 // when IdRecord is not 1.
-                if (CfgHandle.iModuleType !=10 && CfgHandle.iModuleType != 6 &&  CfgHandle.pShootVoice && IdRecord == 1)
+                if (CfgHandle.iModuleType !=(int)ModuleType.OCR && CfgHandle.iModuleType != (int)ModuleType.Record &&  CfgHandle.pShootVoice && IdRecord == 1)
                 {
                     Thread.Sleep(100);
                     UsartHelp.mSerialPort.Write(txbufToViocePCcontrol, 0, txbufToViocePCcontrol.Length);
@@ -854,14 +855,14 @@ namespace comet {
             }
 
             //录像模块
-            if (CfgHandle.iModuleType == 6)
+            if (CfgHandle.iModuleType == (int)ModuleType.Record)
             {
                 RecPro();
                 return;
             }
 
             //OCR模块
-            if (CfgHandle.iModuleType == 10)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCR)
             {
                 try
                 {
@@ -876,7 +877,7 @@ namespace comet {
             }
 
             //文档转换
-            if (CfgHandle.iModuleType == 4)
+            if (CfgHandle.iModuleType == (int)ModuleType.DocumentConvert)
             {
                 try
                 {
@@ -891,7 +892,7 @@ namespace comet {
 
 
             //印章印鉴模块
-            if (CfgHandle.iModuleType == 11)
+            if (CfgHandle.iModuleType == (int)ModuleType.Contract)
             {
                 //调用印章印鉴处理
                 SealImagePro();
@@ -937,12 +938,12 @@ namespace comet {
             string fullPath = "";
             // Only modules 1 and 2 export. Any other module leaves fullPath empty, so File.Exists
             // fails and only the wait dialog is closed.
-            if (CfgHandle.iModuleType == 1)
+            if (CfgHandle.iModuleType == (int)ModuleType.Document)
             {
                 fullPath = DocumentMod.ExportFile();
 
             }
-            if (CfgHandle.iModuleType == 2)
+            if (CfgHandle.iModuleType == (int)ModuleType.Book)
             {
                 fullPath = BooktMod.ExportFile();
 

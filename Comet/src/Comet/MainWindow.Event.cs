@@ -20,6 +20,7 @@ using comet.Msgbox;
 using comet.ProcessDialog;
 
 using Newtonsoft.Json;
+using comet.Enums;
 
 namespace comet
 {
@@ -77,7 +78,7 @@ namespace comet
                         // In module 10 the order number is taken from the OCR list, which this
                         // item joins further down. With three files already listed, the new item
                         // shows "4". The shared photoOrder counter is left alone in that module.
-                        if(CfgHandle.iModuleType == 10)
+                        if(CfgHandle.iModuleType == (int)ModuleType.OCR)
                         {
                             custom1.Order = Convert.ToString(OcrHelp.ocrFileList.Count+1);
                         }
@@ -89,8 +90,8 @@ namespace comet
                         custom1.IsSelect = true;
                         // These module and image-source combinations add items unselected, so the
                         // user has to choose them before the next step.
-                        if(CfgHandle.iModuleType == 10|| (CfgHandle.iModuleType == 9 && CfgHandle.OcrTextParmObj.ImageSource==1)||
-                            (CfgHandle.iModuleType == 4|| (CfgHandle.iModuleType == 3 && CfgHandle.AiPicParmObj.ImageSource == 1)))
+                        if(CfgHandle.iModuleType == (int)ModuleType.OCR|| (CfgHandle.iModuleType == (int)ModuleType.OCRText && CfgHandle.OcrTextParmObj.ImageSource==1)||
+                            (CfgHandle.iModuleType == (int)ModuleType.DocumentConvert|| (CfgHandle.iModuleType == (int)ModuleType.AiPic && CfgHandle.AiPicParmObj.ImageSource == 1)))
                         {
                             custom1.IsSelect = false;
                         }
@@ -101,7 +102,7 @@ namespace comet
                         // The OCR list receives the same PreviewItem object that is in PhotoList,
                         // so the item numbered from that list's count just above is the one added
                         // to it.
-                        if(CfgHandle.iModuleType == 10)
+                        if(CfgHandle.iModuleType == (int)ModuleType.OCR)
                         {
                             OcrHelp.ocrFileList.Add(custom1);
                         }
@@ -172,7 +173,7 @@ namespace comet
         {
             try
             {
-                if(CfgHandle.iModuleType == 1)
+                if(CfgHandle.iModuleType == (int)ModuleType.Document)
                 {
                     bool pageFlag = false;
                     if (CfgHandle.DocumentParmObj.PageType == 2 && PhotoList.Items.Count == 2)
@@ -959,7 +960,7 @@ namespace comet
             // 0.
             if(CfgHandle.iAutoWiseFlag)
             {
-                if (CfgHandle.iModuleType != 2 || CfgHandle.BookParmObj.ZpMode == 0)
+                if (CfgHandle.iModuleType != (int)ModuleType.Book || CfgHandle.BookParmObj.ZpMode == 0)
                 {
                     ChangePageTips.SetResourceReference(TextBlock.TextProperty, "Tips_ChangePage");
                 }

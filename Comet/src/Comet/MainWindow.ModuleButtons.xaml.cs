@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using comet.Enums;
 
 namespace comet
 {
@@ -80,7 +81,7 @@ namespace comet
 
             // The module type is written before the UI helpers and ChangeModule_CloseAutoWise run,
             // because all of them read CfgHandle.iModuleType. This handler uses 5.
-            CfgHandle.iModuleType = 5;
+            CfgHandle.iModuleType = (int)ModuleType.Cert;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             // The selected device index is read after the module type changes, and
@@ -192,7 +193,7 @@ namespace comet
 
             // Barcode and QR mode uses module type 8. Unlike the other modes, it does not call
             // SetRecogBarQrCode(..., 0), so the barcode recognition setting stays as it is.
-            CfgHandle.iModuleType = 8;
+            CfgHandle.iModuleType = (int)ModuleType.Barcode;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int DevNameCbBoxIndex = DevNameCbBox.SelectedIndex;
@@ -299,7 +300,7 @@ namespace comet
             InvoiceTips.Visibility = Visibility.Collapsed;
 
             // Video recording uses module type 6.
-            CfgHandle.iModuleType = 6;
+            CfgHandle.iModuleType = (int)ModuleType.Record;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int DevNameCbBoxIndex = DevNameCbBox.SelectedIndex;
@@ -399,7 +400,7 @@ namespace comet
 
             // Module type 7 is the value every other handler checks to decide whether to switch
             // back from USB disk mode.
-            CfgHandle.iModuleType = 7;
+            CfgHandle.iModuleType = (int)ModuleType.Udisk;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
 
@@ -501,7 +502,7 @@ namespace comet
 
             // Smart recognition uses module type 10. It shows PhotoPanel and hides the export
             // button and tool bar, which is the opposite of the capture modes.
-            CfgHandle.iModuleType = 10;
+            CfgHandle.iModuleType = (int)ModuleType.OCR;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int DevNameCbBoxIndex = DevNameCbBox.SelectedIndex;
@@ -625,7 +626,7 @@ namespace comet
 
             // Both AI menu entries set module type 3, so UI helpers cannot tell them apart.
             // IsWhichAiPic is the only difference.
-            CfgHandle.iModuleType = 3;
+            CfgHandle.iModuleType = (int)ModuleType.AiPic;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int DevNameCbBoxIndex = DevNameCbBox.SelectedIndex;
@@ -726,7 +727,7 @@ namespace comet
             InvoiceTips.Visibility = Visibility.Collapsed;
 
 
-            CfgHandle.iModuleType = 3;
+            CfgHandle.iModuleType = (int)ModuleType.AiPic;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int DevNameCbBoxIndex = DevNameCbBox.SelectedIndex;

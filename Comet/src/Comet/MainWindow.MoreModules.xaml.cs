@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using Application = System.Windows.Forms.Application;
+using comet.Enums;
 
 namespace comet
 {
@@ -49,7 +50,7 @@ namespace comet
 
             // This check must run before iModuleType is overwritten with 4 below, otherwise folder
             // mode 7 would never be left.
-            if (CfgHandle.iModuleType == 7)//文件夹模式
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)//文件夹模式
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -79,7 +80,7 @@ namespace comet
             InvoiceTips.Visibility = Visibility.Collapsed;
             // The module type is set before the UI helpers and ChangeModule_CloseAutoWise run,
             // because they read it.
-            CfgHandle.iModuleType = 4;
+            CfgHandle.iModuleType = (int)ModuleType.DocumentConvert;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             // The selected main camera index is read here and used below to turn off barcode
@@ -168,7 +169,7 @@ namespace comet
             }
 
             // This must be read before iModuleType is set to 4 below.
-            if (CfgHandle.iModuleType == 7)//文件夹模式
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)//文件夹模式
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -194,7 +195,7 @@ namespace comet
 
             CameraHelp.SetInvoiceMode(false);
             InvoiceTips.Visibility = Visibility.Collapsed;
-            CfgHandle.iModuleType = 4;
+            CfgHandle.iModuleType = (int)ModuleType.DocumentConvert;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int index = DevNameCbBox.SelectedIndex;
@@ -275,7 +276,7 @@ namespace comet
             }
 
             // This must be read before iModuleType is set to 4 below.
-            if (CfgHandle.iModuleType == 7)//文件夹模式
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)//文件夹模式
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -301,7 +302,7 @@ namespace comet
 
             CameraHelp.SetInvoiceMode(false);
             InvoiceTips.Visibility = Visibility.Collapsed;
-            CfgHandle.iModuleType = 4;
+            CfgHandle.iModuleType = (int)ModuleType.DocumentConvert;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int index = DevNameCbBox.SelectedIndex;
@@ -378,7 +379,7 @@ namespace comet
                 return;
             }
             // Folder mode 7 is left before iModuleType changes to 11 below.
-            if (CfgHandle.iModuleType == 7)//文件夹模式
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)//文件夹模式
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -418,7 +419,7 @@ namespace comet
 
             // Contract recognition is module 11. It is set before the helpers and
             // ModuleChangeEvent, which read it.
-            CfgHandle.iModuleType = 11;
+            CfgHandle.iModuleType = (int)ModuleType.Contract;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int index = DevNameCbBox.SelectedIndex;
@@ -480,14 +481,14 @@ namespace comet
         private void Invoice_Click(object sender, RoutedEventArgs e)
         {
             // Folder mode 7 is left before the module type is changed.
-            if (CfgHandle.iModuleType == 7)//文件夹模式
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)//文件夹模式
             {
                 SwitchUdiskOrCameraMode(1);
             }
 
             // This must be checked before iModuleType becomes 12. Only when coming from module 10
             // are the page numbering and photo list reset.
-            if (CfgHandle.iModuleType == 10)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCR)
             {
                 CfgHandle.photoOrder = 0;
                 PhotoList.Items.Clear();
@@ -527,7 +528,7 @@ namespace comet
             };
             timer.Start();
             // Invoice recognition is module 12. This is set after the module 10 check above.
-            CfgHandle.iModuleType = 12;
+            CfgHandle.iModuleType = (int)ModuleType.Invoice;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int index = DevNameCbBox.SelectedIndex;

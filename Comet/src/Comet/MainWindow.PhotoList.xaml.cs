@@ -20,6 +20,7 @@ using System.Windows.Threading;
 using comet.Msgbox;
 using System.Windows.Media.Animation;
 using comet.ProcessDialog;
+using comet.Enums;
 
 namespace comet
 {
@@ -475,7 +476,7 @@ namespace comet
             }
             // Document module with cut type 3 takes the multi-cut path, which fills
             // MultiCutPathList from an empty start.
-            if ((CfgHandle.iModuleType == 1) && (CfgHandle.DocumentParmObj.CutType == 3))
+            if ((CfgHandle.iModuleType == (int)ModuleType.Document) && (CfgHandle.DocumentParmObj.CutType == 3))
             {
                 MultiCutPathList.Clear();
                 MultiCutCapture();
@@ -708,27 +709,27 @@ namespace comet
         private void UpdateSelectBtIcon()
         {
             bool Allflag = true;
-            if (CfgHandle.iModuleType == 1)
+            if (CfgHandle.iModuleType == (int)ModuleType.Document)
             {
                 Allflag = CfgHandle.DocumentParmObj.SelectAllFlag;
             }
-            if (CfgHandle.iModuleType == 2)
+            if (CfgHandle.iModuleType == (int)ModuleType.Book)
             {
                 Allflag = CfgHandle.BookParmObj.SelectAllFlag;
             }
-            if (CfgHandle.iModuleType == 10)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCR)
             {
                 Allflag = CfgHandle.OcrParmObj.SelectAllFlag;
             }
-            if (CfgHandle.iModuleType == 4)
+            if (CfgHandle.iModuleType == (int)ModuleType.DocumentConvert)
             {
                 Allflag = CfgHandle.DocumentCovertParmObj.SelectAllFlag;
             }
-            if (CfgHandle.iModuleType == 3)
+            if (CfgHandle.iModuleType == (int)ModuleType.AiPic)
             {
                 Allflag = CfgHandle.AiPicParmObj.SelectAllFlag;
             }
-            if (CfgHandle.iModuleType == 9)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCRText)
             {
                 Allflag = CfgHandle.OcrTextParmObj.SelectAllFlag;
             }
@@ -773,7 +774,7 @@ namespace comet
                 StopWaitDialog();
                 if (PhotoList.Items.Count > 0)
                 {
-                    if (CfgHandle.iModuleType == 10 || CfgHandle.iModuleType == 4 || (CfgHandle.iModuleType == 3 && CfgHandle.AiPicParmObj.ImageSource == 1))
+                    if (CfgHandle.iModuleType == (int)ModuleType.OCR || CfgHandle.iModuleType == (int)ModuleType.DocumentConvert || (CfgHandle.iModuleType == (int)ModuleType.AiPic && CfgHandle.AiPicParmObj.ImageSource == 1))
                     {
                         PreviewItem fitstPreItem = (PreviewItem)(PhotoList.Items[0]);
                         string ocrImgPath = fitstPreItem.FilePath;
@@ -788,7 +789,7 @@ namespace comet
 
                     }
                 }
-                if (CfgHandle.iModuleType == 9 && CfgHandle.OcrTextParmObj.ImageSource == 1)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCRText && CfgHandle.OcrTextParmObj.ImageSource == 1)
                 {
                     // Unlike the branch above, this one does not check that the list is non-empty,
                     // so an empty PhotoList throws here.
@@ -815,7 +816,7 @@ namespace comet
 
                 // The AI image module (type 3) accepts only images. The other modules also accept
                 // PDF.
-                if (CfgHandle.iModuleType == 3) //AI图像 的话文件导入只能导入图像
+                if (CfgHandle.iModuleType == (int)ModuleType.AiPic) //AI图像 的话文件导入只能导入图像
                 {
                     pOpenFileDialog.Filter = "All File|*.jpg;*.bmp;*.png|JPG图片|*.jpg|PNG图片|*.png|BMP图片|*.bmp";
                 }
@@ -880,7 +881,7 @@ namespace comet
                         if (CheckFlag)
                         {
                             //OCR模块中还有PreviewImgList，需要对照路径删除一样的项
-                            if (CfgHandle.iModuleType == 10)
+                            if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                             {
                                 string selDelImgPath = _item.FilePath;
                                 // Removing by index inside a forward loop skips the entry right
@@ -943,7 +944,7 @@ namespace comet
             // Allflag keeps the state before the toggle. When it was false, all checkboxes are set
             // and the button switches to "deselect all".
             bool Allflag = true;
-            if (CfgHandle.iModuleType == 1)
+            if (CfgHandle.iModuleType == (int)ModuleType.Document)
             {
                 Allflag = CfgHandle.DocumentParmObj.SelectAllFlag;
                 if (CfgHandle.DocumentParmObj.SelectAllFlag == false)
@@ -955,7 +956,7 @@ namespace comet
                     CfgHandle.DocumentParmObj.SelectAllFlag = false;
                 }
             }
-            if (CfgHandle.iModuleType == 2)
+            if (CfgHandle.iModuleType == (int)ModuleType.Book)
             {
                 Allflag = CfgHandle.BookParmObj.SelectAllFlag;
                 if (CfgHandle.BookParmObj.SelectAllFlag == false)
@@ -967,7 +968,7 @@ namespace comet
                     CfgHandle.BookParmObj.SelectAllFlag = false;
                 }
             }
-            if (CfgHandle.iModuleType == 10)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCR)
             {
                 Allflag = CfgHandle.OcrParmObj.SelectAllFlag;
                 if (CfgHandle.OcrParmObj.SelectAllFlag == false)
@@ -979,7 +980,7 @@ namespace comet
                     CfgHandle.OcrParmObj.SelectAllFlag = false;
                 }
             }
-            if (CfgHandle.iModuleType == 3)
+            if (CfgHandle.iModuleType == (int)ModuleType.AiPic)
             {
                 Allflag = CfgHandle.AiPicParmObj.SelectAllFlag;
                 if (CfgHandle.AiPicParmObj.SelectAllFlag == false)
@@ -991,7 +992,7 @@ namespace comet
                     CfgHandle.AiPicParmObj.SelectAllFlag = false;
                 }
             }
-            if (CfgHandle.iModuleType == 4)
+            if (CfgHandle.iModuleType == (int)ModuleType.DocumentConvert)
             {
                 Allflag = CfgHandle.DocumentCovertParmObj.SelectAllFlag;
                 if (CfgHandle.DocumentCovertParmObj.SelectAllFlag == false)
@@ -1003,7 +1004,7 @@ namespace comet
                     CfgHandle.DocumentCovertParmObj.SelectAllFlag = false;
                 }
             }
-            if (CfgHandle.iModuleType == 9)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCRText)
             {
                 Allflag = CfgHandle.OcrTextParmObj.SelectAllFlag;
                 if (CfgHandle.OcrTextParmObj.SelectAllFlag == false)
@@ -1076,7 +1077,7 @@ namespace comet
                 // index, so the clicked item shifts up one. When index is 0 the target is the item
                 // itself and it is removed and put back in place.
                 PhotoList.Items.Remove(NextItem);
-                if (CfgHandle.iModuleType == 10)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                 {
                     // In the OCR module ocrFileList is kept in the same order as PhotoList, so
                     // every remove and insert here is mirrored there to keep both lists aligned.
@@ -1085,7 +1086,7 @@ namespace comet
                 // The displaced item drops to position index, whose 1-based label is index + 1.
                 NextItem.Order = Convert.ToString(index + 1);
                 PhotoList.Items.Insert(index, NextItem);
-                if (CfgHandle.iModuleType == 10)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                 {
                     OcrHelp.ocrFileList.Insert(index, NextItem);
                 }

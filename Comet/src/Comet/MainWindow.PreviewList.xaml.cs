@@ -20,6 +20,7 @@ using Point = System.Windows.Point;
 using Microsoft.Win32;
 using System.Threading;
 using comet.Msgbox;
+using comet.Enums;
 
 namespace comet
 {
@@ -229,7 +230,7 @@ namespace comet
                 // Module types 1 and 2 with formats 6 to 9 go through ExportImgPdfFun
                 // synchronously. Other formats of these modules fall through to the threaded PDF
                 // export at the end.
-                if (CfgHandle.iModuleType == 1)//文档识别
+                if (CfgHandle.iModuleType == (int)ModuleType.Document)//文档识别
                 {
                     if (CfgHandle.DocumentParmObj.Format == 6 ||
                         CfgHandle.DocumentParmObj.Format == 7 ||
@@ -241,7 +242,7 @@ namespace comet
                     }
                 }
 
-                if (CfgHandle.iModuleType == 2)//图书采集
+                if (CfgHandle.iModuleType == (int)ModuleType.Book)//图书采集
                 {
                     if (CfgHandle.BookParmObj.Format == 6 ||
                         CfgHandle.BookParmObj.Format == 7 ||
@@ -253,7 +254,7 @@ namespace comet
                     }
                 }
 
-                if (CfgHandle.iModuleType == 3)//AI图片
+                if (CfgHandle.iModuleType == (int)ModuleType.AiPic)//AI图片
                 {
                     if (CfgHandle.AiPicParmObj.Format == 0 ||
                         CfgHandle.AiPicParmObj.Format == 1 ||
@@ -266,7 +267,7 @@ namespace comet
                 }
 
                 //文字识别证件开启模式
-                if (CfgHandle.iModuleType == 9 && IsCardRecog == 1)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCRText && IsCardRecog == 1)
                 {
                     if (CfgHandle.OcrTextParmObj.Format == 0 ||
                         CfgHandle.OcrTextParmObj.Format == 1 ||
@@ -279,7 +280,7 @@ namespace comet
                 }
 
                 //文字识别票据开启模式
-                if (CfgHandle.iModuleType == 9 && ISTicketRecog == 1)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCRText && ISTicketRecog == 1)
                 {
                     if (CfgHandle.OcrTextParmObj.Format == 0 ||
                         CfgHandle.OcrTextParmObj.Format == 1 ||
@@ -292,7 +293,7 @@ namespace comet
                 }
 
                 //文字识别文档开启模式
-                if (CfgHandle.iModuleType == 9 && IsDocumentRecog == 1)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCRText && IsDocumentRecog == 1)
                 {
                     // Document recognition accepts formats 0, 2 and 3 but not 1. Table recognition
                     // accepts only format 1.
@@ -306,7 +307,7 @@ namespace comet
                 }
 
                 //文字识别表格开启模式
-                if (CfgHandle.iModuleType == 9 && IsTableRecog == 1)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCRText && IsTableRecog == 1)
                 {
                     if (CfgHandle.OcrTextParmObj.Format == 1)
                     {
@@ -315,7 +316,7 @@ namespace comet
                     return;
                 }
 
-                if (CfgHandle.iModuleType == 2 || CfgHandle.iModuleType == 1)
+                if (CfgHandle.iModuleType == (int)ModuleType.Book || CfgHandle.iModuleType == (int)ModuleType.Document)
                 {
                     // The worker is started before StartWaitDialog, which may block while it
                     // shows. The worker's 300 ms sleep before invoking gives the dialog time to
@@ -506,7 +507,7 @@ namespace comet
 
                 // In module 10 the entry is also removed from the OCR file list and from
                 // PhotoList, and the order text is refreshed.
-                if (CfgHandle.iModuleType == 10)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                 {
                     for (int i = 0; i < OcrHelp.ocrFileList.Count; i++)
                     {
@@ -695,7 +696,7 @@ namespace comet
                     // the two are the same as long as the selection does not change in between.
                     PreviewImgList.Items.Remove(PreviewImgList.SelectedItem);
 
-                    if (CfgHandle.iModuleType == 10)
+                    if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                     {
                         for (int i = 0; i < OcrHelp.ocrFileList.Count; i++)
                         {

@@ -16,6 +16,7 @@ using comet;
 using NPOI.SS.Formula.Functions;
 using Spire.Pdf.Print;
 using Aliyun.OSS;
+using comet.Enums;
 
 namespace comet
 {
@@ -71,7 +72,7 @@ namespace comet
                 PhotoList.Items.Remove(item2PreviewItem);
                 // In module type 10, ocrFileList has to stay in the same order as PhotoList,
                 // because other code treats positions in the two lists as matching.
-                if (CfgHandle.iModuleType == 10)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                 {
                     OcrHelp.ocrFileList.Remove(item2PreviewItem);
                 }
@@ -80,7 +81,7 @@ namespace comet
                 {
                     PhotoList.Items.Insert(PhotoList.Items.Count - 1, item2PreviewItem);
 
-                    if (CfgHandle.iModuleType == 10)
+                    if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                     {
                         OcrHelp.ocrFileList.Insert(PhotoList.Items.Count - 1, item2PreviewItem);
                     }
@@ -89,7 +90,7 @@ namespace comet
                 {
                     PhotoList.Items.Insert(item1id, item2PreviewItem);
 
-                    if (CfgHandle.iModuleType == 10)
+                    if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                     {
                         OcrHelp.ocrFileList.Insert(item1id, item2PreviewItem);
                     }
@@ -157,7 +158,7 @@ namespace comet
                 PhotoList.Items.Insert(itemid, tmpItem);
                 // In module type 10, ocrFileList is indexed in parallel with PhotoList, so it has
                 // to be changed at the same index.
-                if (CfgHandle.iModuleType == 10)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                 {
                     OcrHelp.ocrFileList.Remove(newPreviewItem);
                     OcrHelp.ocrFileList.Insert(itemid, tmpItem);
@@ -165,7 +166,7 @@ namespace comet
 
                 if (File.Exists(selectfilepath))
                 {
-                    if (CfgHandle.iModuleType == 10 || CfgHandle.iModuleType == 4)
+                    if (CfgHandle.iModuleType == (int)ModuleType.OCR || CfgHandle.iModuleType == (int)ModuleType.DocumentConvert)
                     {
                         OcrMod.toOpenImageAndShow(selectfilepath, this);
                     }
@@ -173,13 +174,13 @@ namespace comet
 
                 //人工智能,图片旋转
                 //摄像头模式下可旋转，导入模式下不旋转
-                if (File.Exists(selectfilepath) && CfgHandle.iModuleType == 3 && CfgHandle.AiPicParmObj.ImageSource == 1)
+                if (File.Exists(selectfilepath) && CfgHandle.iModuleType == (int)ModuleType.AiPic && CfgHandle.AiPicParmObj.ImageSource == 1)
                 {
                     OcrMod.toOpenImageAndShow(selectfilepath, this);
                 }
 
                 //营业执照
-                if (File.Exists(selectfilepath) && CfgHandle.iModuleType == 9 && CfgHandle.OcrTextParmObj.ImageSource == 1)
+                if (File.Exists(selectfilepath) && CfgHandle.iModuleType == (int)ModuleType.OCRText && CfgHandle.OcrTextParmObj.ImageSource == 1)
                 {
                     OcrTextMod.toOpenImageAndShow(selectfilepath, this);
                 }
@@ -237,7 +238,7 @@ namespace comet
                 tmpItem.SourceImage = CfgHandle.CreateImageSourceThumbnia(selectfilepath, 120, 90, 2);
                 PhotoList.Items.Remove(newPreviewItem);
                 PhotoList.Items.Insert(itemid, tmpItem);
-                if (CfgHandle.iModuleType == 10)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                 {
                     OcrHelp.ocrFileList.Remove(newPreviewItem);
                     OcrHelp.ocrFileList.Insert(itemid, tmpItem);
@@ -245,7 +246,7 @@ namespace comet
 
                 if (File.Exists(selectfilepath))
                 {
-                    if (CfgHandle.iModuleType == 10 || CfgHandle.iModuleType == 4)
+                    if (CfgHandle.iModuleType == (int)ModuleType.OCR || CfgHandle.iModuleType == (int)ModuleType.DocumentConvert)
                     {
                         OcrMod.toOpenImageAndShow(selectfilepath, this);
                     }
@@ -253,13 +254,13 @@ namespace comet
 
                 //人工智能,图片旋转
                 //摄像头模式下可旋转，导入模式下不旋转
-                if (File.Exists(selectfilepath) && CfgHandle.iModuleType == 3 && CfgHandle.AiPicParmObj.ImageSource == 1)
+                if (File.Exists(selectfilepath) && CfgHandle.iModuleType == (int)ModuleType.AiPic && CfgHandle.AiPicParmObj.ImageSource == 1)
                 {
                     OcrMod.toOpenImageAndShow(selectfilepath, this);
                 }
 
                 //营业执照
-                if (File.Exists(selectfilepath) && CfgHandle.iModuleType == 9 && CfgHandle.OcrTextParmObj.ImageSource == 1)
+                if (File.Exists(selectfilepath) && CfgHandle.iModuleType == (int)ModuleType.OCRText && CfgHandle.OcrTextParmObj.ImageSource == 1)
                 {
                     OcrTextMod.toOpenImageAndShow(selectfilepath, this);
                 }
@@ -279,7 +280,7 @@ namespace comet
                 string tmppath = reItem.FilePath;
 
                 // OCR处理
-                if (CfgHandle.iModuleType == 10)
+                if (CfgHandle.iModuleType == (int)ModuleType.OCR)
                 {
                     for (int i = 0; i < OcrHelp.ocrFileList.Count; i++)
                     {
@@ -306,7 +307,7 @@ namespace comet
                 GC.Collect();
 
                 //当文件夹已经删除了所有的图片的话,显示拍照功能介绍
-                if (PhotoList.Items.Count == 0 && CfgHandle.iModuleType == 4)
+                if (PhotoList.Items.Count == 0 && CfgHandle.iModuleType == (int)ModuleType.DocumentConvert)
                 {
                     ConvertIcon.Visibility = Visibility.Visible;
                     DescriptionOfTheFunction.Visibility = Visibility.Visible;
@@ -363,20 +364,20 @@ namespace comet
 
                 if (File.Exists(tmppath))
                 {
-                    if (CfgHandle.iModuleType == 10 || CfgHandle.iModuleType == 4)
+                    if (CfgHandle.iModuleType == (int)ModuleType.OCR || CfgHandle.iModuleType == (int)ModuleType.DocumentConvert)
                     {
                         OcrMod.toOpenImageAndShow(tmppath, this);
                     }
                 }
 
                 //摄像头模式下才能显示
-                if (File.Exists(tmppath) && CfgHandle.iModuleType == 3 && CfgHandle.AiPicParmObj.ImageSource == 1)
+                if (File.Exists(tmppath) && CfgHandle.iModuleType == (int)ModuleType.AiPic && CfgHandle.AiPicParmObj.ImageSource == 1)
                 {
                     OcrMod.toOpenImageAndShow(tmppath, this);
                 }
 
                 //营业执照
-                if (File.Exists(tmppath) && CfgHandle.iModuleType == 9 && CfgHandle.OcrTextParmObj.ImageSource == 1)
+                if (File.Exists(tmppath) && CfgHandle.iModuleType == (int)ModuleType.OCRText && CfgHandle.OcrTextParmObj.ImageSource == 1)
                 {
                     OcrTextMod.toOpenImageAndShow(tmppath, this);
                 }
@@ -682,7 +683,7 @@ namespace comet
             CfgHandle.ShowCameraOrImage(CfgHandle.iModuleType, this);
             ContractMod.importFilePath = "";
 
-            if(CfgHandle.iModuleType == 11)
+            if(CfgHandle.iModuleType == (int)ModuleType.Contract)
             {
                 ContractMod.CutTypeCbBox.IsEnabled = true;
             }

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using comet.Enums;
 
 namespace comet { 
 public partial class MainWindow : Window
@@ -46,7 +47,7 @@ public partial class MainWindow : Window
             // This test reads iModuleType before it is set to 9 below, so it sees the module being
             // left. Only leaving module 7 calls SwitchUdiskOrCameraMode(1). Moving this test below
             // the assignment would skip that call.
-            if (CfgHandle.iModuleType == 7)
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -94,7 +95,7 @@ public partial class MainWindow : Window
 
             // All four recognition modes share module type 9. From here on, only the IsXxxRecog
             // flags tell them apart.
-            CfgHandle.iModuleType = 9;
+            CfgHandle.iModuleType = (int)ModuleType.OCRText;
             // These two UiHelper calls read iModuleType, so they must come after the assignment
             // above.
             UiHelper.UpdateFuntionButtonUI(this,CfgHandle.iModuleType);
@@ -177,7 +178,7 @@ public partial class MainWindow : Window
                     UsartHelp.mSerialPort.Write(txbufToRadiumOff, 0, txbufToRadiumOff.Length);
                 }
             }
-            if (CfgHandle.iModuleType == 7)
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -217,7 +218,7 @@ public partial class MainWindow : Window
             InvoiceTips.Visibility = Visibility.Collapsed;
        
             // Table mode still uses module type 9. IsTableRecog, not iModuleType, identifies it.
-            CfgHandle.iModuleType = 9;
+            CfgHandle.iModuleType = (int)ModuleType.OCRText;
             UiHelper.UpdateFuntionButtonUI(this,CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this,CfgHandle.iModuleType);
             int iSelectedIndex = DevNameCbBox.SelectedIndex;
@@ -283,7 +284,7 @@ public partial class MainWindow : Window
                     UsartHelp.mSerialPort.Write(txbufToRadiumOff, 0, txbufToRadiumOff.Length);
                 }
             }
-            if (CfgHandle.iModuleType == 7)
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -323,7 +324,7 @@ public partial class MainWindow : Window
             CameraHelp.SetInvoiceMode(false);
             InvoiceTips.Visibility = Visibility.Collapsed;
 
-            CfgHandle.iModuleType = 9;
+            CfgHandle.iModuleType = (int)ModuleType.OCRText;
             UiHelper.UpdateFuntionButtonUI(this,CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this,CfgHandle.iModuleType);
             int iSelectedIndex = DevNameCbBox.SelectedIndex;
@@ -390,7 +391,7 @@ public partial class MainWindow : Window
                     UsartHelp.mSerialPort.Write(txbufToRadiumOff, 0, txbufToRadiumOff.Length);
                 }
             }
-            if (CfgHandle.iModuleType == 7)
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -427,7 +428,7 @@ public partial class MainWindow : Window
             CameraHelp.SetInvoiceMode(false);
             InvoiceTips.Visibility = Visibility.Collapsed;
 
-            CfgHandle.iModuleType = 9;
+            CfgHandle.iModuleType = (int)ModuleType.OCRText;
             UiHelper.UpdateFuntionButtonUI(this,CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this,CfgHandle.iModuleType);
             int iSelectedIndex = DevNameCbBox.SelectedIndex;
@@ -583,7 +584,7 @@ public partial class MainWindow : Window
                     UsartHelp.mSerialPort.Write(txbufToRadiumOff, 0, txbufToRadiumOff.Length);
                 }
             }
-            if (CfgHandle.iModuleType == 7)
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -613,7 +614,7 @@ public partial class MainWindow : Window
 
             // Module type 4 is assigned before the UiHelper calls and ChangeModule_CloseAutoWise,
             // which read it.
-            CfgHandle.iModuleType = 4;
+            CfgHandle.iModuleType = (int)ModuleType.DocumentConvert;
             UiHelper.UpdateFuntionButtonUI(this,CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this,CfgHandle.iModuleType);
             int iSelectedIndex = DevNameCbBox.SelectedIndex;

@@ -24,6 +24,7 @@ using System.Data.SqlTypes;
 using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
+using comet.Enums;
 
 namespace comet
 {
@@ -792,7 +793,7 @@ namespace comet
             }
             // Module 7 leaves the device in USB-drive mode, so it is switched back before a camera
             // module takes over. This check has to come before iModuleType is overwritten below.
-            if (CfgHandle.iModuleType == 7)
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)
             {
                 SwitchUdiskOrCameraMode(1);
             }
@@ -813,7 +814,7 @@ namespace comet
             this.InvoiceTips.Visibility = Visibility.Collapsed;
             // iModuleType must be set before the UI update calls, which read it to choose the
             // buttons and icons. Shooting is module 0.
-            CfgHandle.iModuleType = 0;
+            CfgHandle.iModuleType = (int)ModuleType.Shoot;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
 
@@ -895,13 +896,13 @@ namespace comet
             {
                 UsartHelp.mSerialPort.Write(txbufToRadiumOff, 0, txbufToRadiumOff.Length);//串口发送关闭雷达模式命令
             }
-            if (CfgHandle.iModuleType == 7)
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)
             {
                 SwitchUdiskOrCameraMode(1);
             }
             // Modules 3, 4, 9 and 10 can leave the shoot button disabled and a photo sequence
             // running. Both are reset here before the module number changes.
-            if (CfgHandle.iModuleType == 10 || CfgHandle.iModuleType == 9 || CfgHandle.iModuleType == 4 || CfgHandle.iModuleType == 3)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCR || CfgHandle.iModuleType == (int)ModuleType.OCRText || CfgHandle.iModuleType == (int)ModuleType.DocumentConvert || CfgHandle.iModuleType == (int)ModuleType.AiPic)
             {
                 this.bt_shoot.IsEnabled = true;
                 CfgHandle.photoOrder = 0;
@@ -931,7 +932,7 @@ namespace comet
             this.InvoiceTips.Visibility = Visibility.Collapsed;
             // Document mode is module 1. It must be set before the UI update and ShowCameraOrImage
             // calls, which read it.
-            CfgHandle.iModuleType = 1;
+            CfgHandle.iModuleType = (int)ModuleType.Document;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int n = this.DevNameCbBox.SelectedIndex;
@@ -1003,11 +1004,11 @@ namespace comet
             {
                 UsartHelp.mSerialPort.Write(txbufToRadiumOff, 0, txbufToRadiumOff.Length);//串口发送关闭雷达模式命令
             }
-            if (CfgHandle.iModuleType == 7)
+            if (CfgHandle.iModuleType == (int)ModuleType.Udisk)
             {
                 SwitchUdiskOrCameraMode(1);
             }
-            if (CfgHandle.iModuleType == 10 || CfgHandle.iModuleType == 9 || CfgHandle.iModuleType == 4 || CfgHandle.iModuleType == 3)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCR || CfgHandle.iModuleType == (int)ModuleType.OCRText || CfgHandle.iModuleType == (int)ModuleType.DocumentConvert || CfgHandle.iModuleType == (int)ModuleType.AiPic)
             {
                 this.bt_shoot.IsEnabled = true;
                 CfgHandle.photoOrder = 0;
@@ -1038,7 +1039,7 @@ namespace comet
             CameraHelp.SetInvoiceMode(false);
             this.InvoiceTips.Visibility = Visibility.Collapsed;
             // Book mode is module 2. It must be set before the UI refresh calls that read it.
-            CfgHandle.iModuleType = 2;
+            CfgHandle.iModuleType = (int)ModuleType.Book;
             UiHelper.UpdateFuntionButtonUI(this, CfgHandle.iModuleType);
             UiHelper.UpdateFunImgIcon(this, CfgHandle.iModuleType);
             int n = this.DevNameCbBox.SelectedIndex;

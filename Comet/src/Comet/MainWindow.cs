@@ -30,6 +30,7 @@ using System.Security.Cryptography;
 using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
 using System.Text.RegularExpressions;
+using comet.Enums;
 
 namespace comet
 {
@@ -68,7 +69,7 @@ namespace comet
             }
 
             //关闭等待窗口
-            if (!((CfgHandle.iModuleType == 2) && (CfgHandle.BookParmObj.ZpMode == 0)))
+            if (!((CfgHandle.iModuleType == (int)ModuleType.Book) && (CfgHandle.BookParmObj.ZpMode == 0)))
             {
                 this.StopWaitDialog();
             } 
@@ -116,7 +117,7 @@ namespace comet
             }
 
             //卡证正反面合成
-            if ((CfgHandle.iModuleType == 5) && (CfgHandle.iCardCombine == true))
+            if ((CfgHandle.iModuleType == (int)ModuleType.Cert) && (CfgHandle.iCardCombine == true))
             {
                 try
                 {
@@ -129,7 +130,7 @@ namespace comet
                 return;
             }
             //条码二维码识别
-            else if (CfgHandle.iModuleType == 8)
+            else if (CfgHandle.iModuleType == (int)ModuleType.Barcode)
             {
                 try
                 {
@@ -140,7 +141,7 @@ namespace comet
                 }
                 return;
             }
-            else if(CfgHandle.iModuleType == 11)
+            else if(CfgHandle.iModuleType == (int)ModuleType.Contract)
             {
                 // The seal module ignores filepath. CameraAddSeal always reads ToSeal.jpg from the
                 // folder path.
@@ -196,11 +197,11 @@ namespace comet
 
                 // The wait dialog is closed again after OCR. StopWaitDialog does nothing when no
                 // dialog is open, so calling it twice is harmless.
-                if (!((CfgHandle.iModuleType == 2) && (CfgHandle.BookParmObj.ZpMode == 0)))
+                if (!((CfgHandle.iModuleType == (int)ModuleType.Book) && (CfgHandle.BookParmObj.ZpMode == 0)))
                 {
                     this.StopWaitDialog();
                 } 
-                if (CfgHandle.iModuleType == 2)
+                if (CfgHandle.iModuleType == (int)ModuleType.Book)
                 {
                     if (CfgHandle.BookParmObj.ZpMode == 0)
                     {
@@ -213,11 +214,11 @@ namespace comet
                         ShowAtList(filepath, 120, 90, false);
                     }
                 }
-                else if (CfgHandle.iModuleType == 5)
+                else if (CfgHandle.iModuleType == (int)ModuleType.Cert)
                 {
                     ReadCardOrRecogCard(filepath); 
                 }
-                else if ((CfgHandle.iModuleType == 3)&&(CfgHandle.IsMultiPageMode(this) == false))
+                else if ((CfgHandle.iModuleType == (int)ModuleType.AiPic)&&(CfgHandle.IsMultiPageMode(this) == false))
                 {
 
                     if (IsWhichAiPic==1)
@@ -252,7 +253,7 @@ namespace comet
                     // new balance.
                     AvailableCountText.Text = UserManager.GetAvailableCount(UserManager.GetUserId(Properties.Settings.Default.LastUsedUsername)).ToString();
                 }
-                else if ((CfgHandle.iModuleType == 9) && (IsCardRecog == 1) && (CfgHandle.IsMultiPageMode(this) == false))
+                else if ((CfgHandle.iModuleType == (int)ModuleType.OCRText) && (IsCardRecog == 1) && (CfgHandle.IsMultiPageMode(this) == false))
                 {
                     
                     // Card text recognition runs synchronously here, and the image is deleted when
@@ -260,7 +261,7 @@ namespace comet
                     OcrTextPro(filepath);
                     File.Delete(filepath);
                 }
-                else if ((CfgHandle.iModuleType == 9) && (ISTicketRecog == 1) && (CfgHandle.IsMultiPageMode(this) == false))
+                else if ((CfgHandle.iModuleType == (int)ModuleType.OCRText) && (ISTicketRecog == 1) && (CfgHandle.IsMultiPageMode(this) == false))
                 {
                     Thread overlay = new Thread(
                                 () => ExportImgInvoicePro(filepath)
@@ -273,7 +274,7 @@ namespace comet
                 }
 
                 //文字识别   文档
-                else if ((CfgHandle.iModuleType == 9) && (IsDocumentRecog == 1) && (CfgHandle.IsMultiPageMode(this) == false))
+                else if ((CfgHandle.iModuleType == (int)ModuleType.OCRText) && (IsDocumentRecog == 1) && (CfgHandle.IsMultiPageMode(this) == false))
                 { 
                     {
                         Thread overlay = new Thread(
@@ -288,7 +289,7 @@ namespace comet
                 }
 
                 //文字识别   抽取表格singleExcel俗称
-                else if ((CfgHandle.iModuleType == 9) && (IsTableRecog == 1) && (CfgHandle.IsMultiPageMode(this) == false))
+                else if ((CfgHandle.iModuleType == (int)ModuleType.OCRText) && (IsTableRecog == 1) && (CfgHandle.IsMultiPageMode(this) == false))
                 {
                     Thread overlay = new Thread(
                                 () => ExportImgExcelPro(filepath)
@@ -309,14 +310,14 @@ namespace comet
 
                 if (CfgHandle.iAutoWiseFlag == true)
                 {
-                    if (!((CfgHandle.iModuleType == 2) && (CfgHandle.BookParmObj.ZpMode == 0)))
+                    if (!((CfgHandle.iModuleType == (int)ModuleType.Book) && (CfgHandle.BookParmObj.ZpMode == 0)))
                     {
                         this.ChangePageTips.SetResourceReference(TextBlock.TextProperty, "Tips_ChangePage");
                     } 
                 }
 
                 //通知拍摄结束
-                if (!((CfgHandle.iModuleType == 2) && (CfgHandle.BookParmObj.ZpMode == 0)))
+                if (!((CfgHandle.iModuleType == (int)ModuleType.Book) && (CfgHandle.BookParmObj.ZpMode == 0)))
                 {
                     if (isInsertImage == true)
                     {

@@ -12,6 +12,7 @@ using System.IO;
 using comet.Msgbox;
 using comet.ProcessDialog;
 using comet.WaitDialog;
+using comet.Enums;
 
 namespace comet
 {
@@ -161,7 +162,7 @@ namespace comet
             isCanDo = true;
 
             // For module type 10, the current selection is pushed into the config straight away.
-            if (CfgHandle.iModuleType == 10)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCR)
             {
                 ModuleChangeEvent();
             }
@@ -391,7 +392,7 @@ namespace comet
 
                 }
                 // Only module type 10 opens the first listed image automatically.
-                if (WIN.PhotoList.Items.Count > 0 && CfgHandle.iModuleType == 10)
+                if (WIN.PhotoList.Items.Count > 0 && CfgHandle.iModuleType == (int)ModuleType.OCR)
                 {
                     PreviewItem pi = ((PreviewItem)WIN.PhotoList.Items[0]);
                     String filePath = pi.FilePath;
@@ -798,7 +799,7 @@ namespace comet
         {//用在预览区域点击图片文件打开预览到画布
             // Only module types 10, 9, 4, 3 and 11 open a preview. Every other type returns before
             // anything changes.
-            if (CfgHandle.iModuleType != 10 && CfgHandle.iModuleType != 9 && CfgHandle.iModuleType != 4 && CfgHandle.iModuleType != 3 && CfgHandle.iModuleType != 11)
+            if (CfgHandle.iModuleType != (int)ModuleType.OCR && CfgHandle.iModuleType != (int)ModuleType.OCRText && CfgHandle.iModuleType != (int)ModuleType.DocumentConvert && CfgHandle.iModuleType != (int)ModuleType.AiPic && CfgHandle.iModuleType != (int)ModuleType.Contract)
             {
                 return;
             }
@@ -906,7 +907,7 @@ namespace comet
                     Img_SuitableSize(WIN);
                     Img_DisplayCenter(WIN);
                     CalculateTheFitScale((int)this.BmpWidth, (int)this.BmpHeight);
-                    if (CfgHandle.iModuleType == 11)
+                    if (CfgHandle.iModuleType == (int)ModuleType.Contract)
                     {
                         WIN.ContractMod.CutTypeCbBox.IsEnabled = false;
                     }

@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media;
+using comet.Enums;
 
 namespace comet
 {
@@ -165,7 +166,7 @@ namespace comet
             isCanDo = true;
             // When this module is already the active one at load time, the whole module state is
             // pushed to the device and main window straight away.
-            if (CfgHandle.iModuleType == 9)
+            if (CfgHandle.iModuleType == (int)ModuleType.OCRText)
             {
                 ModuleChangeEvent();
             }
@@ -1261,7 +1262,7 @@ namespace comet
                 }
 
                 // In module 9 the first listed file is opened into the preview.
-                if (WIN.PhotoList.Items.Count > 0 && CfgHandle.iModuleType == 9) // OCR扫描.
+                if (WIN.PhotoList.Items.Count > 0 && CfgHandle.iModuleType == (int)ModuleType.OCRText) // OCR扫描.
                 {
                     PreviewItem valueItemx = (PreviewItem)WIN.PhotoList.Items[0];
                     string fileString = valueItemx.FilePath;
@@ -1639,7 +1640,7 @@ namespace comet
         /// </summary>
         public void toOpenImageAndShow(string ImgPath, MainWindow WIN)
         {
-            if (CfgHandle.iModuleType != 9)
+            if (CfgHandle.iModuleType != (int)ModuleType.OCRText)
                 return;
             openImgPath = ImgPath;
             string suffix = ImgPath.Substring(ImgPath.Length - 3, 3);//图像扩展名.
@@ -1746,7 +1747,7 @@ namespace comet
                 CalculateTheFitScale((int)(BmpWidth), (int)(BmpHeight));
                 // 合同相关.
 
-                if (CfgHandle.iModuleType == 11)
+                if (CfgHandle.iModuleType == (int)ModuleType.Contract)
                 {
                     WIN.ContractMod.CutTypeCbBox.IsEnabled = false; // 不可用.
                 }

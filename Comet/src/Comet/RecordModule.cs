@@ -3,6 +3,7 @@ using System;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
+using comet.Enums;
 
 namespace comet
 {
@@ -37,7 +38,7 @@ namespace comet
             RecFpsCbBox.SelectionChanged += RecFpsCbBoxChanged;
             NameTypeCbBox.SelectionChanged += NameTypeCbBoxChanged;
             isCanDo = true;
-            if (CfgHandle.iModuleType == 6)
+            if (CfgHandle.iModuleType == (int)ModuleType.Record)
             {
                 ModuleChangeEvent();
             }

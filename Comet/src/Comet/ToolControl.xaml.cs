@@ -7,6 +7,7 @@ using Microsoft.Win32;
 using RisCaptureLib;
 using CameraActiveX;
 using comet.Msgbox;
+using comet.Enums;
 
 namespace comet
 {
@@ -89,7 +90,7 @@ namespace comet
 
                 // OCR picture mode rotates the still image instead. It returns before the rotate
                 // count or the direction flags change.
-                if (CfgHandle.iModuleType == 11 && CfgHandle.ContractParmObj.IsPictureMode)
+                if (CfgHandle.iModuleType == (int)ModuleType.Contract && CfgHandle.ContractParmObj.IsPictureMode)
                 {
                     mainWin.OcrMod.Img_RotateLeft(mainWin); //for OCR图片模式
                     return;
@@ -134,7 +135,7 @@ namespace comet
                 }
                 MainWindow mainWin = (MainWindow)Window.GetWindow(this);
 
-                if (CfgHandle.iModuleType == 11 && CfgHandle.ContractParmObj.IsPictureMode)
+                if (CfgHandle.iModuleType == (int)ModuleType.Contract && CfgHandle.ContractParmObj.IsPictureMode)
                 {
                     mainWin.OcrMod.Img_RotateRight(mainWin); //for OCR图片模式
                     return;
@@ -159,7 +160,7 @@ namespace comet
 
             // In OCR picture mode zoom acts on the still image and the live display is not
             // touched.
-            if (CfgHandle.iModuleType == 11 && CfgHandle.ContractParmObj.IsPictureMode)
+            if (CfgHandle.iModuleType == (int)ModuleType.Contract && CfgHandle.ContractParmObj.IsPictureMode)
             {
                 mainWin.OcrMod.Img_ZoomIn(mainWin); //for OCR图片模式
                 return;
@@ -173,7 +174,7 @@ namespace comet
         {
             MainWindow mainWin = (MainWindow)Window.GetWindow(this);
 
-            if (CfgHandle.iModuleType == 11 && CfgHandle.ContractParmObj.IsPictureMode)
+            if (CfgHandle.iModuleType == (int)ModuleType.Contract && CfgHandle.ContractParmObj.IsPictureMode)
             {
                 mainWin.OcrMod.Img_ZoomOut(mainWin); //for OCR图片模式
                 return;
@@ -190,42 +191,42 @@ namespace comet
 
             // Only modules 0, 1, 2, 5, 8 and 12 with CutType 2 show the manual cut mark. Other
             // modules and cut types leave the mark as it is.
-            if (CfgHandle.iModuleType == 0) //拍照模块
+            if (CfgHandle.iModuleType == (int)ModuleType.Shoot) //拍照模块
             {
                 if (CfgHandle.ShootParmObj.CutType == 2) //手动裁切
                 {
                     mainWin.ManualCutMark.Visibility = Visibility.Visible;
                 }  
             }
-            else if (CfgHandle.iModuleType == 1)  //文件模块
+            else if (CfgHandle.iModuleType == (int)ModuleType.Document)  //文件模块
             {
                 if (CfgHandle.DocumentParmObj.CutType == 2) //手动裁切
                 {
                     mainWin.ManualCutMark.Visibility = Visibility.Visible;
                 }
             }
-            else if (CfgHandle.iModuleType == 2) //书本模块
+            else if (CfgHandle.iModuleType == (int)ModuleType.Book) //书本模块
             {
                 if (CfgHandle.BookParmObj.CutType == 2) //手动裁切
                 {
                     mainWin.ManualCutMark.Visibility = Visibility.Visible;
                 }
             }
-            else if (CfgHandle.iModuleType == 5) //证件模块
+            else if (CfgHandle.iModuleType == (int)ModuleType.Cert) //证件模块
             {
                 if (CfgHandle.CertParmObj.CutType == 2) //手动裁切
                 {
                     mainWin.ManualCutMark.Visibility = Visibility.Visible;
                 }
             }
-            else if (CfgHandle.iModuleType == 8) //条码模块
+            else if (CfgHandle.iModuleType == (int)ModuleType.Barcode) //条码模块
             {
                 if (CfgHandle.BarQrParmObj.CutType == 2) //手动裁切
                 {
                     mainWin.ManualCutMark.Visibility = Visibility.Visible;
                 }
             }
-            else if (CfgHandle.iModuleType == 12) //发票模块
+            else if (CfgHandle.iModuleType == (int)ModuleType.Invoice) //发票模块
             {
                 if (CfgHandle.InvoiceParmObj.CutType == 2) //手动裁切
                 {
@@ -242,7 +243,7 @@ namespace comet
         {
             MainWindow mainWin = (MainWindow)Window.GetWindow(this);
             // OCR picture mode sizes the still image and skips the live display.
-            if (CfgHandle.iModuleType == 11 && CfgHandle.ContractParmObj.IsPictureMode)
+            if (CfgHandle.iModuleType == (int)ModuleType.Contract && CfgHandle.ContractParmObj.IsPictureMode)
             {
                 mainWin.OcrMod.Img_TrueSize(mainWin); //for OCR图片模式
                 return;
@@ -256,7 +257,7 @@ namespace comet
         {
             MainWindow mainWin = (MainWindow)Window.GetWindow(this);
 
-            if (CfgHandle.iModuleType == 11 && CfgHandle.ContractParmObj.IsPictureMode)
+            if (CfgHandle.iModuleType == (int)ModuleType.Contract && CfgHandle.ContractParmObj.IsPictureMode)
             {
                 mainWin.OcrMod.Img_BestSize(mainWin); //for OCR图片模式
                 return;
