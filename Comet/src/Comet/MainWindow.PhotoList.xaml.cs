@@ -573,12 +573,13 @@ namespace comet
                     ShowAtList(QrValue, 120, 90, true);
                 }
                 // The order labels are refreshed on a 30 ms timer because the new list item's
-                // container is not generated yet at this point. This timer is never stopped, so it
-                // keeps renumbering every 30 ms for the life of the window.
+                // container is not generated yet at this point. The timer stops after its first
+                // tick.
                 System.Windows.Threading.DispatcherTimer timer = new System.Windows.Threading.DispatcherTimer();
                 timer.Interval = new TimeSpan(0, 0, 0, 0, 30);
                 timer.Tick += delegate
                 {
+                    timer.Stop();
                     UpdateItemOrderText();
                 };
                 timer.Start();
