@@ -885,10 +885,7 @@ namespace comet
                 using (FileStream fs = System.IO.File.Open(ImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     Console.WriteLine(ImgType);
-                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(fs))
-                    {
-                        bmp = new System.Drawing.Bitmap(srcImg);
-                    }
+                    bmp = CfgHandle.CopyImageFromStream(fs);
                     fs.Close();
                 }
                 double boardW = WIN.CamCanvas.ActualWidth;

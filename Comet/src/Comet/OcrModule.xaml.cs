@@ -494,11 +494,7 @@ namespace comet
                 GC.Collect();
                 using (System.IO.Stream sourceStream = System.IO.File.Open(openImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image img;
-                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(sourceStream))
-                    {
-                        img = new Bitmap(srcImg);
-                    }
+                    System.Drawing.Image img = CfgHandle.CopyImageFromStream(sourceStream);
                     sourceStream.Close();
 
                     // Wraps 0 to 3.
@@ -583,11 +579,7 @@ namespace comet
 
                 using (System.IO.Stream sourceStream = System.IO.File.Open(openImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image img;
-                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(sourceStream))
-                    {
-                        img = new Bitmap(srcImg);
-                    }
+                    System.Drawing.Image img = CfgHandle.CopyImageFromStream(sourceStream);
                     sourceStream.Close();
                     // Wraps 3 to 0.
                     ImgAngle = ImgAngle + 1;
@@ -821,11 +813,7 @@ namespace comet
 
                 using (System.IO.Stream sourceStream = System.IO.File.Open(ImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image img;
-                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(sourceStream))
-                    {
-                        img = new Bitmap(srcImg);
-                    }
+                    System.Drawing.Image img = CfgHandle.CopyImageFromStream(sourceStream);
                     sourceStream.Close();
 
                     Boolean needChangeFile = false;
@@ -870,10 +858,7 @@ namespace comet
                     if (needChangeFile)
                     {
                         System.IO.Stream openStream = System.IO.File.Open(this.openImgPath, FileMode.Open);
-                        using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(openStream))
-                        {
-                            img = new Bitmap(srcImg);
-                        }
+                        img = CfgHandle.CopyImageFromStream(openStream);
                         openStream.Close();
                     }
 

@@ -1356,11 +1356,7 @@ namespace comet
                 GC.Collect();
                 using (Stream fs = System.IO.File.Open(openImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image sourceImg;
-                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(fs))
-                    {
-                        sourceImg = new Bitmap(srcImg);
-                    }
+                    System.Drawing.Image sourceImg = CfgHandle.CopyImageFromStream(fs);
                     fs.Close();
                     ImgAngle--;
                     if (ImgAngle < 0)
@@ -1438,11 +1434,7 @@ namespace comet
                 GC.Collect();
                 using (Stream fs = System.IO.File.Open(openImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    System.Drawing.Image sourceImg;
-                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(fs))
-                    {
-                        sourceImg = new Bitmap(srcImg);
-                    }
+                    System.Drawing.Image sourceImg = CfgHandle.CopyImageFromStream(fs);
                     fs.Close();
                     ImgAngle++;
                     if (ImgAngle > 3)
@@ -1657,11 +1649,7 @@ namespace comet
             // nothing.
             using (Stream fs = System.IO.File.Open(ImgPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
-                System.Drawing.Image sourceImg;
-                using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(fs))
-                {
-                    sourceImg = new Bitmap(srcImg);
-                }
+                System.Drawing.Image sourceImg = CfgHandle.CopyImageFromStream(fs);
                 fs.Close();
                 bool isModify = false;
                 // Images larger than 3672 by 2756 in either orientation are shrunk once and saved
@@ -1704,10 +1692,7 @@ namespace comet
                 if (isModify == true)
                 {
                     Stream newFs = System.IO.File.Open(openImgPath, FileMode.Open);
-                    using (System.Drawing.Image srcImg = System.Drawing.Image.FromStream(newFs))
-                    {
-                        sourceImg = new Bitmap(srcImg);
-                    }
+                    sourceImg = CfgHandle.CopyImageFromStream(newFs);
                     newFs.Close();
                 }
                 double ctrWidth = WIN.CamCanvas.ActualWidth;

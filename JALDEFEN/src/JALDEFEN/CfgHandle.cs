@@ -2423,6 +2423,18 @@ namespace comet
         }
 
         /// <summary>
+        /// Decodes the image in stream into a Bitmap of its own, so it stays usable after the
+        /// stream is closed.
+        /// </summary>
+        public static Bitmap CopyImageFromStream(Stream stream)
+        {
+            using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+            {
+                return new Bitmap(image);
+            }
+        }
+
+        /// <summary>
         /// Shrinks a picture larger than 2832 x 2124 = 6,015,168 pixels to fit inside that size and
         /// writes it over the original. Smaller files are left alone. Example: 4000x3000 scales by
         /// 0.708 to 2832x2124.
