@@ -327,7 +327,6 @@ namespace comet
                 {
                     // Each lambda is rebuilt for every path. It captures a copy of that path, so
                     // each thread works on its own picture.
-                    ThreadStart BCStart = null, BCStart_2 = null;
                     // 2. 根据类型选择API
                     for (int i = 0; i < srcPaths.Count; i++)
                     {
@@ -335,8 +334,7 @@ namespace comet
                         // is handwriting erase. Any other value starts no thread for that picture.
                         int whichBtn = WIN.IsWhichAiPic;
                         string srcPath = srcPaths[i];
-                        BCStart = null;
-                        BCStart_2 = null;
+                        ThreadStart BCStart = null, BCStart_2 = null;
                         switch (whichBtn)
                         {
                             case 1:

@@ -140,12 +140,16 @@ namespace JALDEFEN
             // Converts the native progress value into elapsed seconds for the timer label. For
             // example, with RecFps 25 a value of 250 gives 10 seconds.
             int timeFps = CfgHandle.RecordParmObj.RecFps;
-            int timeCount = CfgHandle.RecordParmObj.RecFormat == 1 ? 0 : videoFps / timeFps;
+            int timeCount;
             if (CfgHandle.RecordParmObj.RecFormat == 1)
             {
                 // With RecFormat 1 the value is treated as milliseconds, so 12000 gives 12
-                // seconds. A RecFps of zero in the other branch would throw on the division above.
+                // seconds, and the frame rate is not used.
                 timeCount = videoFps / 1000;
+            }
+            else
+            {
+                timeCount = videoFps / timeFps;
             }
             // The callback arrives on a native thread, so the label update is marshalled to the UI
             // dispatcher and the callback returns at once.
