@@ -219,9 +219,9 @@ namespace comet
             var dev_name_index = mw.DevNameCbBox.SelectedIndex;
             // The camera has no separate image-PDF format, so image PDF is requested as
             // FmtPdfReal.
-            if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfImage)
+            if (CfgHandle.DocumentParmObj.Format == FmtPdfImage)
             {
-                CameraHelp.SetFormatType(dev_name_index, (int)FmtPdfReal);
+                CameraHelp.SetFormatType(dev_name_index, FmtPdfReal);
             }
             else
             {
@@ -234,11 +234,11 @@ namespace comet
             // stays available for them.
             if (CfgHandle.DocumentParmObj.Format == FmtOcrTxt || CfgHandle.DocumentParmObj.Format == FmtOcrWord || CfgHandle.DocumentParmObj.Format == FmtOcrXls || CfgHandle.DocumentParmObj.Format == FmtOcrPdf)
             {
-                CameraHelp.SetFormatType(dev_name_index, (int)FmtJpg);
-                CameraHelp.SetFormatType(1, (int)FmtJpg);
+                CameraHelp.SetFormatType(dev_name_index, FmtJpg);
+                CameraHelp.SetFormatType(1, FmtJpg);
                 HideOrShowPageCbBoxItem(PageModeCbBox, 1);
             }
-            else if (CfgHandle.DocumentParmObj.Format != (int)FmtPdfReal && CfgHandle.DocumentParmObj.Format != (int)FmtTiff)
+            else if (CfgHandle.DocumentParmObj.Format != FmtPdfReal && CfgHandle.DocumentParmObj.Format != FmtTiff)
             {
                 HideOrShowPageCbBoxItem(PageModeCbBox, 0);
                 PageModeCbBox.SelectedIndex = 0;
@@ -249,7 +249,7 @@ namespace comet
             }
             // Real PDF switches to multi-page mode. This runs after the visibility change so item
             // 1 is already visible.
-            if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal)
+            if (CfgHandle.DocumentParmObj.Format == FmtPdfReal)
             {
                 PageModeCbBox.SelectedIndex = 1;
             }
@@ -274,9 +274,9 @@ namespace comet
                     mw.PhotoPanel.Visibility = Visibility.Visible;
                     // Formats that combine pages into one file show the export button. The other
                     // formats show the merge area instead.
-                    if (CfgHandle.DocumentParmObj.Format == (int)FmtTiff || CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal ||
-                        CfgHandle.DocumentParmObj.Format == (int)FmtOcrTxt || CfgHandle.DocumentParmObj.Format == (int)FmtOcrWord ||
-                        CfgHandle.DocumentParmObj.Format == (int)FmtOcrXls || CfgHandle.DocumentParmObj.Format == (int)FmtOcrPdf)
+                    if (CfgHandle.DocumentParmObj.Format == FmtTiff || CfgHandle.DocumentParmObj.Format == FmtPdfReal ||
+                        CfgHandle.DocumentParmObj.Format == FmtOcrTxt || CfgHandle.DocumentParmObj.Format == FmtOcrWord ||
+                        CfgHandle.DocumentParmObj.Format == FmtOcrXls || CfgHandle.DocumentParmObj.Format == FmtOcrPdf)
                     {
                         mw.bt_export.Visibility = Visibility.Visible;
                         mw.MergeSelectArea.Visibility = Visibility.Collapsed;
@@ -428,26 +428,26 @@ namespace comet
             try
             {
                 string suffix = ".jpg";
-                if (CfgHandle.DocumentParmObj.Format == (int)FmtJpg) suffix = ".jpg";
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtBmp) suffix = ".bmp";
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtPng) suffix = ".png";
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtTiff) suffix = ".tif";
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal)
+                if (CfgHandle.DocumentParmObj.Format == FmtJpg) suffix = ".jpg";
+                else if (CfgHandle.DocumentParmObj.Format == FmtBmp) suffix = ".bmp";
+                else if (CfgHandle.DocumentParmObj.Format == FmtPng) suffix = ".png";
+                else if (CfgHandle.DocumentParmObj.Format == FmtTiff) suffix = ".tif";
+                else if (CfgHandle.DocumentParmObj.Format == FmtPdfReal)
                 {
                     suffix = ".pdf";
                     // While a watermark is applied the camera writes JPG, so the file keeps a .jpg
                     // suffix even in PDF mode.
                     if (CfgHandle.IsWaterMakeRun) { suffix = ".jpg"; }
                 }
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrTxt) suffix = ".txt";
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrWord) suffix = ".doc";
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrXls) suffix = ".xls";
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrPdf) suffix = ".pdf";
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfImage) suffix = ".pdf";
+                else if (CfgHandle.DocumentParmObj.Format == FmtOcrTxt) suffix = ".txt";
+                else if (CfgHandle.DocumentParmObj.Format == FmtOcrWord) suffix = ".doc";
+                else if (CfgHandle.DocumentParmObj.Format == FmtOcrXls) suffix = ".xls";
+                else if (CfgHandle.DocumentParmObj.Format == FmtOcrPdf) suffix = ".pdf";
+                else if (CfgHandle.DocumentParmObj.Format == FmtPdfImage) suffix = ".pdf";
                 // This is a 17-digit stamp running from the year down to milliseconds. It is used
                 // both as a file name and as the list serial number.
                 var list_sn = DateTime.Now.ToString("yyyyMMddHHmmssfff");
-                if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrTxt || CfgHandle.DocumentParmObj.Format == (int)FmtOcrWord || CfgHandle.DocumentParmObj.Format == (int)FmtOcrXls || CfgHandle.DocumentParmObj.Format == (int)FmtOcrPdf)
+                if (CfgHandle.DocumentParmObj.Format == FmtOcrTxt || CfgHandle.DocumentParmObj.Format == FmtOcrWord || CfgHandle.DocumentParmObj.Format == FmtOcrXls || CfgHandle.DocumentParmObj.Format == FmtOcrPdf)
                 {
                     IsNeedOCR = true;
                     // OCR needs an image first, so a JPG is captured into the temp folder. Its
@@ -456,13 +456,13 @@ namespace comet
                 }
                 // Sequential naming applies only in single-page mode. In multi-page mode this
                 // branch is skipped and the temp-folder paths below take over.
-                if (CfgHandle.DocumentParmObj.NameType == (int)NameTypeByYourName && CfgHandle.DocumentParmObj.PageType == 0)
+                if (CfgHandle.DocumentParmObj.NameType == NameTypeByYourName && CfgHandle.DocumentParmObj.PageType == 0)
                 {
-                    if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal)
+                    if (CfgHandle.DocumentParmObj.Format == FmtPdfReal)
                     {
                         var idx = mw.DevNameCbBox.SelectedIndex;
-                        CameraHelp.SetFormatType(idx, (int)FmtPdfReal);
-                        CameraHelp.SetFormatType(1, (int)FmtPdfReal);
+                        CameraHelp.SetFormatType(idx, FmtPdfReal);
+                        CameraHelp.SetFormatType(1, FmtPdfReal);
                     }
                     // The file counter is padded to width 4 and goes after the prefix.
                     // NumberToFront runs only after the name is built, so that number is used
@@ -471,11 +471,11 @@ namespace comet
                     save_path = CfgHandle.FolderPath + @"\" + PrefixTextBox.Text + tmpName + suffix;
                     CfgHandle.NumberToFront(mw);
                 }
-                else if (CfgHandle.DocumentParmObj.NameType == (int)NameTypeByDatetime)
+                else if (CfgHandle.DocumentParmObj.NameType == NameTypeByDatetime)
                 {
                     save_path = CfgHandle.FolderPath + @"\" + list_sn + suffix;
                 }
-                else if (CfgHandle.DocumentParmObj.NameType == (int)NameTypeByPrefixChangeNumber)
+                else if (CfgHandle.DocumentParmObj.NameType == NameTypeByPrefixChangeNumber)
                 {
                     // Without a prefix the timestamp is used. With a prefix every capture reuses
                     // the same name.
@@ -488,7 +488,7 @@ namespace comet
                         save_path = CfgHandle.FolderPath + @"\" + PrefixTextBox.Text + suffix;
                     }
                 }
-                else if (CfgHandle.DocumentParmObj.NameType == (int)NameTypeByClassifyFolder)
+                else if (CfgHandle.DocumentParmObj.NameType == NameTypeByClassifyFolder)
                 {
                     if (PrefixTextBox.Text == "")
                     {
@@ -515,31 +515,31 @@ namespace comet
                 }
                 // This is re-applied after naming because the camera format may have been switched
                 // to JPG by an earlier multi-page capture.
-                if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal && CfgHandle.DocumentParmObj.PageType == 0)
+                if (CfgHandle.DocumentParmObj.Format == FmtPdfReal && CfgHandle.DocumentParmObj.PageType == 0)
                 {
                     var idx = mw.DevNameCbBox.SelectedIndex;
-                    CameraHelp.SetFormatType(idx, (int)FmtPdfReal);
+                    CameraHelp.SetFormatType(idx, FmtPdfReal);
                     if (CfgHandle.IsWaterMakeRun)
                     {
-                        CameraHelp.SetFormatType(idx, (int)FmtJpg);
+                        CameraHelp.SetFormatType(idx, FmtJpg);
                     }
                 }
                 // Multi-page PDF captures are saved as temp JPGs and combined into one PDF by
                 // ExportFile. This replaces any path chosen by the naming rules.
-                if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal && CfgHandle.DocumentParmObj.PageType == 1)
+                if (CfgHandle.DocumentParmObj.Format == FmtPdfReal && CfgHandle.DocumentParmObj.PageType == 1)
                 {
                     var idx = mw.DevNameCbBox.SelectedIndex;
-                    CameraHelp.SetFormatType(idx, (int)FmtJpg);
+                    CameraHelp.SetFormatType(idx, FmtJpg);
                     save_path = CfgHandle.TempFolderPath + @"\" + list_sn + ".jpg";
                 }
                 // Multi-page TIFF pages also go to temp until JoinTiffImages combines them.
-                if (CfgHandle.DocumentParmObj.Format == (int)FmtTiff && CfgHandle.DocumentParmObj.PageType == 1)
+                if (CfgHandle.DocumentParmObj.Format == FmtTiff && CfgHandle.DocumentParmObj.PageType == 1)
                 {
                     save_path = CfgHandle.TempFolderPath + @"\" + list_sn + ".tif";
                 }
                 // In multi-page mode single-image formats are collected in temp for the photo
                 // strip, whatever the naming type.
-                if (CfgHandle.DocumentParmObj.Format == (int)FmtJpg || CfgHandle.DocumentParmObj.Format == (int)FmtBmp || CfgHandle.DocumentParmObj.Format == (int)FmtPng)
+                if (CfgHandle.DocumentParmObj.Format == FmtJpg || CfgHandle.DocumentParmObj.Format == FmtBmp || CfgHandle.DocumentParmObj.Format == FmtPng)
                 {
                     if (CfgHandle.DocumentParmObj.PageType != 0)
                     {
@@ -567,12 +567,12 @@ namespace comet
             var mw = (MainWindow)Window.GetWindow(this);
             var save_path = "";
             var suffix = ".jpg";
-            if (CfgHandle.DocumentParmObj.Format == (int)FmtJpg) suffix = ".jpg";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtBmp) suffix = ".bmp";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtPng) suffix = ".png";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtTiff) suffix = ".tif";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal) suffix = ".pdf";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrTxt || CfgHandle.DocumentParmObj.Format == (int)FmtOcrWord || CfgHandle.DocumentParmObj.Format == (int)FmtOcrXls || CfgHandle.DocumentParmObj.Format == (int)FmtOcrPdf) suffix = ".jpg";
+            if (CfgHandle.DocumentParmObj.Format == FmtJpg) suffix = ".jpg";
+            else if (CfgHandle.DocumentParmObj.Format == FmtBmp) suffix = ".bmp";
+            else if (CfgHandle.DocumentParmObj.Format == FmtPng) suffix = ".png";
+            else if (CfgHandle.DocumentParmObj.Format == FmtTiff) suffix = ".tif";
+            else if (CfgHandle.DocumentParmObj.Format == FmtPdfReal) suffix = ".pdf";
+            else if (CfgHandle.DocumentParmObj.Format == FmtOcrTxt || CfgHandle.DocumentParmObj.Format == FmtOcrWord || CfgHandle.DocumentParmObj.Format == FmtOcrXls || CfgHandle.DocumentParmObj.Format == FmtOcrPdf) suffix = ".jpg";
             var list_sn = DateTime.Now.ToString("yyyyMMddHHmmssfff");
             save_path = CfgHandle.FolderPath + @"\" + list_sn + suffix;
             if (CfgHandle.DocumentParmObj.NameType == 0 && CfgHandle.DocumentParmObj.PageType == 0 && !CfgHandle.pJoinCameraImg)
@@ -583,23 +583,23 @@ namespace comet
             }
             // OCR images always go to temp, overriding the numbered name above. The counter has
             // still advanced by then.
-            if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrTxt ||
-                CfgHandle.DocumentParmObj.Format == (int)FmtOcrWord ||
-                CfgHandle.DocumentParmObj.Format == (int)FmtOcrXls ||
-                CfgHandle.DocumentParmObj.Format == (int)FmtOcrPdf)
+            if (CfgHandle.DocumentParmObj.Format == FmtOcrTxt ||
+                CfgHandle.DocumentParmObj.Format == FmtOcrWord ||
+                CfgHandle.DocumentParmObj.Format == FmtOcrXls ||
+                CfgHandle.DocumentParmObj.Format == FmtOcrPdf)
             {
                 save_path = CfgHandle.TempFolderPath + @"\" + list_sn + ".jpg";
             }
-            if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal && CfgHandle.DocumentParmObj.PageType == 1)
+            if (CfgHandle.DocumentParmObj.Format == FmtPdfReal && CfgHandle.DocumentParmObj.PageType == 1)
             {
-                CameraHelp.SetFormatType(1, (int)FmtJpg);
+                CameraHelp.SetFormatType(1, FmtJpg);
                 save_path = CfgHandle.TempFolderPath + @"\" + list_sn + ".jpg";
             }
             // A joined capture is written as JPG but keeps the .pdf suffix chosen above, because
             // suffix is not reset.
-            if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal && CfgHandle.pJoinCameraImg)
+            if (CfgHandle.DocumentParmObj.Format == FmtPdfReal && CfgHandle.pJoinCameraImg)
             {
-                CameraHelp.SetFormatType(1, (int)FmtJpg);
+                CameraHelp.SetFormatType(1, FmtJpg);
                 save_path = CfgHandle.FolderPath + @"\" + list_sn + suffix;
             }
             return save_path;
@@ -613,17 +613,17 @@ namespace comet
             var mw = (MainWindow)Window.GetWindow(this);
             var save_path = "";
             var suffix = "";
-            if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal)
+            if (CfgHandle.DocumentParmObj.Format == FmtPdfReal)
                 suffix = ".pdf";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtTiff)
+            else if (CfgHandle.DocumentParmObj.Format == FmtTiff)
                 suffix = ".tif";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrTxt)
+            else if (CfgHandle.DocumentParmObj.Format == FmtOcrTxt)
                 suffix = ".txt";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrWord)
+            else if (CfgHandle.DocumentParmObj.Format == FmtOcrWord)
                 suffix = ".doc";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrXls)
+            else if (CfgHandle.DocumentParmObj.Format == FmtOcrXls)
                 suffix = ".xls";
-            else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrPdf)
+            else if (CfgHandle.DocumentParmObj.Format == FmtOcrPdf)
                 suffix = ".pdf";
             // Numbered naming does not depend on page mode here, unlike in GetCapturePath.
             if (CfgHandle.DocumentParmObj.NameType == 0)
@@ -634,12 +634,12 @@ namespace comet
             }
             else
             {
-                if (CfgHandle.DocumentParmObj.NameType == (int)NameTypeByDatetime)
+                if (CfgHandle.DocumentParmObj.NameType == NameTypeByDatetime)
                 {
                     var list_sn = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                     save_path = CfgHandle.FolderPath + @"\" + list_sn + suffix;
                 }
-                else if (CfgHandle.DocumentParmObj.NameType == (int)NameTypeByPrefixChangeNumber)
+                else if (CfgHandle.DocumentParmObj.NameType == NameTypeByPrefixChangeNumber)
                 {
                     if (PrefixTextBox.Text == "")
                     {
@@ -651,7 +651,7 @@ namespace comet
                         save_path = CfgHandle.FolderPath + @"\" + PrefixTextBox.Text + suffix;
                     }
                 }
-                else if (CfgHandle.DocumentParmObj.NameType == (int)NameTypeByClassifyFolder)
+                else if (CfgHandle.DocumentParmObj.NameType == NameTypeByClassifyFolder)
                 {
                     var list_sn = DateTime.Now.ToString("yyyyMMddHHmmssfff");
                     if (PrefixTextBox.Text == "")
@@ -720,7 +720,7 @@ namespace comet
                     md.ShowDialog();
                     return save_path;
                 }
-                if (CfgHandle.DocumentParmObj.Format == (int)FmtTiff)
+                if (CfgHandle.DocumentParmObj.Format == FmtTiff)
                 {
                     save_path = returnExportFilePath();
                     var arr_items = new ArrayList();
@@ -736,7 +736,7 @@ namespace comet
                         TiffHelp.JoinTiffImages(arr_items, save_path, EncoderValue.CompressionLZW);
                     }
                 }
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtPdfReal)
+                else if (CfgHandle.DocumentParmObj.Format == FmtPdfReal)
                 {
                     save_path = returnExportFilePath();
                     // The native PDF calls take paths as bytes in the system ANSI code page.
@@ -772,10 +772,10 @@ namespace comet
                         MessageBox.Show(ex.ToString());
                     }
                 }
-                else if (CfgHandle.DocumentParmObj.Format == (int)FmtOcrTxt ||
-                        CfgHandle.DocumentParmObj.Format == (int)FmtOcrWord ||
-                        CfgHandle.DocumentParmObj.Format == (int)FmtOcrXls ||
-                        CfgHandle.DocumentParmObj.Format == (int)FmtOcrPdf)
+                else if (CfgHandle.DocumentParmObj.Format == FmtOcrTxt ||
+                        CfgHandle.DocumentParmObj.Format == FmtOcrWord ||
+                        CfgHandle.DocumentParmObj.Format == FmtOcrXls ||
+                        CfgHandle.DocumentParmObj.Format == FmtOcrPdf)
                 {
                     save_path = returnExportFilePath();
                     var list = new List<string>();

@@ -102,22 +102,22 @@ namespace comet
             {
                 CfgHandle.OcrTextParmObj.CardType = 0;
             }
-            CardBox.SelectedIndex = (int)CfgHandle.OcrTextParmObj.CardType;
+            CardBox.SelectedIndex = CfgHandle.OcrTextParmObj.CardType;
             if (CfgHandle.OcrTextParmObj.BillType >= BillBox.Items.Count)
             {
                 CfgHandle.OcrTextParmObj.BillType = 0;
             }
-            BillBox.SelectedIndex = (int)CfgHandle.OcrTextParmObj.BillType;
-            ImageSourceCbBox.SelectedIndex = (int)CfgHandle.OcrTextParmObj.ImageSource;
-            CutTypeCbBox.SelectedIndex = (int)CfgHandle.OcrTextParmObj.CutType;
-            PageModeCbBox.SelectedIndex = (int)CfgHandle.OcrTextParmObj.PageType;
-            ScanModeCbBox.SelectedIndex = (int)CfgHandle.OcrTextParmObj.ScanMode;
+            BillBox.SelectedIndex = CfgHandle.OcrTextParmObj.BillType;
+            ImageSourceCbBox.SelectedIndex = CfgHandle.OcrTextParmObj.ImageSource;
+            CutTypeCbBox.SelectedIndex = CfgHandle.OcrTextParmObj.CutType;
+            PageModeCbBox.SelectedIndex = CfgHandle.OcrTextParmObj.PageType;
+            ScanModeCbBox.SelectedIndex = CfgHandle.OcrTextParmObj.ScanMode;
             if (CfgHandle.OcrTextParmObj.Format >= FormatCbBox.Items.Count || CfgHandle.OcrTextParmObj.Format < 0)
             {
                 CfgHandle.OcrTextParmObj.Format = 0;
             }
-            FormatCbBox.SelectedIndex = (int)CfgHandle.OcrTextParmObj.Format;
-            NameTypeCbBox.SelectedIndex = (int)CfgHandle.OcrTextParmObj.NameType;
+            FormatCbBox.SelectedIndex = CfgHandle.OcrTextParmObj.Format;
+            NameTypeCbBox.SelectedIndex = CfgHandle.OcrTextParmObj.NameType;
             PrefixTextBox.Text = CfgHandle.OcrTextParmObj.Prefix;
             // The language list is filled from OcrParmObj here, while LoadOcrLanguage uses
             // DocumentParmObj and the change handler writes OcrTextParmObj. If the stored name is
@@ -179,7 +179,7 @@ namespace comet
         {
             if (isCanDo == false)
                 return;
-            CfgHandle.OcrTextParmObj.NameType = (int)NameTypeCbBox.SelectedIndex;
+            CfgHandle.OcrTextParmObj.NameType = NameTypeCbBox.SelectedIndex;
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace comet
             var WIN = (MainWindow)Window.GetWindow(this);
             if (isCanDo == false)
                 return;
-            CfgHandle.OcrTextParmObj.ImageSource = (int)ImageSourceCbBox.SelectedIndex;
+            CfgHandle.OcrTextParmObj.ImageSource = ImageSourceCbBox.SelectedIndex;
             if (CfgHandle.OcrTextParmObj.ImageSource == 1)
             {
                 WIN.bt_shoot.Visibility = Visibility.Collapsed;
@@ -243,7 +243,7 @@ namespace comet
         {
             if (isCanDo == false)
                 return;
-            CfgHandle.OcrTextParmObj.Format = (int)FormatCbBox.SelectedIndex;
+            CfgHandle.OcrTextParmObj.Format = FormatCbBox.SelectedIndex;
 
             var WIN = (MainWindow)Window.GetWindow(this);
             int index = WIN.DevNameCbBox.SelectedIndex;
@@ -275,7 +275,7 @@ namespace comet
             if (isCanDo == false)
                 return;
             MainWindow WIN = (MainWindow)Window.GetWindow(this);
-            CfgHandle.OcrTextParmObj.CutType = (int)CutTypeCbBox.SelectedIndex;
+            CfgHandle.OcrTextParmObj.CutType = CutTypeCbBox.SelectedIndex;
             int deviceIndex = WIN.DevNameCbBox.SelectedIndex;
             CameraHelp.SetCutType(deviceIndex, CfgHandle.OcrTextParmObj.CutType);//模块0与模块3使用该属性.
             if (CfgHandle.OcrTextParmObj.CutType != 2)
@@ -307,7 +307,7 @@ namespace comet
                 if (isCanDo == false)
                     return;
                 MainWindow WIN = (MainWindow)Window.GetWindow(this);
-                CfgHandle.OcrTextParmObj.PageType = (int)PageModeCbBox.SelectedIndex;
+                CfgHandle.OcrTextParmObj.PageType = PageModeCbBox.SelectedIndex;
                 // Single page (0) allows upload again. Multi-page hides upload and clears the
                 // photo list, resetting photoOrder so numbering restarts at the first new photo.
                 if (CfgHandle.OcrTextParmObj.PageType == 0)
@@ -348,7 +348,7 @@ namespace comet
         {
             if (isCanDo == false)
                 return;
-            CfgHandle.OcrTextParmObj.ScanMode = (int)ScanModeCbBox.SelectedIndex;
+            CfgHandle.OcrTextParmObj.ScanMode = ScanModeCbBox.SelectedIndex;
 
             MainWindow WIN = (MainWindow)Window.GetWindow(this);
 
@@ -369,7 +369,7 @@ namespace comet
         {
             if (isCanDo == false)
                 return;
-            CfgHandle.OcrTextParmObj.OcrLangName = (string)LanguageCbBox.SelectedItem.ToString();
+            CfgHandle.OcrTextParmObj.OcrLangName = LanguageCbBox.SelectedItem.ToString();
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace comet
         private void CardBoxChanged(object sender, SelectionChangedEventArgs e)
         {
             if (isCanDo == false) return;
-            CfgHandle.OcrTextParmObj.CardType = (int)CardBox.SelectedIndex;
+            CfgHandle.OcrTextParmObj.CardType = CardBox.SelectedIndex;
             // pCardType follows CardType only for 0 to 14. Any other index leaves the previous
             // value.
             if (CfgHandle.OcrTextParmObj.CardType == 0)
@@ -542,7 +542,7 @@ namespace comet
         private void BillBoxChanged(object sender, SelectionChangedEventArgs e)
         {
             if (isCanDo == false) return;
-            CfgHandle.OcrTextParmObj.BillType = (int)BillBox.SelectedIndex;
+            CfgHandle.OcrTextParmObj.BillType = BillBox.SelectedIndex;
             // As with cards, the tilt is updated only when the bill box is shown.
             if (this.BillBox.Visibility == Visibility.Visible)
             {

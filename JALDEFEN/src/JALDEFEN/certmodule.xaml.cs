@@ -156,7 +156,7 @@ namespace comet
             // Recognition captions apply only when IsExistIdCardModule returns 0, combining is off
             // and pLangusge is 0. Format 2 or NameType 2 gives the shoot-and-recognise caption.
             // Format 3 gives the recognise-only caption.
-            if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == (int)0)
+            if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == 0)
                 && ((CfgHandle.CertParmObj.Format == 2) || (CfgHandle.CertParmObj.NameType == 2)))
             {
                 if (CfgHandle.CertParmObj.Format == 3)
@@ -168,7 +168,7 @@ namespace comet
                     w.bt_shoot.SetResourceReference(Button.ContentProperty, "BTtxt_ShootCardRecog");
                 }
             }
-            else if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == (int)0)
+            else if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == 0)
                 && (CfgHandle.CertParmObj.Format == 3))
             {
                 w.bt_shoot.SetResourceReference(Button.ContentProperty, "BTtxt_CardRecog");
@@ -249,7 +249,7 @@ namespace comet
             CfgHandle.CertParmObj.NameType = NameTypeCbBox.SelectedIndex;
             MainWindow w = (MainWindow)Window.GetWindow(this);   //获得所属窗口
 
-            if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == (int)0)
+            if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == 0)
                 && ((CfgHandle.CertParmObj.Format == 2) || (CfgHandle.CertParmObj.NameType == 2)))
             {
                 if (CfgHandle.CertParmObj.Format == 3)
@@ -261,7 +261,7 @@ namespace comet
                     w.bt_shoot.SetResourceReference(Button.ContentProperty, "BTtxt_ShootCardRecog");
                 }
             }
-            else if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == (int)0)
+            else if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == 0)
                 && (CfgHandle.CertParmObj.Format == 3))
             {
                 w.bt_shoot.SetResourceReference(Button.ContentProperty, "BTtxt_CardRecog");
@@ -325,12 +325,12 @@ namespace comet
 
             // IsChecked is already false here, so only the ID module, language and format/name
             // settings decide the caption.
-            if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == (int)0)
+            if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == 0)
                 && ((CfgHandle.CertParmObj.Format == 2) || (CfgHandle.CertParmObj.NameType == 2)))
             {
                 w.bt_shoot.SetResourceReference(Button.ContentProperty, "BTtxt_ShootCardRecog");
             }
-            else if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == (int)0)
+            else if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == 0)
                 && (CfgHandle.CertParmObj.Format == 3))
             {
                 w.bt_shoot.SetResourceReference(Button.ContentProperty, "BTtxt_CardRecog");
@@ -485,7 +485,7 @@ namespace comet
            
             // This caption logic runs after the combine handler. When combining is on, IsChecked
             // is true, so this block sets BTtxt_Shoot.
-            if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == (int)0)
+            if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == 0)
                 && ((CfgHandle.CertParmObj.Format == 2) || (CfgHandle.CertParmObj.NameType == 2)))
             {
                 MainWindow myMainWindow1 = (MainWindow)Window.GetWindow(this);   //获得所属窗口
@@ -498,7 +498,7 @@ namespace comet
                     myMainWindow1.bt_shoot.SetResourceReference(Button.ContentProperty, "BTtxt_ShootCardRecog");
                 }
             }
-            else if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == (int)0)
+            else if ((CameraHelp.IsExistIdCardModule() == 0) && (CombineCheckBox.IsChecked == false) && (CfgHandle.pLangusge == 0)
                 && (CfgHandle.CertParmObj.Format == 3))
             {
                 MainWindow myMainWindow1 = (MainWindow)Window.GetWindow(this);   //获得所属窗口
