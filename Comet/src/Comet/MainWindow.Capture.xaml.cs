@@ -30,7 +30,7 @@ namespace comet {
     using comet.WaitDialog;
     using comet.Msgbox;
     using Spire.Pdf;
-using comet.Enums;
+    using comet.Enums;
     
     /// <summary>
     /// MainWindow
