@@ -34,6 +34,17 @@ namespace Comet.Tests
         }
 
         [Fact]
+        public void SaveCSV_reports_a_file_it_cannot_write()
+        {
+            string path = TempFile("cards.csv");
+            var table = new System.Data.DataTable();
+            table.Columns.Add("姓名");
+            table.Rows.Add("张三");
+            using (File.Open(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+                Assert.ThrowsAny<IOException>(() => App.Call("comet.CSVHelper", "SaveCSV", table, path));
+        }
+
+        [Fact]
         public void WriteIdCardInfoToExcel_adds_a_row_under_the_header()
         {
             string path = TempFile("cards.xls");

@@ -118,6 +118,7 @@ namespace comet
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>
@@ -180,7 +181,7 @@ namespace comet
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
         /// <summary>  

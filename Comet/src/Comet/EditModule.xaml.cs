@@ -1033,8 +1033,9 @@ namespace comet
             if (e.LeftButton != MouseButtonState.Pressed)
                 return;
 
-            // Dragging with no tool selected pans the view; the offset is measured from the press
-            // point and added on each move, so the movement grows as the drag goes on.
+            // Dragging with no tool selected pans the view. The pointer is read in the canvas's own
+            // coordinates, which move with the pan, so its distance from the press point is the
+            // step since the last move.
             if (isMouseDown && CfgHandle.drawEnum == DrawEnum.Null)
             {
                 EndPosition = e.GetPosition(this.ImageCanvas);

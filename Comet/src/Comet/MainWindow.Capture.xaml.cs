@@ -53,12 +53,16 @@ namespace comet {
             if (CfgHandle.pOtherSetWindowHaveRun == true)
             {
                 // An empty DPI box is replaced with "300" before conversion, so the value pushed
-                // to the device is never taken from blank text.
+                // to the device is never taken from blank text; text that is not a number keeps
+                // the last DPI.
                 if (iOtherSetWindow.DpiTexBox.Text == "")
                 {
                     iOtherSetWindow.DpiTexBox.Text = "300";
                 }
-                CfgHandle.DpiValue = Convert.ToInt32(iOtherSetWindow.DpiTexBox.Text);
+                if (int.TryParse(iOtherSetWindow.DpiTexBox.Text, out int dpi))
+                {
+                    CfgHandle.DpiValue = dpi;
+                }
 
             }
             // The DPI is set on the selected device before every capture, so a change in the

@@ -425,13 +425,16 @@ namespace comet
             //判断其他配置页面是否被打开过
             if (CfgHandle.pOtherSetWindowHaveRun)
             {
-                // An empty DPI box falls back to 300 before being parsed. Any other non-numeric
-                // text makes Convert.ToInt32 throw, and that exception is not caught here.
+                // An empty DPI box falls back to 300 before being parsed. Any other text that is
+                // not a number keeps the last DPI.
                 if (iOtherSetWindow.DpiTexBox.Text == "")
                 {
                     iOtherSetWindow.DpiTexBox.Text = "300";
                 }
-                CfgHandle.DpiValue = Convert.ToInt32(iOtherSetWindow.DpiTexBox.Text);
+                if (int.TryParse(iOtherSetWindow.DpiTexBox.Text, out int dpi))
+                {
+                    CfgHandle.DpiValue = dpi;
+                }
             }
             // DPI is pushed to the camera before the capture call so the new image uses it.
             CameraHelp.SetDpi(DevNameCbBox.SelectedIndex, CfgHandle.DpiType, CfgHandle.DpiValue, CfgHandle.DpiValue);

@@ -825,9 +825,8 @@ namespace comet
                     return;
 
                 EndPosition = e.GetPosition(CameraPreview);
-                // StartPosition is never reset during the drag, so each move event adds the whole
-                // distance from the press point rather than the step since the last event. The
-                // image therefore speeds up the longer the button is held.
+                // The pointer is read relative to the preview image, which moves with StartX and
+                // StartY, so its distance from the press point is the step since the last event.
                 double diffX = EndPosition.X - StartPosition.X;
                 double diffY = EndPosition.Y - StartPosition.Y;
 

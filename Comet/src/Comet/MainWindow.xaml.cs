@@ -91,7 +91,7 @@ namespace comet
         public int IsLogined = 0;
         public bool IsPro = false;
 
-        public static string zpFilePath = System.Windows.Application.Current.StartupUri + @"\work";
+        public static string zpFilePath = System.Windows.Forms.Application.StartupPath + @"\work";
         public static string ZPleftPath = null;
         public static string ZPrightPath = null;
         public static bool IsRecording = false;

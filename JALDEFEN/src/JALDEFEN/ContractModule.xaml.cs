@@ -747,17 +747,16 @@ namespace comet
                 // This is a timestamp down to milliseconds, 17 digits, so two names made in the
                 // same millisecond would match.
                 string timeString = System.DateTime.Now.ToString("yyyyMMddHHmmssfff");
+                // For PDF output the device is also switched to format 4 here, whatever the
+                // naming.
+                if (CfgHandle.ContractParmObj.Format == 4)//设置装备需要生成pdf格式
+                {
+                    int currentDevIndex = mainWin.DevNameCbBox.SelectedIndex;
+                    CameraHelp.SetFormatType(currentDevIndex, 4);
+                    CameraHelp.SetFormatType(1, 4);
+                }
                 if (CfgHandle.ContractParmObj.NameType == 0)
                 {
-                    // For PDF output with running-number naming, the device is also switched to
-                    // format 4 here.
-                    if (CfgHandle.ContractParmObj.Format == 4)//设置装备需要生成pdf格式
-                    {
-                        int currentDevIndex = mainWin.DevNameCbBox.SelectedIndex;
-                        CameraHelp.SetFormatType(currentDevIndex, 4);
-                        CameraHelp.SetFormatType(1, 4);
-                    }
-
                     // The running number is formatted by the helper with width 4, then joined
                     // after the typed prefix, for example prefix "A" and number 7 give "A"
                     // followed by the formatted number.

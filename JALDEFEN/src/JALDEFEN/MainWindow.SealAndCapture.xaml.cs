@@ -513,13 +513,16 @@ namespace JALDEFEN
             CfgHandle.CheckFolderPathIsExists();
             if (CfgHandle.pOtherSetWindowHaveRun)
             {
-                // An empty DPI box is reset to 300 before parsing. Non-numeric text still throws
-                // from Convert.ToInt32.
+                // An empty DPI box is reset to 300 before parsing. Non-numeric text keeps the
+                // last DPI.
                 if (iOtherSetWindow.DpiTexBox.Text == "")
                 {
                     iOtherSetWindow.DpiTexBox.Text = "300";
                 }
-                CfgHandle.DpiValue = Convert.ToInt32(iOtherSetWindow.DpiTexBox.Text);
+                if (int.TryParse(iOtherSetWindow.DpiTexBox.Text, out int dpi))
+                {
+                    CfgHandle.DpiValue = dpi;
+                }
             }
             CameraHelp.SetDpi(DevNameCbBox.SelectedIndex, CfgHandle.DpiType, CfgHandle.DpiValue, CfgHandle.DpiValue); //设置DPI
             if (CfgHandle.GetModule_IsManualCut()) //手动选择主摄像头裁切区域
